@@ -1,0 +1,22 @@
+namespace AnimationOrTween {
+	public enum Direction {
+		Reverse = -1,
+		Toggle = 0,
+		Forward = 1,
+	}
+
+	public enum DisableCondition {
+		/// <summary>
+		/// -1 and 1 match Direction's Reverse and Forward values.
+		/// </summary>
+		DisableAfterReverse = -1,
+		DoNotDisable = 0,
+		DisableAfterForward = 1,
+	}
+
+	public enum EnableCondition {
+		DoNothing = 0,
+		EnableThenPlay = 1,
+		IgnoreDisabledState = 2,
+	}
+}
