@@ -89,6 +89,7 @@ public enum GameState {
 	PreFailedBomb = 16,
 	RegenLevel = 17,
 	PlayFastAnimation = 18,
+	Disable = 19,
 }
 
 public enum Ingredients {
@@ -101,6 +102,7 @@ public enum Ingredients {
 
 public enum ItemsTypes {
 	NONE = 0,
+	NORMAL = 0,
 	VERTICAL_STRIPPED = 1,
 	HORIZONTAL_STRIPPED = 2,
 	PACKAGE = 3,
@@ -185,6 +187,7 @@ public enum enumCsvDataList {
 
 public enum enumDirection {
 	Vertical = 0,
+	UP = 0,
 	Horizon = 1,
 }
 

@@ -55,14 +55,14 @@ public class MapManager : MonoBehaviour
 
             switch (SingletonMB<PrefsManager>.Instance.Load_DialogEvent())
             {
-                case (int)DialogEvent.ItemGetAll:
+                case (int)DialogEvent.GetItem:
                     // The event is cleared and flushed before the dialog opens, so it shows once
                     // and does not come back on the next frame or the next launch.
                     SingletonMB<PrefsManager>.Instance.Save_DialogEvent(DialogEvent.None);
                     SingletonMB<PrefsManager>.Instance.SAVE();
                     SingletonMB<Dialog_Manager>.Instance.OpenDialog("Dialog_ItemGet", true);
                     break;
-                case (int)DialogEvent.ComingSoon:
+                case (int)DialogEvent.MenuPlay:
                     SingletonMB<PrefsManager>.Instance.Save_DialogEvent(DialogEvent.None);
                     SingletonMB<PrefsManager>.Instance.SAVE();
                     SingletonMB<Dialog_Manager>.Instance.OpenDialog("Dialog_MenuPlay", true);
