@@ -28,23 +28,7 @@ public static class Program
 
     public static int Main(string[] args)
     {
-        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
-        System.Threading.Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
-        for (int i = 0; i < args.Length; i++)
-            if (args[i].StartsWith("--"))
-                Options[args[i].Substring(2)] = i + 1 < args.Length && !args[i + 1].StartsWith("--") ? args[++i] : "true";
-
-        Application.persistentDataPath = Path.GetFullPath(Option("data", "save"));
-        Application.temporaryCachePath = Path.Combine(Application.persistentDataPath, "cache");
-        UnityEngine.Random.InitState(int.Parse(Option("seed", Environment.TickCount.ToString())));
-
-        AddCommands();
-        foreach (var t in typeof(Program).Assembly.GetTypes().OrderBy(t => t.FullName))
-            t.GetMethod("Register", BindingFlags.Public | BindingFlags.Static, null, Type.EmptyTypes, null)?.Invoke(null, null);
-        foreach (var a in OnStart) a();
-
-        Engine.LoadFirstScene();
-        Engine.Frame();
+        Boot(args);
         Console.WriteLine(">");
         string line;
         while (!Application.QuitRequested && (line = Console.ReadLine()) != null)
@@ -63,6 +47,28 @@ public static class Program
         foreach (var a in OnExit) a();
         Console.WriteLine("bye");
         return 0;
+    }
+
+    /// <summary>Reads the options, registers scenes and prefabs, starts the servers and loads scene 0.</summary>
+    public static void Boot(string[] args)
+    {
+        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
+        System.Threading.Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+        for (int i = 0; i < args.Length; i++)
+            if (args[i].StartsWith("--"))
+                Options[args[i].Substring(2)] = i + 1 < args.Length && !args[i + 1].StartsWith("--") ? args[++i] : "true";
+
+        Application.persistentDataPath = Path.GetFullPath(Option("data", "save"));
+        Application.temporaryCachePath = Path.Combine(Application.persistentDataPath, "cache");
+        UnityEngine.Random.InitState(int.Parse(Option("seed", Environment.TickCount.ToString())));
+
+        AddCommands();
+        foreach (var t in typeof(Program).Assembly.GetTypes().OrderBy(t => t.FullName))
+            t.GetMethod("Register", BindingFlags.Public | BindingFlags.Static, null, Type.EmptyTypes, null)?.Invoke(null, null);
+        foreach (var a in OnStart) a();
+
+        Engine.LoadFirstScene();
+        Engine.Frame();
     }
 
     /// <summary>Runs one frame so that an input takes effect.</summary>

@@ -11,6 +11,6 @@ public static class Scenes
         Engine.AddScene("MapScene", MapScene.Build);
         Engine.AddScene("GameScene", GameScene.Build);
         Engine.AddScene("AdvScene", AdvScene.Build);
-        Engine.AddScene("SaveScene", SaveScene.Build);
+        Engine.AddScene("SaveScene", SaveSceneBuilder.Build);
     }
 }

@@ -273,6 +273,7 @@ public class LIFEManager : SingletonMB<LIFEManager>
 	{
 		if(pauseStatus)
 		{
+			PushNotice();
 			LifeCount_Stop();
 		}
 		else

@@ -1,0 +1,70 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Text;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Runs the player in its own process and types commands into it, as a user does.</summary>
+public sealed class PlayerSession : IDisposable
+{
+    readonly Process process;
+    public string DataDir { get; }
+    /// <summary>Everything the player printed so far.</summary>
+    public readonly StringBuilder Log = new StringBuilder();
+
+    public PlayerSession(string args = "", string dataDir = null)
+    {
+        DataDir = dataDir ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(DataDir);
+        var exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Player.exe");
+        bool mono = Type.GetType("Mono.Runtime") != null;
+        var psi = new ProcessStartInfo(mono ? "mono" : exe, (mono ? "\"" + exe + "\" " : "") + "--data \"" + DataDir + "\" " + args)
+        {
+            UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true,
+            WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,
+        };
+        process = Process.Start(psi);
+        Read();
+    }
+
+    /// <summary>Types one command and returns what the player printed for it.</summary>
+    public string Do(string command)
+    {
+        Log.AppendLine("> " + command);
+        process.StandardInput.WriteLine(command);
+        process.StandardInput.Flush();
+        return Read();
+    }
+
+    public string Show() => Do("show");
+
+    string Read()
+    {
+        var sb = new StringBuilder();
+        var deadline = DateTime.Now.AddSeconds(120);
+        while (DateTime.Now < deadline)
+        {
+            var line = process.StandardOutput.ReadLine();
+            if (line == null || line == ">" || line == "bye") break;
+            sb.AppendLine(line);
+        }
+        Log.Append(sb);
+        return sb.ToString();
+    }
+
+    public void Dispose()
+    {
+        try
+        {
+            if (!process.HasExited)
+            {
+                process.StandardInput.WriteLine("quit");
+                process.StandardInput.Close();
+                if (!process.WaitForExit(10000)) process.Kill();
+            }
+        }
+        catch (InvalidOperationException) { }
+    }
+}
