@@ -43,7 +43,7 @@ public static class Program
             else Console.WriteLine("unknown command: " + parts[0] + " (" + string.Join(", ", Commands.Keys) + ")");
             if (!Application.QuitRequested) Console.WriteLine(">");
         }
-        if (!Application.QuitRequested) Engine.Broadcast("OnApplicationQuit");
+        Engine.Broadcast("OnApplicationQuit");   // after the quit command, Application.Quit or the end of input
         foreach (var a in OnExit) a();
         Console.WriteLine("bye");
         return 0;
@@ -67,6 +67,7 @@ public static class Program
             t.GetMethod("Register", BindingFlags.Public | BindingFlags.Static, null, Type.EmptyTypes, null)?.Invoke(null, null);
         foreach (var a in OnStart) a();
 
+        UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => Console.WriteLine("loaded scene " + scene.name);
         Engine.LoadFirstScene();
         Engine.Frame();
     }
@@ -127,7 +128,7 @@ public static class Program
         };
         Commands["pause"] = a => { Engine.Broadcast("OnApplicationPause", true); Step(); };
         Commands["resume"] = a => { Engine.Broadcast("OnApplicationPause", false); Step(); };
-        Commands["quit"] = a => { Engine.Broadcast("OnApplicationQuit"); Application.QuitRequested = true; };
+        Commands["quit"] = a => Application.QuitRequested = true;
     }
 
     public static Vector2 ParsePoint(string s)
@@ -154,7 +155,17 @@ public static class Program
             var b = g.GetComponent<Button>();
             if (b != null && b.enabled && b.interactable) Console.WriteLine("button " + PathOf(g.transform));
         }
+        // (The start) Sounds playing now, with their volume.
+        foreach (var a in all.SelectMany(g => g.GetComponents<AudioSource>()).Where(a => a.isPlaying))
+            Console.WriteLine("sound " + a.clip.name + ": volume " + a.volume.ToString("F2") + (a.mute ? ", muted" : ""));
+        // World objects to click (map stages): those in the camera's view, with their shown marks (stars, clear, marker).
+        var cam = Camera.main;
+        if (cam != null) Console.WriteLine("camera: " + cam.transform.position.x.ToString("F2") + "," + cam.transform.position.y.ToString("F2") + " size " + cam.orthographicSize.ToString("F2"));
         foreach (var g in all)
-            if (g.GetComponent<DemoButton>() != null) Console.WriteLine("clickable " + PathOf(g.transform));
+        {
+            var p = cam == null ? Vector3.zero : cam.WorldToScreenPoint(g.transform.position);
+            if (g.GetComponent<DemoButton>() != null && p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height)
+                Console.WriteLine("clickable " + PathOf(g.transform) + string.Concat(g.transform.Cast<Transform>().Where(c => c.gameObject.activeSelf).Select(c => " " + c.name)));
+        }
     }
 }

@@ -1,14 +1,12 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
-// Created with new (GameControl.cs:183 ...) and edited in the inspector -> plain [Serializable] class.
+/// <summary>A goal to collect: its name and picture (set in the inspector) and how many remain.</summary>
 [Serializable]
 public class CollectedIngredients
 {
     public string name;
-    public UnityEngine.Sprite sprite;
+    public Sprite sprite;
     public int count;
     public bool check;
 }

@@ -24,7 +24,7 @@ public class Dialog_Manager : SingletonMB<Dialog_Manager> {
 
     [HideInInspector]
     public bool DialogView = false;
-    private string dialogName;
+    private string dialogName = string.Empty;
 
     public void DialogSetting(bool OpenFlg){
         this.Background.SetActive(OpenFlg);

@@ -4,7 +4,26 @@ using System.Collections.Generic;
 using UnityEngine;
 
 // GetComponent<Flower>() on pooled flower objects -> MonoBehaviour.
+// A pooled flower: shown while it flies to a random normal piece, which turns striped where it lands.
 public class Flower : UnityEngine.MonoBehaviour
 {
-    public void StartFly(UnityEngine.Vector3 pos, bool directFly = false) { }   // 2nd arg name guessed
+    public float speed = 15f;                        // units a second
+    public void StartFly(UnityEngine.Vector3 pos, bool directFly = false) {   // 2nd arg name guessed
+        List<Item> items = LevelManager.THIS.GetRandomItems(1);
+        if(items.Count == 0) return;
+        // The stripe is chosen now, so that no other flower or pick takes the same piece.
+        items[0].nextType = (ItemsTypes)UnityEngine.Random.Range(1, 3);
+        transform.position = pos;
+        GetComponent<SpriteRenderer>().enabled = true;
+        SoundBase.Instance.PlaySound(SoundBase.Instance.SE_flower);
+        StartCoroutine(Fly(items[0]));
+    }
+    private IEnumerator Fly(Item target) {
+        while(target != null && transform.position != target.transform.position) {
+            transform.position = Vector3.MoveTowards(transform.position, target.transform.position, speed * Time.deltaTime);
+            yield return null;
+        }
+        if(target != null) target.ChangeType();
+        GetComponent<SpriteRenderer>().enabled = false;
+    }
 }

@@ -165,6 +165,7 @@ public class GameControl : SingletonMB<GameControl>
 	// Use this for initialization
 	void Start () 
 	{
+		AdEvents.Subscribe(adsEvents);
 	}
 
 	/// <summary>

@@ -1,10 +1,16 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
-public class LocalizationSetting : UnityEngine.MonoBehaviour
+/// <summary>
+/// 選択中の言語.
+/// </summary>
+public class LocalizationSetting : MonoBehaviour
 {
     public static LocalizationSetting Instance;
-    public enumLanguage SelectLanguage;
+    public enumLanguage SelectLanguage = enumLanguage.Japanese;
+
+    void Awake()
+    {
+        Instance = this;
+        DontDestroyOnLoad(gameObject);
+    }
 }

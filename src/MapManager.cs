@@ -12,7 +12,7 @@ public class GemProduct
 /// Map scene controller. It sets game mode and music, totals earned stars, routes stage taps to the
 /// stage dialog, and opens dialogs queued in saved prefs.
 /// </summary>
-public class MapManager : MonoBehaviour
+public class MapManager : MonoBehaviour, IMapProgressManager
 {
     #region monobehaviour methods
     void Awake()
@@ -92,6 +92,10 @@ public class MapManager : MonoBehaviour
         SingletonMB<PrefsManager>.Instance.Save_LevelStarsCount(level, starsCount);
 
     }
+
+    public int LoadLevelStarsCount(int level) { return SingletonMB<PrefsManager>.Instance.Load_LevelStarsCount(level); }
+    public int LoadLevelComplete(int level) { return SingletonMB<PrefsManager>.Instance.Load_StageComplete(level); }
+    public void ClearLevelProgress(int level) { SaveLevelStarsCount(level, 0); SingletonMB<PrefsManager>.Instance.Save_StageComplete(level, 0); }
 
     public void OnLevelClicked(object sender, LevelReachedEventArgs args)
     {

@@ -25,6 +25,7 @@ public class NtpTimeManager : MonoBehaviour
     private volatile bool DontRequest;
 
     [HideInInspector] public bool ALLCheckOK;
+    [SerializeField] private string NtpServer = "ntp.jst.mfeed.ad.jp";
 
     public DateTime NTPDateTime
     {
@@ -105,7 +106,7 @@ public class NtpTimeManager : MonoBehaviour
         //SNTP 서버에 요청을 보낸다.
         try
         {
-            sock.Send(data, data.Length, "ntp.jst.mfeed.ad.jp", 123);
+            sock.Send(data, data.Length, NtpServer, 123);
         }
         catch(Exception e)
         {

@@ -27,6 +27,7 @@ public class SceneLoadManager : SingletonMB<SceneLoadManager> {
 
 	// Use this for initialization
 	void Start () {
+		SceneLoad("TitleScene", false, false);
 	}
 
     /// <summary>

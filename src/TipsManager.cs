@@ -4,9 +4,32 @@ using System.Collections.Generic;
 using UnityEngine;
 
 // Static THIS; base not constrained by the code (scene object assumed).
+// Looks for a chain to play after each move: none makes the board anew, one is shown after a pause.
 public class TipsManager : UnityEngine.MonoBehaviour
 {
     public static TipsManager THIS;
-    public bool gotTip;
-    public IEnumerator CheckPossibleCombines() => throw null;   // run with LevelManager.StartCoroutine
+    public bool gotTip;                              // set while the search runs
+    public float tipDelay = 5f;                      // seconds without a move before the hint shows
+    public List<Item> tipItems = new List<Item>();   // the hint on show
+    void Awake() {
+        THIS = this;
+    }
+    public IEnumerator CheckPossibleCombines() {     // run with LevelManager.StartCoroutine
+        gotTip = true;
+        tipItems.Clear();
+        int moveID = LevelManager.THIS.moveID;
+        List<List<Item>> combines = LevelManager.THIS.GetMatches(FindSeparating.NONE, 3);
+        gotTip = false;
+        if(combines.Count == 0) {
+            LevelManager.THIS.NoMatches();
+            yield break;
+        }
+        yield return new WaitForSeconds(tipDelay);
+        // A move, a pause or a chain being picked meanwhile drops this hint.
+        if(moveID != LevelManager.THIS.moveID || LevelManager.THIS.gameStatus != GameState.Playing || LevelManager.THIS.destroyAnyway.Count > 0) yield break;
+        tipItems = combines[UnityEngine.Random.Range(0, combines.Count)];
+        foreach(Item item in tipItems) {
+            if(item != null) item.anim.SetTrigger("tip");
+        }
+    }
 }

@@ -1,15 +1,58 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.UI;
 
-public class uGUI_EffectCanvas : UnityEngine.MonoBehaviour
+/// <summary>
+/// 全画面のアルファ演出. Each Alpha entry moves the alpha of the Image on its object from one value
+/// (0..255) to another over the seconds, then sends the named method to the target.
+/// </summary>
+public class uGUI_EffectCanvas : MonoBehaviour
 {
     public static uGUI_EffectCanvas Instance;
-    public AlphaMover[] Alpha;                        // element type name is a placeholder
-    public class AlphaMover : UnityEngine.MonoBehaviour
+    public AlphaMover[] Alpha;
+
+    void Awake()
     {
-        // (255, 0, gameObject, "SwitchEvent", 2): calls callbackMethod on target when done
-        public void MoveAlpha_SetData(int from, int to, UnityEngine.GameObject target, string callbackMethod, float time) { }
+        Instance = this;
+    }
+
+    public class AlphaMover : MonoBehaviour
+    {
+        private float From, To, MoveTime, Count;
+        private GameObject goTarget;
+        private string stFunctionName;
+
+        void Awake()
+        {
+            enabled = false;    //MoveAlpha_SetData で動き出す
+        }
+
+        public void MoveAlpha_SetData(int from, int to, GameObject target, string callbackMethod, float time)
+        {
+            From = from / 255f;
+            To = to / 255f;
+            MoveTime = time;
+            Count = 0f;
+            goTarget = target;
+            stFunctionName = callbackMethod;
+            SetAlpha(From);
+            enabled = true;
+        }
+
+        void Update()
+        {
+            Count += Time.deltaTime;
+            SetAlpha(From + (To - From) * Mathf.Clamp01(Count / MoveTime));
+            if (Count < MoveTime) return;
+            enabled = false;
+            goTarget.SendMessage(stFunctionName);
+        }
+
+        void SetAlpha(float a)
+        {
+            Image img = GetComponent<Image>();
+            Color c = img.color;
+            c.a = a;
+            img.color = c;
+        }
     }
 }

@@ -1,9 +1,77 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 
-/// <summary>Builds InitScene with the objects, components and field values that the code uses.</summary>
+/// <summary>Builds _InitScene (scene 0): the managers that live across scenes, with their inspector values.</summary>
 public static class InitScene
 {
     public static void Build()
     {
+        var app = B.Go("AppMainManager", null, typeof(AppMainManager));
+        B.Add<SocialManager>(app, s =>
+        {
+            s.Android_URL = "https://play.google.com/store/apps/details?id=example.puzzle";
+            s.iOS_URL = "https://apps.apple.com/app/id0000000000";
+            s.email = "support@company.example";
+            s.Twitter_HashTag = new List<string> { "#パズル" };
+            s.PushText = new List<string> { "パズルで遊んでいます！" };
+            s.PicturePath = new List<string> { "share.png" };
+        });
+        B.Go("SceneLoadManager", null, typeof(SceneLoadManager));
+        var events = B.Go("MainEventSystem", null, typeof(EventSystem));
+        B.Add<MainEventSystem>(events, m => m.EvSystems = events.GetComponent<EventSystem>());
+        B.Go("AudioManager", null, typeof(AudioManager));
+
+        var fading = B.Go("FadingManager");
+        var fade = B.Image(fading.transform, "Fade");
+        fade.gameObject.SetActive(false);
+        var textures = new[] { B.Sprite("fade_black"), B.Sprite("fade_white") };
+        fade.sprite = textures[0];
+        B.Add<FadingManager>(fading, f => { B.Set(f, "FadeImage", fade); B.Set(f, "FadeTexture", textures); });
+
+        B.Go("PrefsManager", null, typeof(PrefsManager));
+        B.Go("GlobalData", null, typeof(GlobalData));
+        B.Add<ItemManager>(B.Go("ItemManager"), m => m.GameItemData = ItemData());
+        B.Add<GameControl>(B.Go("GameControl"), GameControlValues);
+        B.Go("LIFEManager", null, typeof(LIFEManager));
+        B.Add<NtpTimeManager>(B.Go("NtpTimeManager"), n => B.Set(n, "NtpServer", "127.0.0.1"));
+        B.Add<DevConnector>(B.Go("DevConnector"), d => B.Set(d, "Android_DevID", "example"));
+        B.Go("QualityManager", null, typeof(QualityManager));
+        B.Go("LocalizationSetting", null, typeof(LocalizationSetting));
+        AdsPrefabs.Manager();
+        B.Go("PurchaseManager", null, typeof(PurchaseManager));
+    }
+
+    /// <summary>One entry per GameItemType in enum order (the shop indexes it by the type's value), four tiers each.</summary>
+    static ItemManager.C_GameItemData[] ItemData() =>
+        Enum.GetValues(typeof(GameItemType)).Cast<GameItemType>().Where(t => t != GameItemType.None).OrderBy(t => (int)t)
+            .Select(t => new ItemManager.C_GameItemData
+            {
+                ItemTag = t.ToString(),
+                type = t,
+                IconImage = B.Sprite("icon_" + t),
+                GetCount = t == GameItemType.life ? new[] { 5, 5, 5, 5 } : new[] { 1, 3, 5, 10 },
+                GamePrice = t == GameItemType.life || t == GameItemType.ExtraMoves || t == GameItemType.ExtraTime ? new[] { 9, 25, 40, 75 }
+                    : t == GameItemType.Stripes || t == GameItemType.Bomb ? new[] { 3, 8, 12, 22 } : new[] { 5, 13, 20, 36 },
+            }).ToArray();
+
+    static void GameControlValues(GameControl g)
+    {
+        // Indexed score, blocks, collect, items, cages, bombs (GUI_TextSetting, PrePlay); "%n" is the score, "@" a new line.
+        g.targetDiscriptions = new[] { "%n点を@目指そう！", "ブロックを@全部消そう！", "材料を@集めよう！", "お菓子を@集めよう！", "おりを@全部壊そう！", "爆弾を@全部消そう！" };
+        g.ingrediendSprites = Enumerable.Range(1, 4).Select(i => B.Sprite("ingredient" + i)).ToArray();
+        g.collectedIngredients = g.ingrediendSprites.Select(s => new CollectedIngredients { name = s.name, sprite = s }).ToList();
+        g.blockSprite = B.Sprite("block");
+        g.wireBlockSprite = B.Sprite("wireBlock");
+        g.bombSprite = B.Sprite("bomb");
+        g.starSprite = B.Sprite("star");
+        B.Set(g, "goItem", B.Asset(() =>
+        {
+            var item = B.Go("Item").AddComponent<Item>();
+            item.Sprite_items = Enumerable.Range(1, 6).Select(i => B.Sprite("item" + i)).ToArray();
+            return item.gameObject;
+        }));
     }
 }

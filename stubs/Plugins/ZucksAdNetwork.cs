@@ -1,16 +1,14 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
+// Stands in for the Zucks Ad Network plug-in: its banner and interstitial show and hide as asked and log it.
 using UnityEngine;
 
-// Zucks Ad Network
-public class ZucksAdNetworkBanner : UnityEngine.MonoBehaviour
+public class ZucksAdNetworkBanner : MonoBehaviour
 {
-    public void Show() { }
-    public void Hide() { }
+    public void Show() { Debug.Log("[Zucks] banner " + name + " shown"); }
+    public void Hide() { Debug.Log("[Zucks] banner " + name + " hidden"); }
 }
 
-public class ZucksAdNetworkInterstitial : UnityEngine.MonoBehaviour
+public class ZucksAdNetworkInterstitial : MonoBehaviour
 {
-    public void HideInterstitial() { }
+    public void ShowInterstitial() { Debug.Log("[Zucks] interstitial shown"); }
+    public void HideInterstitial() { Debug.Log("[Zucks] interstitial hidden"); }
 }

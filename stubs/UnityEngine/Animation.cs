@@ -51,7 +51,7 @@ namespace UnityEngine
             set => fixedLength = value;
         }
 
-        /// <summary>Animates "localPosition.x/y/z" or "localScale.x/y/z" of the object at relativePath ("" = itself).</summary>
+        /// <summary>Animates "localPosition.x/y/z", "localScale.x/y/z" or "m_IsActive" of the object at relativePath ("" = itself).</summary>
         public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve)
         {
             curves.RemoveAll(b => b.path == relativePath && b.property == propertyName);
@@ -71,6 +71,7 @@ namespace UnityEngine
                 var t = b.path == "" ? root : root.Find(b.path);
                 if (t == null) continue;
                 var prop = b.property.StartsWith("m_") ? char.ToLowerInvariant(b.property[2]) + b.property.Substring(3) : b.property;
+                if (prop == "isActive") { t.gameObject.SetActive(b.curve.Evaluate(time) > 0.5f); continue; }
                 int dot = prop.LastIndexOf('.');
                 if (dot < 0) continue;
                 string what = prop.Substring(0, dot), axis = prop.Substring(dot + 1);

@@ -14,6 +14,7 @@ namespace UnityEngine
     public sealed class WWW : CustomYieldInstruction, IDisposable
     {
         volatile bool done;
+        readonly ManualResetEventSlim finished = new ManualResetEventSlim();
         byte[] data;
         string errorText;
         HttpWebRequest request;
@@ -26,8 +27,9 @@ namespace UnityEngine
         }
 
         public string url { get; }
-        public bool isDone => done;
-        public override bool keepWaiting => !done;
+        /// <summary>Waits at most one frame's real time for the request, so simulated time does not outrun it.</summary>
+        public bool isDone => finished.Wait((int)(Engine.FrameTime * 1000));
+        public override bool keepWaiting => !isDone;
         public string error => done ? errorText : null;
         public byte[] bytes => done && data != null ? data : new byte[0];
         public string text
@@ -66,7 +68,7 @@ namespace UnityEngine
                 errorText = (int)r.StatusCode + " " + r.StatusDescription;
             }
             catch (Exception e) { errorText = e.Message; }
-            finally { done = true; }
+            finally { done = true; finished.Set(); }
         }
 
         static byte[] ReadAll(WebResponse response)

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>The dialog of the start: Dialog_Error (no time from the NTP server), whose button retries the sync.</summary>
+public static class StartDialogs
+{
+    public static void Register()
+    {
+        B.Prefab("Dialog/Dialog_Error", () =>
+        {
+            var d = B.Dialog<Dialog_Error>("Dialog_Error");
+            var image = B.Image(d.transform, "Image").transform;
+            B.Text(image, "Text", "通信エラー\n時刻を取得できませんでした。");
+            B.Button(image, "Btn_Retry", d, "Call_RetryNTPTime");
+            return d.gameObject;
+        });
+    }
+}

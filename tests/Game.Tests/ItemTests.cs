@@ -1,0 +1,41 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Buying a booster with coins, run in this process on the player's own init scene (the only test that
+/// boots the game in-process: every other test runs the player in its own process).
+/// </summary>
+public class ItemTests
+{
+    static readonly string Dir = Path.Combine(Path.GetTempPath(), "game-test-items-" + Guid.NewGuid().ToString("N"));
+
+    static ItemTests() => Program.Boot(new[] { "--data", Dir, "--seed", "1", "--no-ntp", "--no-ads-server" });
+
+    /// <summary>Forgets what PlayerPrefs holds in memory, so the next read comes from its file.</summary>
+    static void ReloadPrefs() => typeof(PlayerPrefs).GetField("data", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+
+    [Fact]
+    public void BuyingABoosterSpendsItsPriceAndAddsItsCount_OrNothingWhenCoinsAreShort()
+    {
+        UnityEngine.SceneManagement.SceneManager.LoadScene("MapScene");
+        Engine.Run(1);
+        var prefs = SingletonMB<PrefsManager>.Instance;
+        var items = SingletonMB<ItemManager>.Instance;
+        prefs.Save_GameCoin(100);
+        prefs.Save_GameItem(GameItemType.Bomb, 2);
+        prefs.SAVE();
+
+        Assert.True(items.BuyItemAndLife(GameItemType.Bomb, 3, 40));
+        ReloadPrefs();
+        Assert.Equal(60, prefs.Load_GameCoin());
+        Assert.Equal(5, prefs.Load_GameItem(GameItemType.Bomb));
+
+        Assert.False(items.BuyItemAndLife(GameItemType.Bomb, 3, 61));
+        ReloadPrefs();
+        Assert.Equal(60, prefs.Load_GameCoin());
+        Assert.Equal(5, prefs.Load_GameItem(GameItemType.Bomb));
+    }
+}

@@ -1,0 +1,221 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+/// <summary>Lives that refill with time, the item shop, the paid shop and coins.</summary>
+public class ShopTests
+{
+    const string NoGift = "ItemGet.FirstGame0001=1";
+    const string D = "Canvas/Dialog_Manager/", ItemShop = D + "Dialog_ItemShop(Clone)/Image/", Paid = D + "Dialog_PaidShop(Clone)/Image/";
+    const string All = Paid + "Shop/Scroll_Pealent/ItemList_ALL/", Mini = Paid + "Shop/Scroll_Pealent/ItemList_Mini/";
+
+    /// <summary>Starts the player with the given options on a save holding the given prefs ("key=value") and goes to the map.</summary>
+    static PlayerSession Map(string args, params string[] prefs)
+    {
+        var dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        File.WriteAllLines(Path.Combine(dir, "PlayerPrefs.txt"), prefs.Select(p => p.Split('=')).Select(kv =>
+            (int.TryParse(kv[1], out _) ? "int\t" : "string\t") + kv[0] + "\t" + kv[1]));
+        var s = new PlayerSession("--seed 1 " + args, dir);
+        s.Do("wait 2");
+        s.Do("tap Canvas/Start");
+        s.Do("wait 5");
+        return s;
+    }
+
+    /// <summary>The exit time saved that many minutes ago, as NtpTimeManager saves it.</summary>
+    static string ExitedAgo(int minutes) => "Time.DateOfExit=" + DateTime.Now.AddMinutes(-minutes).ToString(CultureInfo.InvariantCulture);
+
+    static string Prefs(PlayerSession p) { p.Dispose(); return File.ReadAllText(Path.Combine(p.DataDir, "PlayerPrefs.txt")); }
+
+    static string Timer(string show) => Regex.Match(show, @"text Canvas/GUI_LifesTimer(/Full)?: (.*)").Groups[2].Value.Trim();
+
+    [Fact]
+    public void ThreeLivesAndThirtyMinutesOfClock_GiveAFourthLifeAndRestartTheTimer()
+    {
+        using var p = Map("", NoGift, "GameData.Life=3");
+        var show = p.Show();
+        Assert.Contains("text Canvas/GUI_Life: 3", show);
+        Assert.Matches(@"^29:[45]\d$", Timer(show));
+        p.Do("wait 1800");
+        show = p.Show();
+        Assert.Contains("text Canvas/GUI_Life: 4", show);
+        Assert.Matches(@"^29:[45]\d$", Timer(show));
+    }
+
+    [Fact]
+    public void TimeAwayRefillsToFiveAndNoMore_AndTheTimerShowsFull()
+    {
+        using var p = Map("", NoGift, "GameData.Life=4", ExitedAgo(65));
+        var show = p.Show();
+        Assert.Contains("text Canvas/GUI_Life: 5", show);
+        Assert.Contains("text Canvas/GUI_LifesTimer/Full: FULL", show);
+        Assert.DoesNotContain("text Canvas/GUI_LifesTimer:", show);
+    }
+
+    [Fact]
+    public void LifeCountAddsOneLifeForEachWholePeriodAndCarriesTheRest()
+    {
+        using var p = Map("", NoGift, "GameData.Life=1", ExitedAgo(95));
+        var show = p.Show();
+        Assert.Contains("text Canvas/GUI_Life: 4", show);
+        Assert.Matches(@"^2[45]:\d\d$", Timer(show));
+    }
+
+    [Fact]
+    public void GoingToTheBackgroundSchedulesTheLivesFullNotice()
+    {
+        using var p = Map("", NoGift, "GameData.Life=3");
+        var m = Regex.Match(p.Do("pause"), @"FelloPush: scheduled hp_max (\S+ \S+) 体力が全回復したよ！");
+        Assert.True(m.Success);
+        Assert.True(DateTime.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture) > DateTime.Now.AddMinutes(89));
+    }
+
+    [Fact]
+    public void ALifeBoughtInTheLifeShopCostsItsPrice()
+    {
+        using var p = Map("", NoGift, "GameData.Life=2", "Index.000.GameCoin=20");
+        p.Do("tap Canvas/Btn_LifeShop");
+        p.Do("wait 1");
+        int price = int.Parse(Regex.Match(p.Show(), "text " + Regex.Escape(ItemShop) + @"Shop/ItemLife/Button/Price: (\d+)").Groups[1].Value);
+        p.Do("tap " + ItemShop + "Shop/ItemLife/Button");
+        var show = p.Show();
+        Assert.Contains("text Canvas/GUI_Coin: " + (20 - price), show);
+        Assert.True(int.Parse(Regex.Match(show, @"GUI_Life: (\d+)").Groups[1].Value) > 2);
+        Assert.Contains("button " + ItemShop + "GetLife/Close", show);
+    }
+
+    [Fact]
+    public void AStartWithNoLivesOpensTheLifeShopAndNoStage()
+    {
+        using var p = Map("", NoGift, "GameData.Life=0");
+        p.Do("click LevelsMap/Stage2");
+        p.Do("wait 1");
+        p.Do("tap " + D + "Dialog_MenuPlay(Clone)/Image/Btn_Start");
+        p.Do("wait 3");
+        var show = p.Show();
+        Assert.Contains("scene: MapScene", show);
+        Assert.Contains("dialogs: Dialog_ItemShop(Clone)", show);
+        Assert.Contains("button " + ItemShop + "Shop/ItemLife/Button", show);
+        Assert.DoesNotContain("thisStageLevel", Prefs(p));
+    }
+
+    [Fact]
+    public void ABoosterTierBoughtWithEnoughCoinsAddsItsCount_WithTooFewOpensThePaidShop()
+    {
+        using var p = Map("", NoGift, "Index.000.GameCoin=10");
+        p.Do("click LevelsMap/Stage2");
+        p.Do("wait 1");
+        p.Do("tap " + D + "Dialog_MenuPlay(Clone)/Image/Boost/Bomb");
+        p.Do("wait 1");
+        var show = p.Show();
+        Assert.Matches("text " + Regex.Escape(ItemShop) + "Shop/ItemBoost/BoostDescription: .+", show);
+        var count = Regex.Match(show, Regex.Escape(ItemShop) + @"Shop/ItemBoost/Buy2/Count: x(\d+)").Groups[1].Value;
+        int price = int.Parse(Regex.Match(show, Regex.Escape(ItemShop) + @"Shop/ItemBoost/Buy2/Price: (\d+)").Groups[1].Value);
+        p.Do("tap " + ItemShop + "Shop/ItemBoost/Buy2");
+        show = p.Show();
+        Assert.Contains("text " + ItemShop + "getBoost/Image/itemCount: x" + count, show);
+        Assert.Contains("text Canvas/GUI_Coin: " + (10 - price), show);
+        p.Do("tap " + ItemShop + "getBoost/Close");
+        p.Do("wait 1");
+        p.Do("tap " + D + "Dialog_MenuPlay(Clone)/Image/Boost/Colorful_bomb");
+        p.Do("wait 1");
+        p.Do("tap " + ItemShop + "Shop/ItemBoost/Buy4");
+        p.Do("wait 1");
+        show = p.Show();
+        Assert.Contains("dialogs: Dialog_PaidShop(Clone)", show);
+        Assert.Contains("text Canvas/GUI_Coin: " + (10 - price), show);
+        var prefs = Prefs(p);
+        Assert.Contains("GameItem.Bomb\t" + count, prefs);
+        Assert.DoesNotContain("GameItem.Colorful_bomb", prefs);
+    }
+
+    [Fact]
+    public void APaidShopPurchaseIsDeclinedAndGrantsNothing()
+    {
+        using var p = Map("", NoGift);
+        p.Do("tap Canvas/Btn_PaidShop");
+        p.Do("wait 1");
+        Assert.Contains("text " + All + "special01/Button/moneyInfo: ¥120", p.Show());
+        Assert.Contains("special01 declined", p.Do("tap " + All + "special01/Button"));
+        var show = p.Show();
+        Assert.Contains("text Canvas/GUI_Coin: 0", show);
+        Assert.Contains("button " + All + "special01/Button", show);
+        Assert.DoesNotContain("Paid.special01", Prefs(p));
+    }
+
+    [Fact]
+    public void ATestApprovedSpecial01AddsItsCoinsAndThreeItemsAndLeavesBothLists()
+    {
+        using var p = Map("--approve-purchase special01", NoGift);
+        p.Do("tap Canvas/Btn_PaidShop");
+        p.Do("wait 1");
+        p.Do("tap " + All + "special01/Button");
+        var show = p.Show();
+        Assert.Contains("text Canvas/GUI_Coin: 21", show);
+        Assert.Contains("button " + Paid + "GetView/Close", show);
+        p.Do("tap " + Paid + "GetView/Close");
+        p.Do("wait 1");
+        p.Do("tap Canvas/Btn_PaidShop");
+        p.Do("wait 1");
+        show = p.Show();
+        Assert.DoesNotContain(All + "special01", show);
+        Assert.Contains("button " + All + "special02/Button", show);
+        p.Do("tap " + Paid + "Shop/ItemList");
+        show = p.Show();
+        Assert.DoesNotContain(Mini + "special01", show);
+        Assert.Contains("button " + Mini + "special02/Button", show);
+        Assert.Contains("special02 declined", p.Do("tap " + Mini + "special02/Button"));
+        var prefs = Prefs(p);
+        foreach (var item in new[] { "Shovel", "Shuffle", "Colorful_bomb" }) Assert.Contains("GameItem." + item + "\t1", prefs);
+        Assert.Contains("Index.000.GameCoin\t21", prefs);
+    }
+
+    [Fact]
+    public void ATestApprovedRemoveAdsTurnsTheAdsOff()
+    {
+        using var p = Map("--approve-purchase remove_ads", NoGift);
+        p.Do("tap Canvas/Btn_PaidShop");
+        p.Do("wait 1");
+        Assert.Contains("[Ads] ads removed", p.Do("tap " + All + "remove_ads/Button"));
+        Assert.Contains("[Ads] banner 1 off", p.Do("wait 1"));
+        p.Do("tap " + Paid + "GetView/Close");
+        p.Do("wait 1");
+        p.Do("tap Canvas/Btn_PaidShop");
+        p.Do("wait 1");
+        Assert.DoesNotContain(All + "remove_ads", p.Show());
+    }
+
+    [Fact]
+    public void LifeSpendAtZeroOpensTheLifeShopAndSpendsNothing()
+    {
+        using var p = Map("--debug", NoGift, "GameData.Life=1");
+        p.Do("tap DebugManager/Btn_Debug");
+        p.Do("tap DebugManager/DebugView/Call_Debug_LifeSpend");
+        var show = p.Show();
+        Assert.Contains("text Canvas/GUI_Life: 0", show);
+        Assert.Contains("dialogs: none", show);
+        p.Do("tap DebugManager/DebugView/Call_Debug_LifeSpend");
+        p.Do("wait 1");
+        show = p.Show();
+        Assert.Contains("text Canvas/GUI_Life: 0", show);
+        Assert.Contains("dialogs: Dialog_ItemShop(Clone)", show);
+    }
+
+    [Fact]
+    public void TheMiniListShowsTheFirstUnboughtBundleOnly_ThenTheCoinItems()
+    {
+        foreach (var (bought, shown) in new[] { (1, new[] { "special02" }), (3, new[] { "item_02", "item_03", "item_04" }) })
+        {
+            using var p = Map("", new[] { NoGift }.Concat(Enumerable.Range(1, bought).Select(i => "Paid.special0" + i + "=1")).ToArray());
+            p.Do("tap Canvas/Btn_PaidShop");
+            p.Do("wait 1");
+            p.Do("tap " + Paid + "Shop/ItemList");
+            var listed = Regex.Matches(p.Show(), "button " + Regex.Escape(Mini) + @"(\w+)/Button").Cast<Match>().Select(m => m.Groups[1].Value);
+            Assert.Equal(shown, listed);
+        }
+    }
+}
