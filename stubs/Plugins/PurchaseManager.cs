@@ -16,7 +16,7 @@ public class PurchaseManager : MonoBehaviour
         { "item_04", "¥2,400" }, { "item_05", "¥3,600" }, { "item_06", "¥6,000" }, { "remove_ads", "¥360" },
     };
 
-    void Awake() { Instance = this; }
+    void Awake() { Instance = this; DontDestroyOnLoad(gameObject); }
 
     public string localizedPriceString(string productId) => Prices[productId];
 

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using Xunit;
@@ -57,6 +58,96 @@ public class AdsTests
         File.WriteAllText(Path.Combine(dir, "AdsVer.txt"), "2");
         Assert.Contains("[Ads] banner 1 settings: switch 30s, nend 10, zucks 30, adfuri 20", Start("--ads-dir " + dir, data));
         Assert.Contains("\"rateNend\": 10", File.ReadAllText(Path.Combine(data, "cache", "AdsSetting.json")));
+    }
+
+    /// <summary>The last state the ad service logged for the icon and both banners.</summary>
+    static string Banners(string log)
+    {
+        var lines = log.Replace("\r", "").Split('\n');
+        return string.Join(", ", new[] { "[Ads] icon ", "[Ads] banner 1 ", "[Ads] banner 2 " }
+            .Select(k => lines.Last(l => l.StartsWith(k) && !l.Contains("settings")).Substring(6)));
+    }
+
+    const string Dialogs = "tap Canvas/Dialog_Manager/";
+
+    /// <summary>From the title to the map, past the first visit's present.</summary>
+    static string ToMap(PlayerSession p)
+    {
+        var log = p.Do("wait 3") + p.Do("tap Canvas/Start") + p.Do("wait 4");
+        return log + p.Do(Dialogs + "Dialog_ItemGet_FirstGame(Clone)/Image/Btn_Close") + p.Do("wait 1");
+    }
+
+    [Fact]
+    public void BannersFollowTheScenes()
+    {
+        using (var p = new PlayerSession("--seed 4"))
+        {
+            Assert.Equal("icon off, banner 1 on, banner 2 off", Banners(p.Do("wait 3")));
+            Assert.Equal("icon on, banner 1 on, banner 2 off", Banners(ToMap(p)));
+            p.Do("click LevelsMap/Stage1");
+            p.Do(Dialogs + "Dialog_Help(Clone)/Image/Btn_Close");
+            p.Do("wait 1");
+            p.Do("click LevelsMap/Stage1");
+            p.Do(Dialogs + "Dialog_MenuPlay(Clone)/Image/Btn_Start");
+            var story = p.Do("wait 5");
+            Assert.Contains("loaded scene AdvScene", story);
+            Assert.Equal("icon off, banner 1 on, banner 2 off", Banners(story));
+            p.Do("tap Canvas/MessageBox/Skip");
+            var game = p.Do("wait 5");
+            Assert.Contains("loaded scene GameScene", game);
+            Assert.Equal("icon off, banner 1 off, banner 2 off", Banners(game));
+            p.Do("call SceneLoadManager.SceneLoad SaveScene false false");
+            Assert.Equal("icon off, banner 1 off, banner 2 on", Banners(p.Do("wait 2")));
+        }
+    }
+
+    /// <summary>The first menu of a run skips the video check (Fast_GamePlay); the next three count as plays.</summary>
+    [Fact]
+    public void AfterThreePlaysTheMapOffersTheVideoWhoseRewardIsOneCoin()
+    {
+        using (var p = new PlayerSession("--seed 4"))
+        {
+            ToMap(p);
+            for (int i = 0; i < 4; i++)
+            {
+                p.Do("click LevelsMap/Stage2");
+                Assert.Contains("dialogs: Dialog_MenuPlay(Clone)", p.Show());
+                p.Do(Dialogs + "Dialog_MenuPlay(Clone)/Image/Btn_Close");
+                p.Do("wait 1");
+            }
+            p.Do("click LevelsMap/Stage2");
+            var screen = p.Show();
+            Assert.Contains("dialogs: Dialog_AdsMovie(Clone)", screen);
+            Assert.Contains("GUI_Coin: 10", screen);
+            Assert.Contains("[Adfurikun] video playing", p.Do(Dialogs + "Dialog_AdsMovie(Clone)/Image/Btn_Play"));
+            Assert.Contains("[Adfurikun] video finished", p.Do("wait 4"));
+            screen = p.Show();
+            Assert.Contains("dialogs: Dialog_ItemGet(Clone)", screen);
+            Assert.Contains("GUI_Coin: 11", screen);
+        }
+    }
+
+    [Fact]
+    public void RemovedAdsStayOffAfterARestart()
+    {
+        string data;
+        using (var p = new PlayerSession("--approve-purchase remove_ads"))
+        {
+            data = p.DataDir;
+            ToMap(p);
+            p.Do("tap Canvas/Btn_PaidShop");
+            p.Do("wait 1");
+            Assert.Contains("[Ads] ads removed", p.Do(Dialogs + "Dialog_PaidShop(Clone)/Image/Shop/Scroll_Pealent/ItemList_ALL/remove_ads/Button"));
+            Assert.Equal("icon off, banner 1 off, banner 2 off", Banners(p.Do("wait 1")));
+        }
+        using (var p = new PlayerSession("", data))
+        {
+            var log = p.Do("wait 3");
+            Assert.Contains("[Ads] started, ads removed", log);
+            Assert.Equal("icon off, banner 1 off, banner 2 off", Banners(log));
+            p.Do("tap Canvas/Start");
+            Assert.Equal("icon off, banner 1 off, banner 2 off", Banners(p.Do("wait 4")));
+        }
     }
 
     [Fact]

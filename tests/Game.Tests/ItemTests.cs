@@ -1,24 +1,15 @@
-using System;
-using System.IO;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>
-/// Buying a booster with coins, run in this process on the player's own init scene (the only test that
-/// boots the game in-process: every other test runs the player in its own process).
-/// </summary>
+/// <summary>Buying a booster with coins, through ItemManager as the shops call it, on a booted game.</summary>
 public class ItemTests
 {
-    static readonly string Dir = Path.Combine(Path.GetTempPath(), "game-test-items-" + Guid.NewGuid().ToString("N"));
-
-    static ItemTests() => Program.Boot(new[] { "--data", Dir, "--seed", "1", "--no-ntp", "--no-ads-server" });
-
     /// <summary>Forgets what PlayerPrefs holds in memory, so the next read comes from its file.</summary>
     static void ReloadPrefs() => typeof(PlayerPrefs).GetField("data", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 
     [Fact]
-    public void BuyingABoosterSpendsItsPriceAndAddsItsCount_OrNothingWhenCoinsAreShort()
+    public void BuyingABoosterSpendsItsPriceAndAddsItsCount_OrNothingWhenCoinsAreShort() => InProcess.Run(() =>
     {
         UnityEngine.SceneManagement.SceneManager.LoadScene("MapScene");
         Engine.Run(1);
@@ -37,5 +28,6 @@ public class ItemTests
         ReloadPrefs();
         Assert.Equal(60, prefs.Load_GameCoin());
         Assert.Equal(5, prefs.Load_GameItem(GameItemType.Bomb));
-    }
+        Assert.Equal("Dialog_PaidShop", SingletonMB<Dialog_Manager>.Instance.DialogName.Replace("(Clone)", ""));
+    });
 }

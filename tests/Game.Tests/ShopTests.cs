@@ -94,13 +94,12 @@ public class ShopTests
         using var p = Map("", NoGift, "GameData.Life=0");
         p.Do("click LevelsMap/Stage2");
         p.Do("wait 1");
-        p.Do("tap " + D + "Dialog_MenuPlay(Clone)/Image/Btn_Start");
-        p.Do("wait 3");
+        var output = p.Do("tap " + D + "Dialog_MenuPlay(Clone)/Image/Btn_Start") + p.Do("wait 3");
+        Assert.DoesNotContain("loaded scene", output);
         var show = p.Show();
         Assert.Contains("scene: MapScene", show);
         Assert.Contains("dialogs: Dialog_ItemShop(Clone)", show);
         Assert.Contains("button " + ItemShop + "Shop/ItemLife/Button", show);
-        Assert.DoesNotContain("thisStageLevel", Prefs(p));
     }
 
     [Fact]
@@ -112,7 +111,9 @@ public class ShopTests
         p.Do("tap " + D + "Dialog_MenuPlay(Clone)/Image/Boost/Bomb");
         p.Do("wait 1");
         var show = p.Show();
-        Assert.Matches("text " + Regex.Escape(ItemShop) + "Shop/ItemBoost/BoostDescription: .+", show);
+        var description = File.ReadLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources/CSV/ItemDescription.csv"))
+            .First(l => l.StartsWith("Description_Bomb,")).Split(',')[1].Replace("@", "\\n");
+        Assert.Contains("text " + ItemShop + "Shop/ItemBoost/BoostDescription: " + description, show);
         var count = Regex.Match(show, Regex.Escape(ItemShop) + @"Shop/ItemBoost/Buy2/Count: x(\d+)").Groups[1].Value;
         int price = int.Parse(Regex.Match(show, Regex.Escape(ItemShop) + @"Shop/ItemBoost/Buy2/Price: (\d+)").Groups[1].Value);
         p.Do("tap " + ItemShop + "Shop/ItemBoost/Buy2");
