@@ -49,7 +49,7 @@ public static class AdsPrefabs
     {
         var g = B.Go("AdsManager", null, typeof(AdsWWW), typeof(AdsViewSeting), typeof(VideoReward), typeof(AdfurikunMovieRewardUtility));
         var m = g.AddComponent<AdsManager>();
-        m.C_AdsWWWInfo = new AdsManager.ClassAdsWWWInfo { URL = "http://127.0.0.1:" + port + "/", Ver = "AdsVer.txt", Setting = "AdsSetting.json", fTimeOut = 5f };
+        m.C_AdsWWWInfo = new AdsManager.ClassAdsWWWInfo { URL = "http://127.0.0.1:" + port + "/", Ver = "AdsVer.txt", Setting = "AdsSetting.json", fTimeOut = 3f };
         m.iBannerNumInspector = 2;
         m.CArr_AdsBanner = new[] { Banner(g, 1), Banner(g, 2) };
         var inters = B.Go("Inters", g.transform, typeof(ZucksAdStartShowInterstitial)).AddComponent<AdsManager.AdsIntersController>();

@@ -1,14 +1,11 @@
 using System;
-using System.Collections;
-using System.Globalization;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 
 /// <summary>
 /// Dialog_Setting; the objects added to scenes after they load: the debug tools on the map (--debug, which sets
 /// GlobalData.Debug_ModeFlg), touch effects on the map and in play, the first stage's tutorial, the cleared stage's
-/// picture in SaveScene; the commands `call` and `hand`.
+/// picture in SaveScene; the command `hand`.
 /// </summary>
 public static class SettingPrefabs
 {
@@ -17,7 +14,6 @@ public static class SettingPrefabs
         GlobalData.Debug_ModeFlg = Program.Flag("debug");
         B.Prefab("Dialog/Dialog_Setting", Setting);
         UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => Loaded(scene.name);
-        Program.Commands["call"] = Call;
         // The board square under the tutorial's hand.
         Program.Commands["hand"] = a =>
         {
@@ -156,35 +152,5 @@ public static class SettingPrefabs
             B.Set(t.gameObject.AddComponent<Animation_PlaySound>(), "Default_SEname", "SE_save_ok");
             B.Animation(t.gameObject, true, B.Clip("Am_ClearPanel", 1f, (0.5f, "PlaySE")));
         });
-    }
-
-    /// <summary>
-    /// call Type.member[.member…] [args]: a static member, or one of the active object of that type, as a test
-    /// or a developer calls it (for members that nothing in the game calls); prints what it gives.
-    /// </summary>
-    static void Call(string[] a)
-    {
-        const BindingFlags all = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance | BindingFlags.FlattenHierarchy;
-        var names = a[0].Split('.');
-        var type = AppDomain.CurrentDomain.GetAssemblies().Select(x => x.GetType(names[0]) ?? x.GetType("UnityEngine." + names[0]))
-            .FirstOrDefault(t => t != null) ?? throw new ArgumentException("no type " + names[0]);
-        object value = typeof(Component).IsAssignableFrom(type) ? UnityEngine.Object.FindObjectOfType(type) : null;
-        bool isVoid = false;
-        foreach (var name in names.Skip(1))
-        {
-            var t = value?.GetType() ?? type;
-            var m = t.GetMethods(all).FirstOrDefault(x => x.Name == name && x.GetParameters().Length >= a.Length - 1
-                && x.GetParameters().Skip(a.Length - 1).All(p => p.IsOptional));
-            if (m != null)
-            {
-                value = m.Invoke(m.IsStatic ? null : value, m.GetParameters().Select((p, i) => i + 1 < a.Length
-                    ? (p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, a[i + 1]) : Convert.ChangeType(a[i + 1], p.ParameterType, CultureInfo.InvariantCulture))
-                    : p.DefaultValue).ToArray());
-                isVoid = m.ReturnType == typeof(void);
-            }
-            else value = t.GetField(name, all) is FieldInfo f ? f.GetValue(value) : t.GetProperty(name, all).GetValue(value);
-        }
-        Program.Step();
-        if (!isVoid) Console.WriteLine(value is IEnumerable e && !(value is string) ? string.Join(" ", e.Cast<object>()) : value?.ToString() ?? "null");
     }
 }

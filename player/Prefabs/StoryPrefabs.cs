@@ -10,7 +10,7 @@ using UnityEngine;
 public static class StoryPrefabs
 {
     /// <summary>The Name_Parameter values of the character sheet.</summary>
-    public static readonly string[] Charas = { "Chara_A", "Chara_B", "Chara_C" };
+    public static readonly string[] Charas = { "Chara_Milk", "Chara_Chocolat", "Chara_King" };
 
     public static void Register()
     {
@@ -38,11 +38,11 @@ public static class StoryPrefabs
         };
     }
 
-    /// <summary>A portrait: one blank sprite for each key face (0-2) + stand type (0-1) + "0".</summary>
+    /// <summary>A portrait: one blank sprite for each key face (0-4) + stand type (0-1) + "0".</summary>
     static GameObject Chara(string name)
     {
         var g = B.Go(name, null, typeof(SpriteRenderer));
-        B.Add<tk2dSprite_Manager>(g, m => m.Sprites = (from f in "012" from s in "01" select B.Sprite(f + "" + s + "0")).ToArray());
+        B.Add<tk2dSprite_Manager>(g, m => m.Sprites = (from f in "01234" from s in "01" select B.Sprite(f + "" + s + "0")).ToArray());
         return g;
     }
 

@@ -30,11 +30,12 @@ public static class GameScene
         var cameraObject = B.Go("Main Camera", null, typeof(Camera), typeof(SetupGameCamera));
         cameraObject.tag = "MainCamera";
         cameraObject.transform.position = new Vector3(0, 0, -10);
+        // Blank clips of no length: a one-shot leaves the AudioSource without a clip, which `show` cannot name.
         B.Add<SoundBase>(B.Go("SoundBase", cameraObject.transform), s =>
         {
-            foreach (var f in typeof(SoundBase).GetFields().Where(f => f.FieldType == typeof(AudioClip))) f.SetValue(s, new AudioClip(f.Name, 0.3f));
-            s.SE_Move = Enumerable.Range(1, 6).Select(i => new AudioClip("SE_Move" + i, 0.2f)).ToArray();
-            s.SE_Destroy = Enumerable.Range(1, 3).Select(i => new AudioClip("SE_Destroy" + i, 0.2f)).ToArray();
+            foreach (var f in typeof(SoundBase).GetFields().Where(f => f.FieldType == typeof(AudioClip))) f.SetValue(s, new AudioClip(f.Name, 0));
+            s.SE_Move = Enumerable.Range(1, 6).Select(i => new AudioClip("SE_Move" + i, 0)).ToArray();
+            s.SE_Destroy = Enumerable.Range(1, 3).Select(i => new AudioClip("SE_Destroy" + i, 0)).ToArray();
         });
 
         var field = B.Go("GameField", null, typeof(HighlightManager));

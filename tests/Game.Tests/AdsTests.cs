@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using UnityEngine;
 using Xunit;
 
 /// <summary>Ads: the settings from the ad server and their cache, banners by scene, the reward video, remove-ads, the web view.</summary>
@@ -96,10 +97,20 @@ public class AdsTests
             var game = p.Do("wait 5");
             Assert.Contains("loaded scene GameScene", game);
             Assert.Equal("icon off, banner 1 off, banner 2 off", Banners(game));
-            p.Do("call SceneLoadManager.SceneLoad SaveScene false false");
-            Assert.Equal("icon off, banner 1 off, banner 2 on", Banners(p.Do("wait 2")));
         }
     }
+
+    /// <summary>The save scene, reached after a cleared stage, shows the second banner only.</summary>
+    [Fact]
+    public void TheSaveSceneShowsTheSecondBannerOnly() => InProcess.Run(() =>
+    {
+        Engine.Run(2);
+        SingletonMB<SceneLoadManager>.Instance.SceneLoad("SaveScene", false, false);
+        Engine.Run(2);
+        Assert.Equal("SaveScene", Engine.ActiveSceneName);
+        Assert.False(AdsManager.instance.CArr_AdsBanner[0].gcAdsBanner.bView);
+        Assert.True(AdsManager.instance.CArr_AdsBanner[1].gcAdsBanner.bView);
+    });
 
     /// <summary>The first menu of a run skips the video check (Fast_GamePlay); the next three count as plays.</summary>
     [Fact]
@@ -182,7 +193,7 @@ public class AdsTests
         {
             using (var p = new PlayerSession("--no-ads-server --ads-port " + ((IPEndPoint)silent.LocalEndpoint).Port))
             {
-                Assert.DoesNotContain("FormatException", p.Do("wait 4.5"));
+                Assert.DoesNotContain("FormatException", p.Do("wait 2.5"));
                 var log = p.Do("wait 1");
                 Assert.Contains("FormatException", log);
                 Assert.DoesNotContain("[Ads] started", log);

@@ -19,6 +19,7 @@ public class BoardTests
         });
 
     static int ScoreStage(string limit) => Stage(v => v("MODE") == "0" && v("LIMIT").StartsWith(limit + "/"));
+    static int TimeStage() => Stage(v => v("LIMIT").StartsWith("1/"));
 
     /// <summary>From the title through the map and the stage's menu into play, on a save holding the given int prefs.</summary>
     static PlayerSession Play(int stage, params string[] prefs)
@@ -75,8 +76,8 @@ public class BoardTests
             return new[] { (c, r - 1), (c, r + 1), (c - 1, r), (c + 1, r), (c - 1, r + d), (c + 1, r + d) };
         }
 
-        /// <summary>A path of touching pieces of one colour, the longest up to max squares, at least min; null if none.</summary>
-        public List<(int c, int r)> Chain(int min, int max)
+        /// <summary>A path of touching pieces of one colour on squares that fit, the longest up to max squares, at least min; null if none.</summary>
+        public List<(int c, int r)> Chain(int min, int max, Func<int, int, bool> fits = null)
         {
             List<(int c, int r)> best = null;
             void Walk(List<(int c, int r)> path)
@@ -85,11 +86,11 @@ public class BoardTests
                 if (path.Count == max) return;
                 var (c, r) = path.Last();
                 foreach (var n in Around(c, r))
-                    if (Colour(n.c, n.r) == Colour(c, r) && !path.Contains(n)) { path.Add(n); Walk(path); path.RemoveAt(path.Count - 1); }
+                    if (Colour(n.c, n.r) == Colour(c, r) && !path.Contains(n) && (fits == null || fits(n.c, n.r))) { path.Add(n); Walk(path); path.RemoveAt(path.Count - 1); }
             }
             for (int c = 0; c < Cols; c++)
                 for (int r = 0; r < Rows; r++)
-                    if (Colour(c, r) >= 0) Walk(new List<(int c, int r)> { (c, r) });
+                    if (Colour(c, r) >= 0 && (fits == null || fits(c, r))) Walk(new List<(int c, int r)> { (c, r) });
             return best;
         }
 
@@ -132,8 +133,7 @@ public class BoardTests
     [Fact]
     public void ATimeStageLosesASecondASecondOnlyWhilePlaying()
     {
-        int stage = Stage(v => v("LIMIT").StartsWith("1/"));
-        using var p = Play(stage);
+        using var p = Play(TimeStage());
         var start = Board.Read(p);
         p.Do("wait 5");
         var later = Board.Read(p);
@@ -148,7 +148,7 @@ public class BoardTests
     [Fact]
     public void PauseStopsTheClockAndEscapeOpensIt()
     {
-        using var p = Play(Stage(v => v("LIMIT").StartsWith("1/")));
+        using var p = Play(TimeStage());
         p.Do("tap Canvas/Pause");
         var paused = Board.Read(p);
         Assert.Equal("Pause", paused.State);
@@ -186,22 +186,65 @@ public class BoardTests
         Assert.Contains("text " + done + "Stage/StageLevel: " + stage, lines);
         Assert.Contains("text " + done + "BestScore: " + b.Score, lines);
         Assert.Contains("text " + done + "Score: " + b.Score, lines);
-        var prefs = Prefs(p);
-        Assert.Contains(string.Format("int\tLevel.{0:000}.StarsCount\t{1}", stage, b.Stars), prefs);
-        Assert.Contains(string.Format("int\tLevel.{0:000}.Complete\t1", stage), prefs);
-        Assert.Contains(string.Format("int\tLevel.{0:000}.HiScore\t{1}", stage, b.Score), prefs);
         p.Do("tap " + done + "Btn_Next");
         p.Do("wait 5");
         Assert.Contains("scene: SaveScene", p.Show());
         p.Do("tap Canvas/Button");
         p.Do("wait 5");
         Assert.Contains("scene: MapScene", p.Show());
+        var prefs = Prefs(p);
+        Assert.Contains(string.Format("int\tLevel.{0:000}.StarsCount\t{1}", stage, b.Stars), prefs);
+        Assert.Contains(string.Format("int\tLevel.{0:000}.Complete\t1", stage), prefs);
+        Assert.Contains(string.Format("int\tLevel.{0:000}.HiScore\t{1}", stage, b.Score), prefs);
     }
 
     [Fact]
     public void RunningOutOfMovesOpensRetryWhereFiveMovesForCoinsResumeAndDecliningOpensFailed()
     {
-        throw new NotImplementedException();
+        // A BLOCKS stage played with chains that never touch a block square never reaches its goal.
+        int stage = Stage(v => v("MODE") == "3" && v("LIMIT").StartsWith("0/"));
+        var grid = File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources/Levels/" + stage + ".txt"))
+            .Where(l => char.IsDigit(l[0])).Select(l => l.Split(' ')).ToArray();
+        using var p = Play(stage, "Index.000.GameCoin=20");
+        var retry = D + "Dialog_Retry(Clone)/Image/";
+        void PlayOut()
+        {
+            for (var b = Board.Read(p); b.State == "Playing"; b = Board.Read(p))
+            {
+                p.Do(Drag(b.Chain(3, 3, (c, r) => grid[r][c][0] == '1') ?? b.Chain(3, 3)));
+                p.Do("wait 2");
+            }
+            Assert.Equal((0, "GameOver"), (Board.Read(p).Left, Board.Read(p).State));
+            p.Do("wait 1");
+            Assert.Contains("button " + retry + "ExItemShop/Button", p.Show());
+        }
+        PlayOut();
+        p.Do("tap " + retry + "ExItemShop/Button");
+        Assert.Contains("int\tIndex.000.GameCoin\t11", Prefs(p));
+        p.Do("tap " + retry + "GetItem/Btn_Restart");
+        p.Do("wait 1");
+        Assert.Equal((5, "Playing"), (Board.Read(p).Left, Board.Read(p).State));
+        PlayOut();
+        p.Do("tap " + retry + "ExItemShop/Btn_No");
+        p.Do("wait 2");
+        var score = Board.Read(p).Score;
+        var lines = p.Show().Split('\n').Select(l => l.TrimEnd('\r')).ToList();
+        Assert.Contains("dialogs: Dialog_Failed(Clone)", lines);
+        Assert.Contains("text " + D + "Dialog_Failed(Clone)/Image/Score: " + score, lines);
+        Assert.Contains("text " + D + "Dialog_Failed(Clone)/Image/BestScore: 0", lines);
+    }
+
+    [Fact]
+    public void AfterAPauseWithoutAMoveAHintShowsTouchingPiecesOfOneColour()
+    {
+        using var p = Play(ScoreStage("0"));
+        Assert.DoesNotContain("?", Board.Read(p).Pieces);
+        p.Do("wait 6");
+        var b = Board.Read(p);
+        var hint = Enumerable.Range(0, b.Cols).SelectMany(c => Enumerable.Range(0, b.Rows).Select(r => (c, r))).Where(s => b.Cells[s.c, s.r].EndsWith("?")).ToList();
+        Assert.True(hint.Count >= 3);
+        Assert.Single(hint.Select(s => b.Colour(s.c, s.r)).Distinct());
+        Assert.All(hint, s => Assert.Contains(Board.Around(s.c, s.r), hint.Contains));
     }
 
     [Fact]

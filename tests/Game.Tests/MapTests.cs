@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -152,6 +153,63 @@ public class MapTests
             Assert.Contains("scene: AdvScene", p.Show());
             Assert.Contains("int\tStory.st1_Start\t1", Prefs(p));
         }
+    }
+
+    /// <summary>Drags the longest chain of one colour that `board` shows (hex neighbours as the board command describes).</summary>
+    static void DragLongestChain(PlayerSession p)
+    {
+        var grid = new Dictionary<(int c, int r), int>();
+        foreach (var line in Lines(p.Do("board")).Skip(2))
+        {
+            var cells = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            for (int c = 1; c < cells.Length; c++)
+            {
+                var m = Regex.Match(cells[c], @"^\d+");
+                if (m.Success) grid[(c - 1, int.Parse(cells[0]))] = int.Parse(m.Value);
+            }
+        }
+        var best = new List<(int c, int r)>();
+        void Grow(List<(int c, int r)> path)
+        {
+            if (path.Count > best.Count) best = path.ToList();
+            var (c, r) = path[path.Count - 1];
+            int side = c % 2 == 1 ? 1 : -1;
+            foreach (var n in new[] { (c, r - 1), (c, r + 1), (c - 1, r), (c + 1, r), (c - 1, r + side), (c + 1, r + side) })
+                if (path.Count < 8 && grid.TryGetValue(n, out var colour) && colour == grid[path[0]] && !path.Contains(n))
+                {
+                    path.Add(n);
+                    Grow(path);
+                    path.RemoveAt(path.Count - 1);
+                }
+        }
+        foreach (var start in grid.Keys.ToList()) Grow(new List<(int c, int r)> { start });
+        if (best.Count >= 3) p.Do("drag " + string.Join(" ", best.Select(x => x.c + "," + x.r)));
+    }
+
+    [Fact]
+    public void AfterAClearedStageTheMarkerWalksToTheNextStageAndItsMenuOpens()
+    {
+        using var p = Map(NoGift);
+        p.Do("click LevelsMap/Stage2");
+        p.Do("wait 1");
+        p.Do("tap " + Menu + "Image/Btn_Start");
+        p.Do("wait 8");
+        for (int i = 0; i < 20 && !p.Show().Contains("dialogs: Dialog_Complete(Clone)"); i++)
+        {
+            DragLongestChain(p);
+            p.Do("wait 1");
+        }
+        p.Do("tap " + D + "Dialog_Complete(Clone)/Image/Btn_Next");
+        p.Do("wait 6");
+        p.Do("tap Canvas/Button");
+        p.Do("wait 2");
+        var lines = Lines(p.Show());
+        Assert.Contains("scene: MapScene", lines);
+        Assert.Contains(lines, l => l.StartsWith("clickable LevelsMap/Stage2 Star1") && l.EndsWith(" Clear Marker"));
+        p.Do("wait 3");
+        lines = Lines(p.Show());
+        Assert.Contains("clickable LevelsMap/Stage3 Marker", lines);
+        Assert.Contains("text " + Menu + "Image/Stage/StageLevel: 3", lines);
     }
 
     [Fact]

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>Settings, sharing and review, the leaderboard, the debug tools, quitting, the tutorials and the other screen scripts.</summary>
@@ -27,6 +29,27 @@ public class SettingsTests
     static string[] Lines(string output) => output.Split('\n').Select(l => l.TrimEnd('\r')).ToArray();
 
     static string Prefs(PlayerSession p) => File.ReadAllText(Path.Combine(p.DataDir, "PlayerPrefs.txt"));
+
+    /// <summary>In the game's domain (InProcess): what the action prints.</summary>
+    static string Out(Action a)
+    {
+        var o = Console.Out;
+        var w = new StringWriter();
+        Console.SetOut(w);
+        try { a(); } finally { Console.SetOut(o); }
+        return w.ToString();
+    }
+
+    /// <summary>In the game's domain: a player command as typed, and what it prints.</summary>
+    static string Do(string line) => Out(() => Program.Commands[line.Split(' ')[0]](line.Split(' ').Skip(1).ToArray()));
+
+    /// <summary>In the game's domain: straight to the map, its first gift taken (the title's time check needs the SNTP stand-in).</summary>
+    static void InMap()
+    {
+        PlayerPrefs.SetInt("ItemGet.FirstGame0001", 1);
+        UnityEngine.SceneManagement.SceneManager.LoadScene("MapScene");
+        Do("wait 2");
+    }
 
     [Fact]
     public void SoundOffStaysOffAfterARestartAndMutesTheNextSound()
@@ -120,24 +143,33 @@ public class SettingsTests
     }
 
     [Fact]
-    public void AScreenshotShareHandsOverTheCapturedPicture_AndASecondShareWhileOneRunsIsIgnored()
+    public void AScreenshotShareHandsOverTheCapturedPicture_AndASecondShareWhileOneRunsIsIgnored() => InProcess.Run(() =>
     {
-        using var p = new PlayerSession("--seed 1");
-        p.Do("wait 2");
-        var output = p.Do("call SocialManager.call_SNS_SS_Default") + p.Do("call SocialManager.call_SNS_Default") + p.Do("wait 1");
+        Engine.Run(2);
+        var output = Out(() => { SocialManager.Instance.call_SNS_SS_Default(); SocialManager.Instance.call_SNS_Default(); Engine.Run(1); });
         Assert.Single(Regex.Matches(output, @"\[SocialConnector\]").Cast<Match>());
-        Assert.Contains("picture=" + Path.Combine(p.DataDir, "PicSNSimg.png") + " (68 bytes)", output);
-        Assert.Contains("[SocialConnector] Share text=パズルで遊んでいます！\t", p.Do("call SocialManager.call_SNS_Default") + p.Do("wait 1"));
-    }
+        Assert.Contains("picture=" + Application.persistentDataPath + "/PicSNSimg.png (68 bytes)", output);
+        Assert.Contains("[SocialConnector] Share text=パズルで遊んでいます！\t", Out(() => { SocialManager.Instance.call_SNS_Default(); Engine.Run(1); }));
+    });
 
     [Fact]
-    public void TheLeaderboardReportFailsWhileNotSignedIn()
+    public void TheLeaderboardReportFailsWhileNotSignedIn() => InProcess.Run(() =>
     {
-        using var p = new PlayerSession("--seed 1");
-        Assert.Contains("PUSH Score NG", p.Do("call SocialGameCenter.ReportScore 1200"));
-        var load = Lines(p.Do("call SocialGameCenter.LoadScores"));
-        Assert.Contains("Dont Score Load", load);
-        Assert.Contains("0", load);
+        long score = -1;
+        var output = Out(() => { SocialGameCenter.ReportScore(1200); score = SocialGameCenter.LoadScores(); Engine.Frame(); });
+        Assert.Contains("PUSH Score NG", output);
+        Assert.Contains("Dont Score Load", output);
+        Assert.Equal(0, score);
+    });
+
+    /// <summary>Swipes the map's camera up to its last stages.</summary>
+    static void Top(PlayerSession p)
+    {
+        for (int i = 0; i < 3; i++)
+        {
+            p.Do("swipe 360,1200 360,600 360,0 360,0");
+            p.Do("wait 1");
+        }
     }
 
     [Fact]
@@ -148,14 +180,13 @@ public class SettingsTests
         p.Do("tap DebugManager/Btn_Debug");
         p.Do("tap DebugManager/DebugView/Debug_StageALLOpen");
         p.Do("wait 3");
-        Assert.Contains("clickable LevelsMap/Stage2 Star1 Star2 Star3 Clear", Lines(p.Show()));
-        Assert.Equal("3", Lines(p.Do("call PrefsManager.Load_LevelStarsCount 100"))[0]);
+        Top(p);
+        Assert.Contains("clickable LevelsMap/Stage100 Star1 Star2 Star3 Clear", Lines(p.Show()));
         p.Do("tap DebugManager/Btn_Debug");
         p.Do("tap DebugManager/DebugView/Debug_StageALLReset");
         p.Do("wait 3");
-        Assert.Contains("clickable LevelsMap/Stage2", Lines(p.Show()));
-        Assert.Equal("0", Lines(p.Do("call PrefsManager.Load_LevelStarsCount 100"))[0]);
-        Assert.Equal("0", Lines(p.Do("call PrefsManager.Load_StageComplete 100"))[0]);
+        Top(p);
+        Assert.Contains("clickable LevelsMap/Stage100", Lines(p.Show()));
     }
 
     [Fact]
@@ -173,26 +204,26 @@ public class SettingsTests
     }
 
     [Fact]
-    public void DebugWindowClosesOpensChangesSizeAndShowsItsText()
+    public void DebugWindowClosesOpensChangesSizeAndShowsItsText() => InProcess.Run(() =>
     {
-        using var p = Map("--debug", null, NoGift);
-        p.Do("call MyDebugView.View_AddText one");
-        p.Do("call MyDebugView.View_AddText two");
-        Assert.Contains("text MyDebugView/View/Panel/Text: one\\ntwo\\n", Lines(p.Show()));
-        p.Do("call MyDebugView.View_NewText three");
-        Assert.Contains("text MyDebugView/View/Panel/Text: three\\n", Lines(p.Show()));
-        p.Do("tap MyDebugView/Btn_Close");
-        var show = Lines(p.Show());
+        InMap();
+        MyDebugView.Instance.View_AddText("one");
+        MyDebugView.Instance.View_AddText("two");
+        Assert.Contains("text MyDebugView/View/Panel/Text: one\\ntwo\\n", Do("show"));
+        MyDebugView.Instance.View_NewText("three");
+        Assert.Contains("text MyDebugView/View/Panel/Text: three\\n\n", Do("show"));
+        Do("tap MyDebugView/Btn_Close");
+        var show = Do("show");
         Assert.Contains("text MyDebugView/Btn_Close/Text: ▼OPEN", show);
-        Assert.DoesNotContain(show, l => l.Contains("MyDebugView/View"));
-        p.Do("tap MyDebugView/Btn_Close");
-        Assert.Contains("text MyDebugView/Btn_Close/Text: ▼CLOSE", Lines(p.Show()));
-        p.Do("tap MyDebugView/Btn_WindowSize");
-        Assert.Contains("text MyDebugView/Btn_WindowSize/Text: ▼Window：Max", Lines(p.Show()));
-        Assert.Equal("(640.0, 900.0)", Lines(p.Do("call MyDebugView.goPanel.transform.sizeDelta"))[0]);
-        p.Do("tap MyDebugView/Btn_WindowSize");
-        Assert.Equal("(640.0, 300.0)", Lines(p.Do("call MyDebugView.goPanel.transform.sizeDelta"))[0]);
-    }
+        Assert.DoesNotContain("MyDebugView/View", show);
+        Do("tap MyDebugView/Btn_Close");
+        Assert.Contains("text MyDebugView/Btn_Close/Text: ▼CLOSE", Do("show"));
+        Do("tap MyDebugView/Btn_WindowSize");
+        Assert.Contains("text MyDebugView/Btn_WindowSize/Text: ▼Window：Max", Do("show"));
+        Assert.Equal(900f, Program.Find("MyDebugView/View/Panel").GetComponent<RectTransform>().sizeDelta.y);
+        Do("tap MyDebugView/Btn_WindowSize");
+        Assert.Equal(300f, Program.Find("MyDebugView/View/Panel").GetComponent<RectTransform>().sizeDelta.y);
+    }, "--debug");
 
     [Fact]
     public void QuittingFromTheQuitDialogEndsThePlayerAndSavesTheExitTime()
@@ -207,14 +238,14 @@ public class SettingsTests
     }
 
     [Fact]
-    public void TouchEffectsAppearWhereATouchBeginsAtMostFiveAndGoAway()
+    public void TouchEffectsAppearWhereATouchBeginsAtMostFiveAndGoAway() => InProcess.Run(() =>
     {
-        using var p = Map("", null, NoGift);
-        for (int i = 0; i < 7; i++) p.Do("swipe 360,640 360,600");
-        Assert.Equal("5", Lines(p.Do("call TouchAnimation.ParticleParentObj.transform.childCount"))[0]);
-        p.Do("wait 2");
-        Assert.Equal("0", Lines(p.Do("call TouchAnimation.ParticleParentObj.transform.childCount"))[0]);
-    }
+        InMap();
+        for (int i = 0; i < 7; i++) Do("swipe 360,640 360,600");
+        Assert.Equal(5, Program.Find("TouchAnimation/Particles").transform.childCount);
+        Do("wait 2");
+        Assert.Equal(0, Program.Find("TouchAnimation/Particles").transform.childCount);
+    });
 
     /// <summary>From the map, stage 1's menu start (help and story already seen) into play, with the tutorial's pages open.</summary>
     static PlayerSession Stage1()
@@ -228,18 +259,20 @@ public class SettingsTests
     }
 
     [Fact]
-    public void TheTutorialPagesStopAtTheLastPageAndAtTheFirst()
+    public void TheTutorialPagesStopAtTheLastPageAndAtTheFirst() => InProcess.Run(() =>
     {
-        using var p = Stage1();
-        Assert.Contains("button Tutorial/Btn_Next", p.Show());
-        Assert.Equal("tutorial_1 (Sprite)", Lines(p.Do("call Tutorial.image.sprite"))[0]);
-        for (int i = 0; i < 4; i++) p.Do("tap Tutorial/Btn_Next");
-        Assert.Equal("tutorial_3 (Sprite)", Lines(p.Do("call Tutorial.image.sprite"))[0]);
-        for (int i = 0; i < 4; i++) p.Do("tap Tutorial/Btn_Back");
-        Assert.Equal("tutorial_1 (Sprite)", Lines(p.Do("call Tutorial.image.sprite"))[0]);
-        p.Do("tap Tutorial/Btn_Close");
-        Assert.DoesNotContain("Tutorial/", p.Show());
-    }
+        GlobalData.StageLevel = 1;   // as the menu's start (whose time check needs the SNTP stand-in) sets it
+        UnityEngine.SceneManagement.SceneManager.LoadScene("GameScene");
+        Do("wait 3");
+        var image = UnityEngine.Object.FindObjectOfType<Tutorial>().image;
+        Assert.Equal("tutorial_1", image.sprite.name);
+        for (int i = 0; i < 4; i++) Do("tap Tutorial/Btn_Next");
+        Assert.Equal("tutorial_3", image.sprite.name);
+        for (int i = 0; i < 4; i++) Do("tap Tutorial/Btn_Back");
+        Assert.Equal("tutorial_1", image.sprite.name);
+        Do("tap Tutorial/Btn_Close");
+        Assert.False(image.gameObject.activeInHierarchy);
+    });
 
     [Fact]
     public void TheHandMovesAlongAChainThatCanBeMade()
@@ -265,32 +298,30 @@ public class SettingsTests
     }
 
     [Fact]
-    public void SaveScenePlaysItsSoundAndShowsTheClearedStagePicture_AndItsButtonAtOnceInDebugMode()
+    public void SaveScenePlaysItsSoundAndShowsTheClearedStagePicture() => InProcess.Run(() =>
     {
-        using (var p = new PlayerSession("--seed 1"))
-        {
-            p.Do("wait 2");
-            p.Do("call SceneLoadManager.SceneLoad SaveScene false false");
-            p.Do("wait 1");
-            var show = Lines(p.Show());
-            Assert.Contains(show, l => l.StartsWith("sound SE_save_ok: "));
-            Assert.DoesNotContain("button Canvas/Button", show);
-            Assert.Equal(6, show.Count(l => l.StartsWith("text ClearPanel/Mini")));
-            p.Do("call PanelPearent.PanelOpen 3 2");
-            show = Lines(p.Show());
-            Assert.DoesNotContain(show, l => l.StartsWith("text ClearPanel/Mini1:") || l.StartsWith("text ClearPanel/Mini2:"));
-            Assert.Contains("text ClearPanel/Mini3: 3", show);
-            Assert.Equal("panel_stg3 (Sprite)", Lines(p.Do("call PanelPearent.Panelimg.sprite"))[0]);
-            p.Do("call PanelPearent.PanelOpen 4 9");
-            Assert.DoesNotContain("ClearPanel/Mini", p.Show());
-            Assert.Equal("panel_stg4 (Sprite)", Lines(p.Do("call PanelPearent.Panelimg.sprite"))[0]);
-        }
-        using (var p = new PlayerSession("--seed 1 --debug"))
-        {
-            p.Do("wait 2");
-            p.Do("call SceneLoadManager.SceneLoad SaveScene false false");
-            p.Do("wait 0.2");
-            Assert.Contains("button Canvas/Button", p.Show());
-        }
-    }
+        Engine.Run(2);
+        SingletonMB<SceneLoadManager>.Instance.SceneLoad("SaveScene", false, false);
+        var show = Lines(Do("wait 1") + Do("show"));
+        Assert.Contains(show, l => l.StartsWith("sound SE_save_ok: "));
+        Assert.DoesNotContain("button Canvas/Button", show);
+        Assert.Equal(6, show.Count(l => l.StartsWith("text ClearPanel/Mini")));
+        var panel = UnityEngine.Object.FindObjectOfType<PanelPearent>();
+        panel.PanelOpen(3, 2);
+        show = Lines(Do("show"));
+        Assert.DoesNotContain(show, l => l.StartsWith("text ClearPanel/Mini1:") || l.StartsWith("text ClearPanel/Mini2:"));
+        Assert.Contains("text ClearPanel/Mini3: 3", show);
+        Assert.Equal("panel_stg3", Program.Find("ClearPanel/Picture").GetComponent<Image>().sprite.name);
+        panel.PanelOpen(4, 9);
+        Assert.DoesNotContain("ClearPanel/Mini", Do("show"));
+        Assert.Equal("panel_stg4", Program.Find("ClearPanel/Picture").GetComponent<Image>().sprite.name);
+    });
+
+    [Fact]
+    public void SaveSceneShowsItsButtonAtOnceInDebugMode() => InProcess.Run(() =>
+    {
+        Engine.Run(2);
+        SingletonMB<SceneLoadManager>.Instance.SceneLoad("SaveScene", false, false);
+        Assert.Contains("button Canvas/Button", Do("wait 0.2") + Do("show"));
+    }, "--debug");
 }

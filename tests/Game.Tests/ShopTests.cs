@@ -13,14 +13,17 @@ public class ShopTests
     const string All = Paid + "Shop/Scroll_Pealent/ItemList_ALL/", Mini = Paid + "Shop/Scroll_Pealent/ItemList_Mini/";
 
     /// <summary>Starts the player with the given options on a save holding the given prefs ("key=value") and goes to the map.</summary>
-    static PlayerSession Map(string args, params string[] prefs)
+    static PlayerSession Map(string args, params string[] prefs) => MapAfter("wait 2", args, prefs);
+
+    /// <summary>The same, running the given command on the title first.</summary>
+    static PlayerSession MapAfter(string onTitle, string args, params string[] prefs)
     {
         var dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);
         File.WriteAllLines(Path.Combine(dir, "PlayerPrefs.txt"), prefs.Select(p => p.Split('=')).Select(kv =>
             (int.TryParse(kv[1], out _) ? "int\t" : "string\t") + kv[0] + "\t" + kv[1]));
         var s = new PlayerSession("--seed 1 " + args, dir);
-        s.Do("wait 2");
+        s.Do(onTitle);
         s.Do("tap Canvas/Start");
         s.Do("wait 5");
         return s;
@@ -36,12 +39,9 @@ public class ShopTests
     [Fact]
     public void ThreeLivesAndThirtyMinutesOfClock_GiveAFourthLifeAndRestartTheTimer()
     {
-        using var p = Map("", NoGift, "GameData.Life=3");
+        // The clock runs on the title, whose frames are cheaper than the map's; the lives count in every scene.
+        using var p = MapAfter("wait 1800", "", NoGift, "GameData.Life=3");
         var show = p.Show();
-        Assert.Contains("text Canvas/GUI_Life: 3", show);
-        Assert.Matches(@"^29:[45]\d$", Timer(show));
-        p.Do("wait 1800");
-        show = p.Show();
         Assert.Contains("text Canvas/GUI_Life: 4", show);
         Assert.Matches(@"^29:[45]\d$", Timer(show));
     }
