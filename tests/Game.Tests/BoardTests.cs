@@ -12,11 +12,10 @@ public class BoardTests
 
     /// <summary>The first stage the map opens straight to its menu (not 1, a tenth, 15, a lock or a story stage) whose level file fits.</summary>
     static int Stage(Func<Func<string, string>, bool> fits) =>
-        Enumerable.Range(2, 98).Where(n => n % 10 != 0 && n != 15 && n % 20 != 1).First(n =>
-        {
-            var level = File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources/Levels/" + n + ".txt"));
-            return fits(key => level.FirstOrDefault(l => l.StartsWith(key))?.Substring(key.Length).Trim() ?? "");
-        });
+        Enumerable.Range(2, 98).Where(n => n % 10 != 0 && n != 15 && n % 20 != 1).First(n => fits(key => Value(n, key)));
+
+    static string[] Level(int n) => File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources/Levels/" + n + ".txt"));
+    static string Value(int n, string key) => Level(n).FirstOrDefault(l => l.StartsWith(key))?.Substring(key.Length).Trim() ?? "";
 
     static int ScoreStage(string limit) => Stage(v => v("MODE") == "0" && v("LIMIT").StartsWith(limit + "/"));
     static int TimeStage() => Stage(v => v("LIMIT").StartsWith("1/"));
@@ -133,8 +132,11 @@ public class BoardTests
     [Fact]
     public void ATimeStageLosesASecondASecondOnlyWhilePlaying()
     {
-        using var p = Play(TimeStage());
+        int stage = TimeStage();
+        using var p = Play(stage);
+        // The seconds of the board's slide and the goal banner are not counted.
         var start = Board.Read(p);
+        Assert.InRange(int.Parse(Value(stage, "LIMIT").Split('/')[1]) - start.Left, 0, 1);
         p.Do("wait 5");
         var later = Board.Read(p);
         Assert.InRange(start.Left - later.Left, 4, 5);
@@ -181,6 +183,8 @@ public class BoardTests
         }
         Assert.Equal("PreWinAnimations", b.State);
         for (int i = 0; i < 30 && !p.Show().Contains("Dialog_Complete"); i++) p.Do("wait 1");
+        b = Board.Read(p);
+        Assert.Equal("Win", b.State);
         var lines = p.Show().Split('\n').Select(l => l.TrimEnd('\r')).ToList();
         var done = D + "Dialog_Complete(Clone)/Image/";
         Assert.Contains("text " + done + "Stage/StageLevel: " + stage, lines);
@@ -203,8 +207,7 @@ public class BoardTests
     {
         // A BLOCKS stage played with chains that never touch a block square never reaches its goal.
         int stage = Stage(v => v("MODE") == "3" && v("LIMIT").StartsWith("0/"));
-        var grid = File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources/Levels/" + stage + ".txt"))
-            .Where(l => char.IsDigit(l[0])).Select(l => l.Split(' ')).ToArray();
+        var grid = Level(stage).Where(l => char.IsDigit(l[0])).Select(l => l.Split(' ')).ToArray();
         using var p = Play(stage, "Index.000.GameCoin=20");
         var retry = D + "Dialog_Retry(Clone)/Image/";
         void PlayOut()
