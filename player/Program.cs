@@ -157,7 +157,7 @@ public static class Program
         }
         // (The start) Sounds playing now, with their volume.
         foreach (var a in all.SelectMany(g => g.GetComponents<AudioSource>()).Where(a => a.isPlaying))
-            Console.WriteLine("sound " + a.clip.name + ": volume " + a.volume.ToString("F2") + (a.mute ? ", muted" : ""));
+            Console.WriteLine("sound " + (a.clip != null ? a.clip.name : "(one-shot)") + ": volume " + a.volume.ToString("F2") + (a.mute ? ", muted" : ""));
         // World objects to click (map stages): those in the camera's view, with their shown marks (stars, clear, marker).
         var cam = Camera.main;
         if (cam != null) Console.WriteLine("camera: " + cam.transform.position.x.ToString("F2") + "," + cam.transform.position.y.ToString("F2") + " size " + cam.orthographicSize.ToString("F2"));

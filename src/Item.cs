@@ -27,12 +27,31 @@ public class Item : UnityEngine.MonoBehaviour
     }
     public void SleepItem() {
         transform.localScale = Vector3.one;
+        // Let go of in the chain: a lit piece goes out.
+        if(LevelManager.THIS.destroyAnyway.Contains(this)) nextType = ItemsTypes.NORMAL;
     }
-    public void SetLight() { }
-    // Applies nextType; the piece then waits for no other change.
+    /// <summary>
+    /// The chain's sixth piece lights: it stays when the chain goes and then turns striped, vertical
+    /// when the chain runs three down a column (CheckExtraPackage), else horizontal.
+    /// </summary>
+    public void SetLight() {
+        if(currentType != ItemsTypes.NORMAL) return;
+        nextType = LevelManager.THIS.CheckExtraPackage(new List<List<Item>> { LevelManager.THIS.destroyAnyway }) ? ItemsTypes.VERTICAL_STRIPPED : ItemsTypes.HORIZONTAL_STRIPPED;
+        anim.SetTrigger("light");
+        StartCoroutine(LightCor());
+    }
+    private IEnumerator LightCor() {
+        yield return new WaitUntil(() => !LevelManager.THIS.destroyAnyway.Contains(this));
+        if(nextType != ItemsTypes.NORMAL) ChangeType();
+        SleepItem();
+    }
+    // Applies nextType; the piece then waits for no other change. A new bomb counts down from the
+    // stage's timer (InitBombs may give it its old count first).
     public void ChangeType() {
         currentType = nextType;
         nextType = ItemsTypes.NORMAL;
+        if(currentType == ItemsTypes.BOMB && bombTimer <= 0) bombTimer = SingletonMB<GameControl>.Instance.bombTimer;
+        anim.SetInteger("type", (int)currentType);
     }
     // A colour past colorLimit wraps round (RegenMatches passes colour + place in the group).
     public void GenColor(int color) {
@@ -42,14 +61,22 @@ public class Item : UnityEngine.MonoBehaviour
         this.color = color;
         sprRenderer.sprite = Sprite_items[color];
     }
-    public void SetHighlight(ItemsTypes type) { }
+    // Lights the squares of the line that a striped piece in the chain will clear from this one.
+    public void SetHighlight(ItemsTypes type) {
+        foreach(Square sq in type == ItemsTypes.HORIZONTAL_STRIPPED ? LevelManager.THIS.GetRowSquare(square.row) : LevelManager.THIS.GetColumnSquare(square.col)) {
+            sq.HighLight(true);
+        }
+    }
     /// <summary>
     /// Frees the square at once, scores scoreForItem + PlusScore when showScore, counts toward the
     /// goals, shows a pooled explosion when explEffect, and is gone after destroyTime (directly: at
-    /// the end of this frame).
+    /// the end of this frame). A caged piece only hits its cage until the cage breaks. The removal takes a
+    /// layer off a block beneath and off the solid and thriving blocks around; a striped piece removed
+    /// outside the chain clears its line.
     /// </summary>
     public void DestroyItem(bool showScore = false, string anim_name = "", bool explEffect = false, bool directly = false) {
         if(destroying) return;
+        if(square != null && !square.IsCageGoingToBroke()) return;
         destroying = true;
         animationFinished = false;
         if(square != null && square.item == this) square.item = null;
@@ -63,6 +90,16 @@ public class Item : UnityEngine.MonoBehaviour
             }
         }
         SoundBase.Instance.PlaySoundsRandom(SoundBase.Instance.SE_Destroy);
+        if(square != null && currentType != ItemsTypes.INGREDIENT) {
+            if(square.type == SquareTypes.BLOCK) square.DestroyBlock();
+            foreach(Square sq in new HashSet<Square>(LevelManager.THIS.GetHexagonAround(square))) {
+                if(sq.IsHaveDestroybleObstacle()) sq.DestroyBlock();
+            }
+        }
+        if(!LevelManager.THIS.destroyAnyway.Contains(this)) {
+            if(currentType == ItemsTypes.HORIZONTAL_STRIPPED) DestroyHorizontal(false);
+            else if(currentType == ItemsTypes.VERTICAL_STRIPPED) DestroyVertical(false);
+        }
         if(directly) {
             animationFinished = true;
             Destroy(gameObject);
@@ -70,8 +107,25 @@ public class Item : UnityEngine.MonoBehaviour
             StartCoroutine(DestroyCor());
         }
     }
-    public void DestroyHorizontal(bool flag) { }
-    public void DestroyVertical(bool flag) { }
+    // Clears this piece's row (DestroyVertical: its column): its pieces but ingredients, and a layer of
+    // each solid or thriving block in it.
+    public void DestroyHorizontal(bool flag) {
+        LevelManager.THIS.StrippedShow(gameObject, true);
+        DestroyLine(LevelManager.THIS.GetRow(square.row), LevelManager.THIS.GetRowSquaresObstacles(square.row));
+    }
+    public void DestroyVertical(bool flag) {
+        LevelManager.THIS.StrippedShow(gameObject, false);
+        DestroyLine(LevelManager.THIS.GetColumn(square.col), LevelManager.THIS.GetColumnSquaresObstacles(square.col));
+    }
+    private void DestroyLine(List<Item> items, List<Square> obstacles) {
+        SoundBase.Instance.PlaySound(SoundBase.Instance.SE_special_item);
+        foreach(Square sq in new HashSet<Square>(obstacles)) {
+            if(sq.IsHaveDestroybleObstacle()) sq.DestroyBlock();
+        }
+        foreach(Item item in items) {
+            if(item != null && item != this && item.currentType != ItemsTypes.INGREDIENT) item.DestroyItem(true, string.Empty, true);
+        }
+    }
     // Removed quietly, without score or effect (the board is being made anew).
     public void SmoothDestroy() {
         if(square != null && square.item == this) square.item = null;
@@ -103,7 +157,19 @@ public class Item : UnityEngine.MonoBehaviour
         }
         return false;
     }
-    public void StartIdleAnim() { }
-    // NOT referenced directly, but targeted by GameField.BroadcastMessage("BombTick") (LevelManager.cs:1602):
-    // public void BombTick() { }
+    public void StartIdleAnim() {
+        anim.SetTrigger("idle");
+    }
+    // GameField.BroadcastMessage("BombTick") after every move: a bomb counts down and loses the stage at 0.
+    void BombTick() {
+        if(currentType != ItemsTypes.BOMB || destroying || LevelManager.THIS.gameStatus != GameState.Playing) return;
+        bombTimer--;
+        if(bombTimer <= 0) StartCoroutine(BombFailCor());
+    }
+    private IEnumerator BombFailCor() {
+        LevelManager.THIS.gameStatus = GameState.PreFailedBomb;
+        anim.SetTrigger("explode");
+        yield return new WaitForSeconds(1.0f);
+        LevelManager.THIS.gameStatus = GameState.GameOver;
+    }
 }
