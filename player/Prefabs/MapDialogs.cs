@@ -89,6 +89,8 @@ public static class MapDialogs
             var icon = B.Button(boosts, type.ToString(), null).gameObject.AddComponent<BoostIcon>();
             icon.type = type;
             icon.GetComponent<Button>().onClick.AddPersistentListener(icon, "ActivateBoost");
+            B.Text(icon.transform, "Count");
+            B.Text(icon.transform, "Check", "使う").gameObject.SetActive(false);
             return icon;
         }).ToArray());
         B.Button(image, "Btn_Start", d, "Call_GameStart");

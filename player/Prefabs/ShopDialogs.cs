@@ -1,14 +1,12 @@
 using UnityEngine;
 
 /// <summary>
-/// The shops' dialog prefabs, Dialog_ItemShop and Dialog_PaidShop, with the child paths their classes find;
-/// and the test-only approval of one purchase (--approve-purchase ID) for the billing stand-in.
+/// The shops' dialog prefabs, Dialog_ItemShop and Dialog_PaidShop, with the child paths their classes find.
 /// </summary>
 public static class ShopDialogs
 {
     public static void Register()
     {
-        PurchaseManager.Approved = Program.Option("approve-purchase", null);
         B.Prefab("Dialog/Dialog_ItemShop", ItemShop);
         B.Prefab("Dialog/Dialog_PaidShop", PaidShop);
     }

@@ -23,6 +23,9 @@ public static class GameScene
             t.text.AddComponent<Counter_>();
             return g;
         });
+        // The boosters' effects: a sprite and BoostAnimation, which acts when it has shown.
+        foreach (var path in new[] { "BoostEf/bomb", "BoostEf/shovel", "BoostEf/energy", "BoostEf/shuffle", "Effects/colorful_mix" })
+            B.Prefab("Prefabs/" + path, () => B.Go(path.Split('/')[1], null, typeof(SpriteRenderer), typeof(BoostAnimation)));
     }
 
     public static void Build()
@@ -56,11 +59,13 @@ public static class GameScene
             stars[i] = B.Image(bar.stars[i], "Star").gameObject;
         }
         var target = B.UI("Target", canvas).transform;
-        GameObject Goal(string name)
+        B.Text(target, "TargetDescription").gameObject.AddComponent<GUI_TextSetting>();
+        // The counters are named as GameControl names them (Counter_ shows by name).
+        GameObject Goal(string name, string count)
         {
             var g = B.Image(target, name).gameObject;
             var t = g.AddComponent<TargetGUI>();
-            t.text = B.Text(g.transform, name + "Count").gameObject;
+            t.text = B.Text(g.transform, count).gameObject;
             t.text.AddComponent<Counter_>();
             return g;
         }
@@ -86,7 +91,7 @@ public static class GameScene
             lm.itemPrefab = B.Asset(Item);
             lm.squarePrefab = B.Asset(() => B.Go("Square", null, typeof(SpriteRenderer), typeof(CircleCollider2D), typeof(Square)));
             lm.squarePrefab.GetComponent<CircleCollider2D>().radius = 0.75f;
-            GameObject Block(string name) => B.Asset(() => B.Go(name, null, typeof(SpriteRenderer), typeof(Square)));
+            GameObject Block(string name) => B.Asset(() => B.Add<SpriteRenderer>(B.Go(name, null, typeof(Square)), r => r.sprite = B.Sprite(name)).gameObject);
             lm.blockPrefab = Block("Block");
             lm.wireBlockPrefab = Block("WireBlock");
             lm.solidBlockPrefab = Block("SolidBlock");
@@ -107,15 +112,24 @@ public static class GameScene
             lm.scoresColorsOutline = Enumerable.Range(0, 6).Select(i => new Color(0, 0, 0)).ToArray();
             lm.line = B.Go("Line", null, typeof(Line)).GetComponent<Line>();
             lm.TextEffects = effects;
-            lm.InGameBoosts = new BoostIcon[0];
+            var boosts = B.UI("Boosts", canvas).transform;
+            lm.InGameBoosts = new[] { GameItemType.Bomb, GameItemType.Shovel, GameItemType.Energy, GameItemType.Shuffle }.Select(type =>
+            {
+                var icon = B.Button(boosts, type.ToString()).gameObject.AddComponent<BoostIcon>();
+                icon.type = type;
+                icon.GetComponent<Button>().onClick.AddPersistentListener(icon, "ActivateBoost");
+                B.Text(icon.transform, "Count");
+                return icon;
+            }).ToArray();
             lm.star1Anim = stars[0];
             lm.star2Anim = stars[1];
             lm.star3Anim = stars[2];
             lm.ingrObject = B.UI("TargetIngr", target);
-            lm.blocksObject = Goal("TargetBlocks");
-            lm.cageTargetObject = Goal("TargetCages");
-            lm.bombTargetObject = Goal("TargetBombs");
+            lm.blocksObject = Goal("TargetBlocks", "TargetBlocksCount");
+            lm.cageTargetObject = Goal("TargetCages", "TargetCagessCount");
+            lm.bombTargetObject = Goal("TargetBombs", "TargetBombssCount");
             lm.scoreTargetObject = B.Image(target, "TargetScore").gameObject;
+            B.Text(lm.scoreTargetObject.transform, "TargetScoreCount").gameObject.AddComponent<Counter_>();
         });
     }
 
@@ -126,6 +140,7 @@ public static class GameScene
         g.tag = "Item";
         g.layer = LayerMask.NameToLayer("Item");
         g.GetComponent<CircleCollider2D>().radius = 0.75f;
+        B.Go("Ingredient", g.transform, typeof(SpriteRenderer));
         B.Add<Item>(g, i =>
         {
             i.Sprite_items = Enumerable.Range(1, 6).Select(n => B.Sprite("item" + n)).ToArray();

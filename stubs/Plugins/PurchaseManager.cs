@@ -2,12 +2,13 @@ using System.Collections.Generic;
 using UnityEngine;
 
 // Stand-in for the in-app billing service (the store behind PurchaseManager): a catalogue with price labels;
-// every purchase and restore answers unpaid, so nothing is granted. Only a test may approve one purchase
-// (Approved, set from the player option --approve-purchase ID); it then reaches ItemManager.Get_PurchaseItem
-// as the store's success would.
+// every purchase and restore answers unpaid, so nothing is granted. Only a test's own call approves one purchase
+// (a test running the game in-process sets Approved; no option, setting or command does); it then reaches
+// ItemManager.Get_PurchaseItem as the store's success would.
 public class PurchaseManager : MonoBehaviour
 {
     public static PurchaseManager Instance;
+    /// <summary>The one product the next purchase may pay for; set only by a test's own call, never by the player.</summary>
     public static string Approved;
 
     static readonly Dictionary<string, string> Prices = new Dictionary<string, string> {

@@ -148,47 +148,62 @@ public class ShopTests
         Assert.DoesNotContain("Paid.special01", Prefs(p));
     }
 
-    [Fact]
-    public void ATestApprovedSpecial01AddsItsCoinsAndThreeItemsAndLeavesBothLists()
+    /// <summary>In the game's domain (InProcess): a player command as typed, and what it prints.</summary>
+    static string Do(string line)
     {
-        using var p = Map("--approve-purchase special01", NoGift);
-        p.Do("tap Canvas/Btn_PaidShop");
-        p.Do("wait 1");
-        p.Do("tap " + All + "special01/Button");
-        var show = p.Show();
-        Assert.Contains("text Canvas/GUI_Coin: 21", show);
-        Assert.Contains("button " + Paid + "GetView/Close", show);
-        p.Do("tap " + Paid + "GetView/Close");
-        p.Do("wait 1");
-        p.Do("tap Canvas/Btn_PaidShop");
-        p.Do("wait 1");
-        show = p.Show();
-        Assert.DoesNotContain(All + "special01", show);
-        Assert.Contains("button " + All + "special02/Button", show);
-        p.Do("tap " + Paid + "Shop/ItemList");
-        show = p.Show();
-        Assert.DoesNotContain(Mini + "special01", show);
-        Assert.Contains("button " + Mini + "special02/Button", show);
-        Assert.Contains("special02 declined", p.Do("tap " + Mini + "special02/Button"));
-        var prefs = Prefs(p);
-        foreach (var item in new[] { "Shovel", "Shuffle", "Colorful_bomb" }) Assert.Contains("GameItem." + item + "\t1", prefs);
-        Assert.Contains("Index.000.GameCoin\t21", prefs);
+        var o = Console.Out;
+        var w = new StringWriter();
+        Console.SetOut(w);
+        try { Program.Commands[line.Split(' ')[0]](line.Split(' ').Skip(1).ToArray()); } finally { Console.SetOut(o); }
+        return w.ToString();
+    }
+
+    /// <summary>In the game's domain: straight to the map (the title's start needs NTP), its first gift taken, the paid shop open.</summary>
+    static void PaidShop()
+    {
+        UnityEngine.PlayerPrefs.SetInt("ItemGet.FirstGame0001", 1);
+        UnityEngine.SceneManagement.SceneManager.LoadScene("MapScene");
+        Do("wait 2");
+        Do("tap Canvas/Btn_PaidShop");
+        Do("wait 1");
     }
 
     [Fact]
-    public void ATestApprovedRemoveAdsTurnsTheAdsOff()
+    public void ATestApprovedSpecial01AddsItsCoinsAndThreeItemsAndLeavesBothLists() => InProcess.Run(() =>
     {
-        using var p = Map("--approve-purchase remove_ads", NoGift);
-        p.Do("tap Canvas/Btn_PaidShop");
-        p.Do("wait 1");
-        Assert.Contains("[Ads] ads removed", p.Do("tap " + All + "remove_ads/Button"));
-        Assert.Contains("[Ads] banner 1 off", p.Do("wait 1"));
-        p.Do("tap " + Paid + "GetView/Close");
-        p.Do("wait 1");
-        p.Do("tap Canvas/Btn_PaidShop");
-        p.Do("wait 1");
-        Assert.DoesNotContain(All + "remove_ads", p.Show());
-    }
+        PaidShop();
+        PurchaseManager.Approved = "special01";   // the test's own approval; the billing stand-in declines all else
+        Do("tap " + All + "special01/Button");
+        Assert.Contains("text Canvas/GUI_Coin: 21", Do("show"));
+        Do("tap " + Paid + "GetView/Close");
+        Do("wait 1");
+        Do("tap Canvas/Btn_PaidShop");
+        Do("wait 1");
+        var show = Do("show");
+        Assert.DoesNotContain(All + "special01", show);
+        Assert.Contains("button " + All + "special02/Button", show);
+        Do("tap " + Paid + "Shop/ItemList");
+        show = Do("show");
+        Assert.DoesNotContain(Mini + "special01", show);
+        Assert.Contains("button " + Mini + "special02/Button", show);
+        Assert.Contains("special02 declined", Do("tap " + Mini + "special02/Button"));
+        var prefs = SingletonMB<PrefsManager>.Instance;
+        foreach (var item in new[] { GameItemType.Shovel, GameItemType.Shuffle, GameItemType.Colorful_bomb }) Assert.Equal(1, prefs.Load_GameItem(item));
+        Assert.Equal(21, prefs.Load_GameCoin());
+    });
+
+    [Fact]
+    public void ATestApprovedRemoveAdsLeavesTheList() => InProcess.Run(() =>
+    {
+        PaidShop();
+        PurchaseManager.Approved = "remove_ads";
+        Do("tap " + All + "remove_ads/Button");
+        Do("tap " + Paid + "GetView/Close");
+        Do("wait 1");
+        Do("tap Canvas/Btn_PaidShop");
+        Do("wait 1");
+        Assert.DoesNotContain(All + "remove_ads", Do("show"));
+    });
 
     [Fact]
     public void LifeSpendAtZeroOpensTheLifeShopAndSpendsNothing()

@@ -83,6 +83,28 @@ public class StartTests
     }
 
     [Fact]
+    public void HomeFromPlayFadesStraightToTheMapWithoutTheLoadingScreen()
+    {
+        using var p = new PlayerSession();
+        p.Do("wait 2");
+        p.Do(Start);
+        p.Do("wait 4");
+        p.Do("tap Canvas/Dialog_Manager/Dialog_ItemGet_FirstGame(Clone)/Image/Btn_Close");
+        p.Do("wait 1");
+        p.Do("click LevelsMap/Stage2");
+        p.Do("wait 1");
+        p.Do("tap Canvas/Dialog_Manager/Dialog_MenuPlay(Clone)/Image/Btn_Start");
+        p.Do("wait 8");
+        p.Do("tap Canvas/Pause");
+        p.Do("wait 1");
+        var log = p.Do("tap Canvas/Dialog_Manager/Dialog_Pause(Clone)/Image/Btn_Home") + p.Do("wait 1.3");
+        Assert.DoesNotContain("loaded scene", log);          // SceneLoad("MapScene", true, false): fading out
+        log = p.Do("wait 0.4");
+        Assert.Contains("loaded scene MapScene", log);
+        Assert.DoesNotContain("LoadScene", log);
+    }
+
+    [Fact]
     public void FadesCallBackOnlyWhenTheirSecondsAreOver()
     {
         using var p = new PlayerSession();
