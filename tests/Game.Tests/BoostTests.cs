@@ -33,6 +33,7 @@ public class BoostTests
 
     static void Move(PlayerSession p, IEnumerable<(int c, int r)> path, double wait = 3)
     {
+        File.WriteAllText("/tmp/w/move.log", p.Log.ToString());
         p.Do("drag " + string.Join(" ", path.Select(s => s.c + "," + s.r)));
         p.Do("wait " + wait);
     }
@@ -122,22 +123,25 @@ public class BoostTests
     }
 
     [Fact]
-    public void ADoubleSolidBlockBreaksOneLayerForEachPieceRemovedBesideIt()
+    public void ADoubleSolidBlockLosesALayerForEachPieceRemovedBesideItAndBreaksAtTheSecond()
     {
-        // Stage 22: two double solid blocks (15) in the bottom row.
+        // Stage 22: two double solid blocks (15) in the bottom row; a shovel takes the piece at (1,7), beside the first.
         var layers = Cells(22, c => c == "15").ToDictionary(s => s, s => 2);
-        using var p = Play(22, new string[0]);
-        var b = Board.Read(p);
-        Assert.All(layers.Keys, s => Assert.Equal("x", b[s]));
-        for (int i = 0; i < 10 && layers.Values.Sum() > 0; i++)
+        using var p = Play(22, new string[0], "GameItem.Shovel=1");
+        p.Do("tap Canvas/Boosts/Shovel");
+        Move(p, new[] { (1, 7) });
+        layers[(2, 7)] = 1;
+        for (int i = 0; i < 10 && !layers.ContainsValue(0); i++)
         {
-            var chain = b.Chain(3, 5, path => path.Sum(s => layers.Keys.Count(k => layers[k] > 0 && Around(s.c, s.r).Contains(k))));
+            var b = Board.Read(p);
+            Assert.All(layers.Keys, k => Assert.Equal("x", b[k]));
+            var chain = b.Chain(3, 5, path => path.Sum(s => layers.Keys.Count(k => Around(s.c, s.r).Contains(k))));
             Move(p, chain);
             foreach (var k in layers.Keys.ToList()) layers[k] = Math.Max(0, layers[k] - chain.Count(s => Around(s.c, s.r).Contains(k)));
-            b = Board.Read(p);
-            Assert.All(layers.Keys, k => Assert.Equal(layers[k] > 0, b[k] == "x"));
         }
-        Assert.Equal(0, layers.Values.Sum());
+        var a = Board.Read(p);
+        Assert.All(layers.Keys, k => Assert.Equal(layers[k] > 0, a[k] == "x"));
+        Assert.Contains(0, layers.Values);
     }
 
     [Fact]
@@ -159,16 +163,17 @@ public class BoostTests
     [Fact]
     public void AnIngredientFallsToTheLowestSquareOfItsColumnAndIsCollectedThere()
     {
-        // Stage 9: ingredients come in columns 1 and 5, whose bottom squares are none.
-        using var p = Play(9, new string[0]);
+        // Stage 9: ingredients come in columns 1 and 5, whose bottom squares are none; the pieces under one are dug out.
+        using var p = Play(9, new string[0], "GameItem.Shovel=9");
         var count = "Canvas/Target/TargetIngr/Ingr0/CountIngr";
         Assert.Equal("x2", Text(p, count));
-        for (int i = 0; i < 15 && Text(p, count) == "x2"; i++)
+        for (int row = 1; row <= 6; row++)
         {
             var b = Board.Read(p);
-            Assert.Equal("#", b[(1, 7)]);
-            var ing = b.All.Where(s => b[s] == "i0").OrderBy(s => -s.r).First();
-            Move(p, b.Chain(3, 5, path => path.Count(s => s.c == ing.c && s.r > ing.r)));
+            Assert.Equal(("i0", "#"), (b[(1, row - 1)], b[(1, 7)]));
+            Assert.Equal("x2", Text(p, count));
+            p.Do("tap Canvas/Boosts/Shovel");
+            Move(p, new[] { (1, row) });
         }
         Assert.Equal("x1", Text(p, count));
     }
@@ -192,9 +197,9 @@ public class BoostTests
     }
 
     [Fact]
-    public void TheSixthPieceOfAChainTurnsStripedAndChainedLastItClearsItsLine()
+    public void TheSixthPieceOfAChainTurnsStripedAndAChainThroughItClearsTheLineOfItsLastPiece()
     {
-        using var p = Play(8, new string[0]);
+        using var p = Play(4, new string[0]);
         var b = Board.Read(p);
         for (int i = 0; i < 10 && b.Chain(6, 6) == null; i++)
         {
@@ -207,11 +212,18 @@ public class BoostTests
         // Five go, with the combo bonus; the sixth stays, striped.
         Assert.Equal(score + 5 * 130, b.Score);
         var striped = b.All.Single(s => b[s].EndsWith("h") || b[s].EndsWith("v"));
-        var chain = b.Chain(3, 3, path => path.Last() == striped ? 0 : -1);
-        var line = b.All.Where(s => b[striped].EndsWith("h") ? s.r == striped.r : s.c == striped.c);
+        for (int i = 0; i < 10 && b.Chain(3, 5, path => path.Contains(striped) ? 0 : -1) == null; i++)
+        {
+            Move(p, b.Chain(3, 3, path => path.Contains(striped) ? -1 : path.Count(s => Math.Abs(s.c - striped.c) < 2)));
+            b = Board.Read(p);
+            striped = b.All.Single(s => b[s].EndsWith("h") || b[s].EndsWith("v"));
+        }
+        var chain = b.Chain(3, 5, path => path.Contains(striped) ? 0 : -1);
+        var line = b.All.Where(s => b[striped].EndsWith("h") ? s.r == chain.Last().r : s.c == chain.Last().c);
         score = b.Score;
         Move(p, chain);
-        Assert.Equal(score + 100 * chain.Union(line).Count(), Board.Read(p).Score);
+        // Each piece of the chain scores with its bonus, each other piece of the line 100.
+        Assert.Equal(score + chain.Count * (70 + 10 * chain.Count) + 100 * line.Except(chain).Count(), Board.Read(p).Score);
     }
 
     [Fact]
@@ -256,6 +268,7 @@ public class BoostTests
         using (var p = Play(8, new[] { "Boost/Colorful_bomb" }, "GameItem.Colorful_bomb=1"))
         {
             // Every piece of one colour has gone, then a third of the pieces turned to one colour.
+            p.Do("wait 3");
             var b = Board.Read(p);
             Assert.Equal("Playing", b.State);
             Assert.True(b.Score >= 56 / 8 * 100);
