@@ -1,8 +1,8 @@
+// Stand-in for FelloPush (local push notifications): keeps and logs what it is asked to schedule.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-// Stand-in for FelloPush (local push notifications): keeps and logs what it is asked to schedule.
 public class FelloPush : MonoBehaviour
 {
     public readonly List<string> Scheduled = new List<string>();

@@ -1,10 +1,10 @@
-using System.Collections.Generic;
-using UnityEngine;
-
 // Stand-in for the in-app billing service (the store behind PurchaseManager): a catalogue with price labels;
 // every purchase and restore answers unpaid, so nothing is granted. Only a test's own call approves one purchase
 // (a test running the game in-process sets Approved; no option, setting or command does); it then reaches
 // ItemManager.Get_PurchaseItem as the store's success would.
+using System.Collections.Generic;
+using UnityEngine;
+
 public class PurchaseManager : MonoBehaviour
 {
     public static PurchaseManager Instance;

@@ -1,9 +1,9 @@
+// Stand-in for the iTween plug-in (tweening): only the members the game calls.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-// Stand-in for the iTween plug-in (tweening): only the members the game calls.
 public class iTween : UnityEngine.MonoBehaviour
 {
     /// <summary>Name/value pairs.</summary>

@@ -183,6 +183,7 @@ public class BoardTests
         }
         Assert.Equal("PreWinAnimations", b.State);
         for (int i = 0; i < 30 && !p.Show().Contains("Dialog_Complete"); i++) p.Do("wait 1");
+        p.Do("wait 2");
         b = Board.Read(p);
         Assert.Equal("Win", b.State);
         var lines = p.Show().Split('\n').Select(l => l.TrimEnd('\r')).ToList();

@@ -33,7 +33,6 @@ public class BoostTests
 
     static void Move(PlayerSession p, IEnumerable<(int c, int r)> path, double wait = 3)
     {
-        File.WriteAllText("/tmp/w/move.log", p.Log.ToString());
         p.Do("drag " + string.Join(" ", path.Select(s => s.c + "," + s.r)));
         p.Do("wait " + wait);
     }
@@ -135,7 +134,8 @@ public class BoostTests
         {
             var b = Board.Read(p);
             Assert.All(layers.Keys, k => Assert.Equal("x", b[k]));
-            var chain = b.Chain(3, 5, path => path.Sum(s => layers.Keys.Count(k => Around(s.c, s.r).Contains(k))));
+            // Pieces beside the blocks first, then pieces low down.
+            var chain = b.Chain(3, 5, path => path.Sum(s => 100 * layers.Keys.Count(k => Around(s.c, s.r).Contains(k)) + s.r));
             Move(p, chain);
             foreach (var k in layers.Keys.ToList()) layers[k] = Math.Max(0, layers[k] - chain.Count(s => Around(s.c, s.r).Contains(k)));
         }

@@ -102,7 +102,7 @@ public class ShopTests
         Assert.Contains("button " + ItemShop + "Shop/ItemLife/Button", show);
     }
 
-    [Fact(Skip = "needs the boosters issue: BoostIcon.ActivateBoost opening the item shop when none is held")]
+    [Fact]
     public void ABoosterTierBoughtWithEnoughCoinsAddsItsCount_WithTooFewOpensThePaidShop()
     {
         using var p = Map("", NoGift, "Index.000.GameCoin=10");
