@@ -67,6 +67,11 @@ public static class InitScene
         g.wireBlockSprite = B.Sprite("wireBlock");
         g.bombSprite = B.Sprite("bomb");
         g.starSprite = B.Sprite("star");
+        // An interstitial after each lost stage, and after every third won one.
+        g.adsEvents = new List<AdEvents> {
+            new AdEvents { gameEvent = "OnLose", adType = AdType.AdmobInterstitial },
+            new AdEvents { gameEvent = "OnWin", adType = AdType.AdmobInterstitial, everyLevel = 3 },
+        };
         B.Set(g, "goItem", B.Asset(() =>
         {
             var item = B.Go("Item").AddComponent<Item>();

@@ -228,7 +228,9 @@ public class BoardTests
         p.Do("tap " + retry + "GetItem/Btn_Restart");
         p.Do("wait 1");
         Assert.Equal((5, "Playing"), (Board.Read(p).Left, Board.Read(p).State));
+        int before = p.Log.Length;
         PlayOut();
+        Assert.Contains("[Ads] interstitial", p.Log.ToString(before, p.Log.Length - before));    // the ad list's row for OnLose
         p.Do("tap " + retry + "ExItemShop/Btn_No");
         p.Do("wait 2");
         var score = Board.Read(p).Score;
