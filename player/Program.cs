@@ -88,6 +88,15 @@ public static class Program
         return !off;
     }
 
+    /// <summary>While a dialog is open, Dialog_Manager's full-screen Background takes the touches meant for what lies behind it.</summary>
+    static bool BehindDialog(Transform t)
+    {
+        var dm = UnityEngine.Object.FindObjectOfType<Dialog_Manager>();
+        if (dm == null || !dm.DialogView) return false;
+        for (; t != null; t = t.parent) if (t == dm.transform) return false;
+        return true;
+    }
+
     static void AddCommands()
     {
         Commands["show"] = a => Show();
@@ -98,6 +107,7 @@ public static class Program
             if (!InputOn()) { Console.WriteLine("input is off (EventSystem disabled): tap ignored"); return; }
             var b = Find(path).GetComponent<Button>() ?? throw new ArgumentException("no button at " + path);
             if (!b.enabled || !b.interactable) { Console.WriteLine("button is not interactable"); return; }
+            if (BehindDialog(b.transform)) { Console.WriteLine("behind the open dialog's background: tap ignored"); return; }
             b.onClick.Invoke();
             Step();
         };
@@ -153,7 +163,7 @@ public static class Program
         foreach (var g in all)
         {
             var b = g.GetComponent<Button>();
-            if (b != null && b.enabled && b.interactable) Console.WriteLine("button " + PathOf(g.transform));
+            if (b != null && b.enabled && b.interactable && !BehindDialog(g.transform)) Console.WriteLine("button " + PathOf(g.transform));
         }
         // (The start) Sounds playing now, with their volume.
         foreach (var a in all.SelectMany(g => g.GetComponents<AudioSource>()).Where(a => a.isPlaying))
