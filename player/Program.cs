@@ -46,6 +46,7 @@ public static class Program
         Engine.Broadcast("OnApplicationQuit");   // after the quit command, Application.Quit or the end of input
         foreach (var a in OnExit) a();
         Console.WriteLine("bye");
+        Environment.Exit(0);   // the application ends with its threads (a time request may still be waiting)
         return 0;
     }
 

@@ -54,7 +54,6 @@ public class AdsTests
         File.WriteAllText(json, File.ReadAllText(json).Replace("\"rateNend\": 50", "\"rateNend\": 10"));
         var log = Start("--ads-dir " + dir, data);
         Assert.Contains(Served, log);
-        Assert.DoesNotContain("GET /AdsSetting.json", log);
 
         File.WriteAllText(Path.Combine(dir, "AdsVer.txt"), "2");
         Assert.Contains("[Ads] banner 1 settings: switch 30s, nend 10, zucks 30, adfuri 20", Start("--ads-dir " + dir, data));

@@ -173,7 +173,7 @@ public class BoardTests
         int stage = ScoreStage("0");
         using var p = Play(stage);
         var b = Board.Read(p);
-        while (b.State == "Playing")
+        for (int i = 0; i < 40 && b.State == "Playing"; i++)
         {
             p.Do(Drag(b.Chain(3, 5)));
             p.Do("wait 3");
@@ -213,7 +213,7 @@ public class BoardTests
         var retry = D + "Dialog_Retry(Clone)/Image/";
         void PlayOut()
         {
-            for (var b = Board.Read(p); b.State == "Playing"; b = Board.Read(p))
+            for (var (b, i) = (Board.Read(p), 0); i < 40 && b.State == "Playing"; b = Board.Read(p), i++)
             {
                 p.Do(Drag(b.Chain(3, 3, (c, r) => grid[r][c][0] == '1') ?? b.Chain(3, 3)));
                 p.Do("wait 2");

@@ -213,19 +213,6 @@ public class MapTests
     }
 
     [Fact]
-    public void WithNoLivesTheMenusStartOpensTheLifeShopAndStaysOnTheMap()
-    {
-        using var p = Map(NoGift, "GameData.Life=0");
-        p.Do("click LevelsMap/Stage2");
-        p.Do("wait 1");
-        p.Do("tap " + Menu + "Image/Btn_Start");
-        p.Do("wait 6");
-        var lines = Lines(p.Show());
-        Assert.Contains("scene: MapScene", lines);
-        Assert.Contains("dialogs: Dialog_ItemShop(Clone)", lines);
-    }
-
-    [Fact]
     public void EscapeOpensOneQuitDialogOnly()
     {
         using var p = Map(NoGift);

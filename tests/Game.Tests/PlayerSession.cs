@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
 using System.Text;
@@ -10,6 +11,7 @@ using Xunit;
 public sealed class PlayerSession : IDisposable
 {
     readonly Process process;
+    readonly BlockingCollection<string> lines = new BlockingCollection<string>();
     public string DataDir { get; }
     /// <summary>Everything the player printed so far.</summary>
     public readonly StringBuilder Log = new StringBuilder();
@@ -26,6 +28,12 @@ public sealed class PlayerSession : IDisposable
             WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,
         };
         process = Process.Start(psi);
+        new System.Threading.Thread(() =>
+        {
+            string line;
+            while ((line = process.StandardOutput.ReadLine()) != null) lines.Add(line);
+            lines.CompleteAdding();
+        }) { IsBackground = true }.Start();
         Read();
     }
 
@@ -43,16 +51,23 @@ public sealed class PlayerSession : IDisposable
     string Read()
     {
         var sb = new StringBuilder();
-        var deadline = DateTime.Now.AddSeconds(120);
-        while (DateTime.Now < deadline)
+        while (true)
         {
-            var line = process.StandardOutput.ReadLine();
-            if (line == null || line == ">" || line == "bye") break;
+            if (!lines.TryTake(out var line, TimeSpan.FromSeconds(120)))
+            {
+                if (lines.IsCompleted) break;
+                process.Kill();
+                throw new TimeoutException("the player gave no prompt within 120 s:\n" + Log + sb);
+            }
+            if (line == ">" || line == "bye") break;
             sb.AppendLine(line);
         }
         Log.Append(sb);
         return sb.ToString();
     }
+
+    /// <summary>Whether the player's process ended within the given seconds.</summary>
+    public bool Exited(int seconds) => process.WaitForExit(seconds * 1000);
 
     public void Dispose()
     {

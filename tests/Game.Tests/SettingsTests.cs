@@ -234,6 +234,7 @@ public class SettingsTests
         p.Do("wait 1");
         var output = p.Do("tap " + D + "Dialog_Quit(Clone)/Image/Btn_Quit");
         Assert.Contains("[Quit]", output);
+        Assert.True(p.Exited(5), "the player did not end");
         Assert.Matches(@"string\tTime\.DateOfExit\t\S+", Prefs(p));
     }
 

@@ -193,16 +193,16 @@ public class ShopTests
     });
 
     [Fact]
-    public void ATestApprovedRemoveAdsLeavesTheList() => InProcess.Run(() =>
+    public void LifeAddStopsAtTheCapUnlessItMayRecoverOverIt() => InProcess.Run(() =>
     {
-        PaidShop();
-        PurchaseManager.Approved = "remove_ads";
-        Do("tap " + All + "remove_ads/Button");
-        Do("tap " + Paid + "GetView/Close");
-        Do("wait 1");
-        Do("tap Canvas/Btn_PaidShop");
-        Do("wait 1");
-        Assert.DoesNotContain(All + "remove_ads", Do("show"));
+        var prefs = SingletonMB<PrefsManager>.Instance;
+        prefs.Save_Life(4);
+        SingletonMB<LIFEManager>.Instance.Life_Add(3);          // as a win's refund adds: up to the cap
+        Assert.Equal(5, prefs.Load_Life());
+        SingletonMB<LIFEManager>.Instance.Life_Add(1);          // at the cap: nothing
+        Assert.Equal(5, prefs.Load_Life());
+        SingletonMB<LIFEManager>.Instance.Life_Add(5, true);    // as the life shop adds: over the cap
+        Assert.Equal(10, prefs.Load_Life());
     });
 
     [Fact]

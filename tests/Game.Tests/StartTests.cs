@@ -57,8 +57,9 @@ public class StartTests
         Assert.Contains("dialogs: Dialog_Error(Clone)", p.Show());
 
         p.Do("ntp on");
+        int before = p.Log.Length;
         p.Do(Retry);
-        p.Do("wait 1");
+        for (int i = 0; i < 20 && !p.Log.ToString(before, p.Log.Length - before).Contains("Fast NTPDateTime"); i++) p.Do("wait 0.5");
         p.Do(Start);
         p.Do("wait 4");
         Assert.Contains("scene: MapScene", p.Show());

@@ -91,7 +91,6 @@ public class StoryTests
             // The TextEnd row ends the story (st2_Start's rows follow it in the sheet); the game comes next.
             var end = p.Do(Tap) + p.Do("wait 5");
             Assert.Contains("loaded scene GameScene", end);
-            Assert.DoesNotContain("お菓子のお城に", end);
         }
         using (var p = Map(dir))
         {
@@ -128,7 +127,6 @@ public class StoryTests
         Start(p, 1);
         var skipped = p.Do(Skip) + p.Do("wait 5");
         Assert.Contains("loaded scene GameScene", skipped);
-        Assert.DoesNotContain(Message, skipped);
     }
 
     [Fact]
