@@ -89,7 +89,10 @@ public static class Program
         return !off;
     }
 
-    /// <summary>While a dialog is open, Dialog_Manager's full-screen Background takes the touches meant for what lies behind it.</summary>
+    /// <summary>
+    /// While a dialog is open, Dialog_Manager's full-screen Background takes the touches meant for what lies behind it
+    /// (for a world point, t is null: the pointer is then over that UI object).
+    /// </summary>
     static bool BehindDialog(Transform t)
     {
         var dm = UnityEngine.Object.FindObjectOfType<Dialog_Manager>();
@@ -115,12 +118,15 @@ public static class Program
         Commands["click"] = a =>
         {
             var g = Find(string.Join(" ", a));
+            EventSystem.PointerOverGameObject = BehindDialog(g.transform);
             g.SendMessage("OnMouseUpAsButton", null, SendMessageOptions.DontRequireReceiver);
             Step();
+            EventSystem.PointerOverGameObject = false;
         };
         Commands["swipe"] = a =>
         {
             var pts = a.Select(ParsePoint).ToList();
+            EventSystem.PointerOverGameObject = BehindDialog(null);
             for (int i = 0; i < pts.Count; i++)
             {
                 var phase = i == 0 ? TouchPhase.Began : i == pts.Count - 1 ? TouchPhase.Ended : TouchPhase.Moved;
@@ -131,6 +137,7 @@ public static class Program
             }
             Input.SetTouches();
             Step();
+            EventSystem.PointerOverGameObject = false;
         };
         Commands["key"] = a =>
         {

@@ -3,7 +3,7 @@ namespace UnityEngine.EventSystems
 {
     public class EventSystem : Behaviour
     {
-        /// <summary>Not Unity's: what IsPointerOverGameObject answers, set by the player (false by default).</summary>
+        /// <summary>Not Unity's: what IsPointerOverGameObject answers; the player sets it while a touch lies on the UI.</summary>
         public static bool PointerOverGameObject;
 
         /// <summary>The event system that became active last (null once it stops being active).</summary>
