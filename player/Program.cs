@@ -173,7 +173,7 @@ public static class Program
             var b = g.GetComponent<Button>();
             if (b != null && b.enabled && b.interactable && !BehindDialog(g.transform)) Console.WriteLine("button " + PathOf(g.transform));
         }
-        // (The start) Sounds playing now, with their volume.
+        // Sounds playing now, with their volume.
         foreach (var a in all.SelectMany(g => g.GetComponents<AudioSource>()).Where(a => a.isPlaying))
             Console.WriteLine("sound " + (a.clip != null ? a.clip.name : "(one-shot)") + ": volume " + a.volume.ToString("F2") + (a.mute ? ", muted" : ""));
         // World objects to click (map stages): those in the camera's view, with their shown marks (stars, clear, marker).

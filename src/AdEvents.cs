@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
-// Only the type is named: public List<AdEvents> adsEvents (GameControl.cs:24), inspector data.
 // One row of GameControl's ad list: on every everyLevel-th raise of the LevelManager event named
 // gameEvent ("OnWin", "OnLose", ...), show an ad of adType through AdsManager.
 [Serializable]

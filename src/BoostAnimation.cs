@@ -3,13 +3,12 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-// GetComponent<BoostAnimation>() on Resources/Prefabs/BoostEf/* -> MonoBehaviour.
 /// <summary>
 /// A booster's effect (Prefabs/BoostEf/*, Prefabs/Effects/colorful_mix): once it has shown, it acts on the board as
 /// LevelManager.WaitingBoost's type says, clears WaitingBoost and lets the board resolve. Without a waiting booster
 /// it is the colourful bomb picked on the menu, after which play begins.
 /// </summary>
-public class BoostAnimation : UnityEngine.MonoBehaviour
+public class BoostAnimation : MonoBehaviour
 {
     public Square square;
     public float showTime = 0.5f;

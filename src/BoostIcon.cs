@@ -4,13 +4,12 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-// Serialized arrays LevelManager.InGameBoosts / Dialog_MenuPlay.Bicon -> MonoBehaviour.
 /// <summary>
 /// A booster's icon: its child "Count" shows how many are held. In play (one of LevelManager.InGameBoosts) a held
 /// booster becomes the active one, to be released on a square; on the menu a held one is picked for the stage's
 /// start (child "Check"). With none held, the item shop opens for it.
 /// </summary>
-public class BoostIcon : UnityEngine.MonoBehaviour
+public class BoostIcon : MonoBehaviour
 {
     public GameItemType type;
     private bool chosen;

@@ -3,12 +3,11 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-// GetComponent<Flower>() on pooled flower objects -> MonoBehaviour.
 // A pooled flower: shown while it flies to a random normal piece, which turns striped where it lands.
-public class Flower : UnityEngine.MonoBehaviour
+public class Flower : MonoBehaviour
 {
     public float speed = 15f;                        // units a second
-    public void StartFly(UnityEngine.Vector3 pos, bool directFly = false) {   // 2nd arg name guessed
+    public void StartFly(Vector3 pos, bool directFly = false) {
         List<Item> items = LevelManager.THIS.GetRandomItems(1);
         if(items.Count == 0) return;
         // The stripe is chosen now, so that no other flower or pick takes the same piece.

@@ -5,7 +5,7 @@ using UnityEngine;
 
 // Static members for the picked chain; the component sits on GameField, whose "appear" clip
 // (LevelManager.AnimateField) ends with the event EndAnimGamField.
-public class HighlightManager : UnityEngine.MonoBehaviour
+public class HighlightManager : MonoBehaviour
 {
     // The chain's last piece shows the lines its striped pieces will clear.
     public static void SelectItem(Item item) {

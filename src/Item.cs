@@ -3,13 +3,12 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-// GetComponent<Item>(), if(item), item.gameObject -> MonoBehaviour (tagged "Item", layer "Item").
 // A piece on the board: its colour and type, picking, removal with its score, and its fall.
-public class Item : UnityEngine.MonoBehaviour
+public class Item : MonoBehaviour
 {
-    public UnityEngine.Sprite[] Sprite_items;        // indexed by color
-    public UnityEngine.SpriteRenderer sprRenderer;
-    public UnityEngine.Animator anim;                // StopPlayback(), SetTrigger("appear")
+    public Sprite[] Sprite_items;        // indexed by color
+    public SpriteRenderer sprRenderer;
+    public Animator anim;                // StopPlayback(), SetTrigger("appear")
     public Square square;
     public int color;                                // 0..colorLimit-1, ingredients 1000+i
     public ItemsTypes currentType;

@@ -4,9 +4,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-// if (ProgressBarScript.Instance) (LevelManager.cs:455) -> UnityEngine.Object -> MonoBehaviour.
 // The score bar, full at the three-star score, with a mark where each star is reached.
-public class ProgressBarScript : UnityEngine.MonoBehaviour
+public class ProgressBarScript : MonoBehaviour
 {
     public static ProgressBarScript Instance;
     public Image bar;

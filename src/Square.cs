@@ -3,15 +3,14 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-// GetComponent<Square>() on square/block prefabs, square.gameObject -> MonoBehaviour (collider on layer "Default").
 // A cell of the hex board: the piece it holds, its neighbours and the fall of pieces into it.
-public class Square : UnityEngine.MonoBehaviour
+public class Square : MonoBehaviour
 {
     public Item item;
     public int row;
     public int col;
     public SquareTypes type;
-    public List<UnityEngine.GameObject> block = new List<UnityEngine.GameObject>();
+    public List<GameObject> block = new List<GameObject>();
     public int cageHP;
     public void SetCage(int cageHP) {
         this.cageHP = cageHP;

@@ -3,9 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-// Static THIS; base not constrained by the code (scene object assumed).
 // Looks for a chain to play after each move: none makes the board anew, one is shown after a pause.
-public class TipsManager : UnityEngine.MonoBehaviour
+public class TipsManager : MonoBehaviour
 {
     public static TipsManager THIS;
     public bool gotTip;                              // set while the search runs

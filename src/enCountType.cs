@@ -1,9 +1,4 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
-// Used as (int)enCountType.GameCoin inside a PlayerPrefs key (PrefsManager.cs:71,78): value matters for saves.
+// The coin counter; its value is part of the saved key (PrefsManager).
 public enum enCountType {
 	GameCoin = 0,
 }

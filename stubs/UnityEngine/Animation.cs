@@ -171,14 +171,8 @@ namespace UnityEngine
         AnimationState state;
 
         public void SetTrigger(string name) => parameters[name] = true;
-        public void ResetTrigger(string name) => parameters[name] = false;
         public void SetInteger(string name, int value) => parameters[name] = value;
-        public void SetFloat(string name, float value) => parameters[name] = value;
-        public void SetBool(string name, bool value) => parameters[name] = value;
-        public int GetInteger(string name) => parameters.TryGetValue(name, out var v) && v is int i ? i : 0;
-        public float GetFloat(string name) => parameters.TryGetValue(name, out var v) && v is float f ? f : 0f;
         /// <summary>Also true for a trigger that was set and not reset.</summary>
-        public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v is bool b && b;
         /// <summary>Ends the recorder's playback mode; there is no recorder here, so the clip keeps playing.</summary>
         public void StopPlayback() { }
 

@@ -38,7 +38,6 @@ namespace UnityEngine
             if (!Alive(obj)) return;
             Engine.destroyQueue.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
         }
-        public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -75,7 +74,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => go.SendMessage(methodName, value, options);
         public void BroadcastMessage(string methodName) => go.BroadcastMessage(methodName);
-        public bool CompareTag(string t) => go.tag == t;
 
         /// <summary>Called each frame after LateUpdate while active (engine-side components).</summary>
         protected internal virtual void EngineUpdate() { }
@@ -121,7 +119,6 @@ namespace UnityEngine
         public void StopCoroutine(string methodName) { foreach (var c in Engine.coroutines) if (c.owner == this && c.methodName == methodName) c.done = true; }
         public void StopAllCoroutines() { foreach (var c in Engine.coroutines) if (c.owner == this) c.done = true; }
         public void Invoke(string methodName, float time) => StartCoroutine(Engine.Delay(this, methodName, time));
-        public static void print(object message) => Debug.Log(message);
     }
 
     public sealed class GameObject : Object
@@ -172,8 +169,6 @@ namespace UnityEngine
             return null;
         }
         public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.AllActive().Where(g => g.tag == tag).ToArray();
-        public static GameObject FindWithTag(string tag) => Engine.AllActive().FirstOrDefault(g => g.tag == tag);
-        public bool CompareTag(string t) => tag == t;
 
         public T GetComponent<T>() { foreach (var c in components) if (!c.destroyed && c is T t) return t; return default(T); }
         public Component GetComponent(Type type) => components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));

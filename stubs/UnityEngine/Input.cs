@@ -75,7 +75,6 @@ namespace UnityEngine
         public static bool GetMouseButtonUp(int button) => up[button];
         public static int touchCount => touches.Length;
         public static Touch GetTouch(int index) => touches[index];
-        public static bool GetKey(KeyCode key) => keys.Contains(key);
         public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
         public static bool GetKeyUp(KeyCode key) => keysUp.Contains(key);
     }

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 
 namespace UnityEngine.Events
 {
@@ -22,24 +21,16 @@ namespace UnityEngine.Events
     [Serializable]
     public class UnityEvent
     {
-        // Runtime listeners are not serialized, so a copy made by Instantiate starts without them.
-        static readonly ConditionalWeakTable<UnityEvent, List<UnityAction>> runtimeCalls = new ConditionalWeakTable<UnityEvent, List<UnityAction>>();
-
-        /// <summary>Not Unity's member name: the serialized (inspector) calls, invoked before the runtime listeners.</summary>
+        /// <summary>Not Unity's member name: the serialized (inspector) calls.</summary>
         public List<PersistentCall> persistentCalls = new List<PersistentCall>();
 
         /// <summary>Not Unity's: adds an inspector-style call of a method by name on a component (or on a GameObject, else SendMessage).</summary>
         public void AddPersistentListener(Object target, string methodName, object argument = null) =>
             persistentCalls.Add(new PersistentCall { target = target, methodName = methodName, argument = argument });
 
-        public void AddListener(UnityAction call) => runtimeCalls.GetOrCreateValue(this).Add(call);
-        public void RemoveListener(UnityAction call) => runtimeCalls.GetOrCreateValue(this).Remove(call);
-        public void RemoveAllListeners() => runtimeCalls.Remove(this);
-
         public void Invoke()
         {
             foreach (var call in persistentCalls.ToList()) Call(call);
-            if (runtimeCalls.TryGetValue(this, out var list)) foreach (var action in list.ToList()) action();
         }
 
         static void Call(PersistentCall call)
@@ -68,13 +59,11 @@ namespace UnityEngine.UI
     public abstract class Graphic : Behaviour
     {
         public Color color { get; set; } = Color.white;
-        public bool raycastTarget { get; set; } = true;
     }
 
     public class Text : Graphic
     {
         public string text { get; set; } = "";
-        public int fontSize { get; set; } = 14;
     }
 
     public class Image : Graphic
