@@ -11,7 +11,7 @@ using UnityEngine;
 public class BoostAnimation : MonoBehaviour
 {
     public Square square;
-    public float showTime = 0.5f;
+    private float showTime = 0.5f;
 
     IEnumerator Start() {
         LevelManager lm = LevelManager.THIS;

@@ -6,7 +6,7 @@ using UnityEngine;
 // A pooled flower: shown while it flies to a random normal piece, which turns striped where it lands.
 public class Flower : MonoBehaviour
 {
-    public float speed = 15f;                        // units a second
+    private float speed = 15f;                        // units a second
     public void StartFly(Vector3 pos, bool directFly = false) {
         List<Item> items = LevelManager.THIS.GetRandomItems(1);
         if(items.Count == 0) return;

@@ -18,8 +18,8 @@ public class Item : MonoBehaviour
     public bool animationFinished;
     public int bombTimer;
     public int PlusScore;
-    public float fallSpeed = 20f;                    // units a second
-    public float destroyTime = 0.2f;                 // seconds the removal shows
+    private float fallSpeed = 20f;                    // units a second
+    private float destroyTime = 0.2f;                 // seconds the removal shows
     // A picked piece shows a little larger until it is released.
     public void AwakeItem() {
         transform.localScale = Vector3.one * 1.2f;

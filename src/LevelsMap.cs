@@ -17,10 +17,10 @@ public class LevelsMap : MonoBehaviour
 
     public List<DemoButton> MapLevels = new List<DemoButton>();
     public Transform Character;                          // the marker; it rides on the stage it stands on
-    public Vector3 CharacterOffset = new Vector3(0, 0.5f, -1);
+    private Vector3 CharacterOffset = new Vector3(0, 0.5f, -1);
     public MapCamera MapCamera;                          // follows the marker
-    public float StepTime = 0.5f;                        // seconds of one stage's step
-    public float WarpTime = 0.5f;                        // seconds of a warp before LevelReached
+    private float StepTime = 0.5f;                        // seconds of one stage's step
+    private float WarpTime = 0.5f;                        // seconds of a warp before LevelReached
 
     private int characterLevel;
 

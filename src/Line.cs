@@ -6,7 +6,7 @@ using UnityEngine;
 // The line drawn through the picked chain: one point a piece, redrawn every frame.
 public class Line : MonoBehaviour
 {
-    public Vector3[] points = new Vector3[0];
+    private Vector3[] points = new Vector3[0];
     public void SetVertexCount(int count) {
         Array.Resize(ref points, count);
     }

@@ -8,7 +8,7 @@ public class TipsManager : MonoBehaviour
 {
     public static TipsManager THIS;
     public bool gotTip;                              // set while the search runs
-    public float tipDelay = 5f;                      // seconds without a move before the hint shows
+    private float tipDelay = 5f;                      // seconds without a move before the hint shows
     public List<Item> tipItems = new List<Item>();   // the hint on show
     void Awake() {
         THIS = this;
