@@ -219,7 +219,7 @@ public class MapTests
         p.Do("key Escape");
         p.Do("key Escape");
         p.Do("wait 1");
-        Assert.Contains("dialogs: Dialog_Quit(Clone)", p.Show());
+        Assert.Contains("dialogs: Dialog_Quit(Clone)", Lines(p.Show()));
         p.Do("tap " + D + "Dialog_Quit(Clone)/Image/Btn_Close");
         p.Do("wait 1");
         Assert.Contains("dialogs: none", p.Show());

@@ -84,7 +84,7 @@ public class ShopTests
         p.Do("tap " + ItemShop + "Shop/ItemLife/Button");
         var show = p.Show();
         Assert.Contains("text Canvas/GUI_Coin: " + (20 - price), show);
-        Assert.True(int.Parse(Regex.Match(show, @"GUI_Life: (\d+)").Groups[1].Value) > 2);
+        Assert.Contains("text Canvas/GUI_Life: 7", show);   // the first tier's 5 lives on top of 2: the shop may fill over the cap
         Assert.Contains("button " + ItemShop + "GetLife/Close", show);
     }
 
