@@ -9,6 +9,16 @@ using UnityEngine.UI;
 /// </summary>
 public static class MapDialogs
 {
+    /// <summary>A booster's icon (the menu's and play's): its button activates it, its Count shows how many are held.</summary>
+    public static BoostIcon Boost(Transform parent, GameItemType type)
+    {
+        var icon = B.Button(parent, type.ToString()).gameObject.AddComponent<BoostIcon>();
+        icon.type = type;
+        icon.GetComponent<Button>().onClick.AddPersistentListener(icon, "ActivateBoost");
+        B.Text(icon.transform, "Count");
+        return icon;
+    }
+
     public static void Register()
     {
         B.Prefab("Dialog/Dialog_MenuPlay", MenuPlay);
@@ -86,10 +96,7 @@ public static class MapDialogs
         var boosts = B.UI("Boost", image).transform;
         B.Set(d, "Bicon", new[] { GameItemType.Stripes, GameItemType.Bomb, GameItemType.Colorful_bomb }.Select(type =>
         {
-            var icon = B.Button(boosts, type.ToString(), null).gameObject.AddComponent<BoostIcon>();
-            icon.type = type;
-            icon.GetComponent<Button>().onClick.AddPersistentListener(icon, "ActivateBoost");
-            B.Text(icon.transform, "Count");
+            var icon = Boost(boosts, type);
             B.Text(icon.transform, "Check", "使う").gameObject.SetActive(false);
             return icon;
         }).ToArray());

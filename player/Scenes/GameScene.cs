@@ -113,14 +113,7 @@ public static class GameScene
             lm.line = B.Go("Line", null, typeof(Line)).GetComponent<Line>();
             lm.TextEffects = effects;
             var boosts = B.UI("Boosts", canvas).transform;
-            lm.InGameBoosts = new[] { GameItemType.Bomb, GameItemType.Shovel, GameItemType.Energy, GameItemType.Shuffle }.Select(type =>
-            {
-                var icon = B.Button(boosts, type.ToString()).gameObject.AddComponent<BoostIcon>();
-                icon.type = type;
-                icon.GetComponent<Button>().onClick.AddPersistentListener(icon, "ActivateBoost");
-                B.Text(icon.transform, "Count");
-                return icon;
-            }).ToArray();
+            lm.InGameBoosts = new[] { GameItemType.Bomb, GameItemType.Shovel, GameItemType.Energy, GameItemType.Shuffle }.Select(type => MapDialogs.Boost(boosts, type)).ToArray();
             lm.star1Anim = stars[0];
             lm.star2Anim = stars[1];
             lm.star3Anim = stars[2];

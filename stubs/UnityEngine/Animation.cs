@@ -29,7 +29,7 @@ namespace UnityEngine
                     arg = t == typeof(string) ? stringParameter : t == typeof(float) ? floatParameter : t == typeof(int) ? (object)intParameter
                         : t == typeof(AnimationEvent) ? this : (object)objectReferenceParameter;
                 }
-                Engine.Send(mb, functionName, arg, true);
+                Engine.Send(mb, functionName, arg);
             }
         }
     }

@@ -212,7 +212,7 @@ namespace UnityEngine
         {
             bool found = false;
             foreach (var c in components.ToList())
-                if (c is MonoBehaviour mb && !c.destroyed) found |= Engine.Send(mb, methodName, value, true);
+                if (c is MonoBehaviour mb && !c.destroyed) found |= Engine.Send(mb, methodName, value);
             if (!found && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver! (" + name + ")");
         }
