@@ -13,11 +13,8 @@ public class BoostTests
     /// <summary>From the title through the map and the stage's menu (tapping the given buttons there) into play, on a save holding the given int prefs.</summary>
     static PlayerSession Play(int stage, string[] menu, params string[] prefs)
     {
-        var dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(dir);
-        File.WriteAllLines(Path.Combine(dir, "PlayerPrefs.txt"), prefs.Concat(new[] { "ItemGet.FirstGame0001=1" }).Select(p => "int\t" + p.Replace("=", "\t")));
-        var s = new PlayerSession("--seed 3", dir);
-        foreach (var c in new[] { "wait 2", "tap Canvas/Start", "wait 5", "click LevelsMap/Stage" + stage, "wait 1" }.Concat(menu.Select(b => "tap " + Menu + b)))
+        var s = PlayerSession.ToMap("--seed 3", PlayerSession.SaveWith(prefs.Concat(new[] { "ItemGet.FirstGame0001=1" }).ToArray()));
+        foreach (var c in new[] { "click LevelsMap/Stage" + stage, "wait 1" }.Concat(menu.Select(b => "tap " + Menu + b)))
             s.Do(c);
         s.Do("tap " + Menu + "Btn_Start");
         s.Do("wait 8");
@@ -33,55 +30,8 @@ public class BoostTests
 
     static void Move(PlayerSession p, IEnumerable<(int c, int r)> path, double wait = 3)
     {
-        p.Do("drag " + string.Join(" ", path.Select(s => s.c + "," + s.r)));
+        p.Do(BoardView.Drag(path));
         p.Do("wait " + wait);
-    }
-
-    /// <summary>The squares touching (c, r): odd columns sit half a square lower.</summary>
-    static IEnumerable<(int c, int r)> Around(int c, int r)
-    {
-        int d = c % 2 == 1 ? 1 : -1;
-        return new[] { (c, r - 1), (c, r + 1), (c - 1, r), (c + 1, r), (c - 1, r + d), (c + 1, r + d) };
-    }
-
-    /// <summary>The `board` command's header and cells.</summary>
-    sealed class Board
-    {
-        public string Head;
-        public string[,] Cells = new string[7, 8];
-
-        public static Board Read(PlayerSession p)
-        {
-            var l = p.Do("board").Split('\n').Select(s => s.Trim()).ToList();
-            int at = l.FindIndex(s => s.StartsWith("board "));
-            var b = new Board { Head = l[at] };
-            for (int r = 0; r < 8; r++)
-                for (int c = 0; c < 7; c++) b.Cells[c, r] = l[at + 2 + r].Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)[c + 1];
-            return b;
-        }
-
-        public int Score => int.Parse(Regex.Match(Head, @"score (\d+)").Groups[1].Value);
-        public string State => Regex.Match(Head, @"state (\w+)").Groups[1].Value;
-        public string this[(int c, int r) s] => Cells[s.c, s.r];
-        public int Colour((int c, int r) s) => s.c < 0 || s.r < 0 || s.c > 6 || s.r > 7 || !char.IsDigit(this[s][0]) ? -1 : this[s][0] - '0';
-        public IEnumerable<(int c, int r)> All => Enumerable.Range(0, 56).Select(i => (i % 7, i / 7));
-
-        /// <summary>A path of touching pieces of one colour, min to max long, of the highest value (then the longest); a negative value rules a path out.</summary>
-        public List<(int c, int r)> Chain(int min, int max, Func<List<(int c, int r)>, int> value = null)
-        {
-            List<(int c, int r)> best = null;
-            int bestValue = -1;
-            void Walk(List<(int c, int r)> path)
-            {
-                int v = value?.Invoke(path) ?? 0;
-                if (path.Count >= min && v >= 0 && (v > bestValue || v == bestValue && path.Count > best.Count)) { best = path.ToList(); bestValue = v; }
-                if (path.Count == max) return;
-                foreach (var n in Around(path.Last().c, path.Last().r))
-                    if (Colour(n) == Colour(path[0]) && !path.Contains(n)) { path.Add(n); Walk(path); path.RemoveAt(path.Count - 1); }
-            }
-            foreach (var s in All.Where(s => Colour(s) >= 0)) Walk(new List<(int c, int r)> { s });
-            return best;
-        }
     }
 
     [Fact]
@@ -90,14 +40,14 @@ public class BoostTests
         // Stage 29: single (2) and double (6) blocks under pieces.
         var layers = Cells(29, c => c[0] == '2' || c[0] == '6').ToDictionary(s => s, s => Cells(29, c => c[0] == '6').Contains(s) ? 2 : 1);
         using var p = Play(29, new string[0]);
-        var b = Board.Read(p);
+        var b = BoardView.Read(p);
         for (int i = 0; i < 25 && b.State == "Playing"; i++)
         {
             Assert.Equal("x" + layers.Values.Sum(), Text(p, "Canvas/Target/TargetBlocks/TargetBlocksCount"));
             var chain = b.Chain(3, 5, path => path.Count(s => layers.TryGetValue(s, out int n) && n > 0));
             Move(p, chain);
             foreach (var s in chain.Where(layers.ContainsKey)) layers[s] = Math.Max(0, layers[s] - 1);
-            b = Board.Read(p);
+            b = BoardView.Read(p);
         }
         Assert.Equal((0, "PreWinAnimations"), (layers.Values.Sum(), b.State));
     }
@@ -110,10 +60,10 @@ public class BoostTests
         using var p = Play(54, new string[0]);
         for (int i = 0; i < 20 && !hits.ContainsValue(2); i++)
         {
-            var b = Board.Read(p);
+            var b = BoardView.Read(p);
             var chain = b.Chain(3, 5, path => path.Count(s => hits.TryGetValue(s, out int h) && h < 2));
             Move(p, chain);
-            var a = Board.Read(p);
+            var a = BoardView.Read(p);
             foreach (var s in chain.Where(s => hits.TryGetValue(s, out int h) && h < 2))
                 if (++hits[s] == 1) Assert.Equal(b.Colour(s), a.Colour(s));
             Assert.Equal("x" + hits.Values.Count(h => h < 2), Text(p, "Canvas/Target/TargetCages/TargetCagessCount"));
@@ -132,14 +82,14 @@ public class BoostTests
         layers[(2, 7)] = 1;
         for (int i = 0; i < 10 && !layers.ContainsValue(0); i++)
         {
-            var b = Board.Read(p);
+            var b = BoardView.Read(p);
             Assert.All(layers.Keys, k => Assert.Equal("x", b[k]));
             // Pieces beside the blocks first, then pieces low down.
-            var chain = b.Chain(3, 5, path => path.Sum(s => 100 * layers.Keys.Count(k => Around(s.c, s.r).Contains(k)) + s.r));
+            var chain = b.Chain(3, 5, path => path.Sum(s => 100 * layers.Keys.Count(k => BoardView.Around(s.c, s.r).Contains(k)) + s.r));
             Move(p, chain);
-            foreach (var k in layers.Keys.ToList()) layers[k] = Math.Max(0, layers[k] - chain.Count(s => Around(s.c, s.r).Contains(k)));
+            foreach (var k in layers.Keys.ToList()) layers[k] = Math.Max(0, layers[k] - chain.Count(s => BoardView.Around(s.c, s.r).Contains(k)));
         }
-        var a = Board.Read(p);
+        var a = BoardView.Read(p);
         Assert.All(layers.Keys, k => Assert.Equal(layers[k] > 0, a[k] == "x"));
         Assert.Contains(0, layers.Values);
     }
@@ -148,13 +98,13 @@ public class BoostTests
     public void AThrivingBlockSpreadsOverPiecesWhenNoneBesideItIsRemoved()
     {
         using var p = Play(34, new string[0]);
-        var b = Board.Read(p);
+        var b = BoardView.Read(p);
         Assert.Equal(1, b.All.Count(s => b[s] == "x"));
         for (int i = 0; i < 5; i++)
         {
             var x = b.All.Where(s => b[s] == "x").ToList();
-            Move(p, b.Chain(3, 3, path => path.Any(s => Around(s.c, s.r).Any(x.Contains)) ? -1 : 0));
-            b = Board.Read(p);
+            Move(p, b.Chain(3, 3, path => path.Any(s => BoardView.Around(s.c, s.r).Any(x.Contains)) ? -1 : 0));
+            b = BoardView.Read(p);
             Assert.True(b.All.Count(s => b[s] == "x") >= x.Count);
         }
         Assert.True(b.All.Count(s => b[s] == "x") > 1);
@@ -169,7 +119,7 @@ public class BoostTests
         Assert.Equal("x2", Text(p, count));
         for (int row = 1; row <= 6; row++)
         {
-            var b = Board.Read(p);
+            var b = BoardView.Read(p);
             Assert.Equal(("i0", "#"), (b[(1, row - 1)], b[(1, 7)]));
             Assert.Equal("x2", Text(p, count));
             p.Do("tap Canvas/Boosts/Shovel");
@@ -183,16 +133,16 @@ public class BoostTests
     {
         // Stage 7: two bombs with 12 moves each.
         using var p = Play(7, new string[0]);
-        var b = Board.Read(p);
+        var b = BoardView.Read(p);
         Move(p, b.Chain(3, 5, path => path.Count(s => b[s].EndsWith("b")) - 1));
         Assert.Equal("x1", Text(p, "Canvas/Target/TargetBombs/TargetBombssCount"));
         for (int move = 2; move <= 12; move++)
         {
-            b = Board.Read(p);
+            b = BoardView.Read(p);
             Assert.Equal("Playing", b.State);
             Move(p, b.Chain(3, 5, path => path.Any(s => b[s].EndsWith("b")) ? -1 : 0));
         }
-        Assert.Equal("GameOver", Board.Read(p).State);
+        Assert.Equal("GameOver", BoardView.Read(p).State);
         Assert.Contains("dialogs: Dialog_Retry(Clone)", p.Show());
     }
 
@@ -200,22 +150,22 @@ public class BoostTests
     public void TheSixthPieceOfAChainTurnsStripedAndAChainThroughItClearsTheLineOfItsLastPiece()
     {
         using var p = Play(4, new string[0]);
-        var b = Board.Read(p);
+        var b = BoardView.Read(p);
         for (int i = 0; i < 10 && b.Chain(6, 6) == null; i++)
         {
             Move(p, b.Chain(3, 5));
-            b = Board.Read(p);
+            b = BoardView.Read(p);
         }
         int score = b.Score;
         Move(p, b.Chain(6, 6));
-        b = Board.Read(p);
+        b = BoardView.Read(p);
         // Five go, with the combo bonus; the sixth stays, striped.
         Assert.Equal(score + 5 * 130, b.Score);
         var striped = b.All.Single(s => b[s].EndsWith("h") || b[s].EndsWith("v"));
         for (int i = 0; i < 10 && b.Chain(3, 5, path => path.Contains(striped) ? 0 : -1) == null; i++)
         {
             Move(p, b.Chain(3, 3, path => path.Contains(striped) ? -1 : path.Count(s => Math.Abs(s.c - striped.c) < 2)));
-            b = Board.Read(p);
+            b = BoardView.Read(p);
             striped = b.All.Single(s => b[s].EndsWith("h") || b[s].EndsWith("v"));
         }
         var chain = b.Chain(3, 5, path => path.Contains(striped) ? 0 : -1);
@@ -223,30 +173,30 @@ public class BoostTests
         score = b.Score;
         Move(p, chain);
         // Each piece of the chain scores with its bonus, each other piece of the line 100.
-        Assert.Equal(score + chain.Count * (70 + 10 * chain.Count) + 100 * line.Except(chain).Count(), Board.Read(p).Score);
+        Assert.Equal(score + chain.Count * (70 + 10 * chain.Count) + 100 * line.Except(chain).Count(), BoardView.Read(p).Score);
     }
 
     [Fact]
     public void EachBoosterIsUsedOnASquareFromTheCountHeldAndWithNoneHeldOpensTheShop()
     {
         using var p = Play(4, new string[0], "GameItem.Bomb=1", "GameItem.Shovel=1", "GameItem.Energy=1", "GameItem.Shuffle=1");
-        var b = Board.Read(p);
-        Board Use(string booster)
+        var b = BoardView.Read(p);
+        BoardView Use(string booster)
         {
             Assert.Equal("1", Text(p, "Canvas/Boosts/" + booster + "/Count"));
             p.Do("tap Canvas/Boosts/" + booster);
             Move(p, new[] { (3, 3) }, 4);
             Assert.Equal("0", Text(p, "Canvas/Boosts/" + booster + "/Count"));
-            return Board.Read(p);
+            return BoardView.Read(p);
         }
         // The shovel takes the square's piece, the bomb the 3x3 around it.
         Assert.Equal(b.Score + 100, (b = Use("Shovel")).Score);
         Assert.Equal(b.Score + 900, (b = Use("Bomb")).Score);
         var a = Use("Shuffle");
         Assert.Equal(b.Score, a.Score);
-        Assert.NotEqual(string.Join(" ", b.Cells.Cast<string>()), string.Join(" ", a.Cells.Cast<string>()));
+        Assert.NotEqual(b.Pieces, a.Pieces);
         p.Do("tap Canvas/Boosts/Bomb");
-        Assert.Equal("Pause", Board.Read(p).State);
+        Assert.Equal("Pause", BoardView.Read(p).State);
         Assert.Contains("dialogs: Dialog_ItemShop(Clone)", p.Show());
         p.Do("tap " + D + "Dialog_ItemShop(Clone)/Image/Shop/Close");
         p.Do("wait 1");
@@ -260,7 +210,7 @@ public class BoostTests
     {
         using (var p = Play(8, new[] { "Boost/Stripes" }, "GameItem.Stripes=1"))
         {
-            var b = Board.Read(p);
+            var b = BoardView.Read(p);
             Assert.Equal((0, "Playing"), (b.Score, b.State));
             Assert.Single(b.All, s => b[s].EndsWith("h") || b[s].EndsWith("v"));
             Assert.Contains("int\tGameItem.Stripes\t0", File.ReadAllText(Path.Combine(p.DataDir, "PlayerPrefs.txt")));
@@ -269,7 +219,7 @@ public class BoostTests
         {
             // Every piece of one colour has gone, then a third of the pieces turned to one colour.
             p.Do("wait 3");
-            var b = Board.Read(p);
+            var b = BoardView.Read(p);
             Assert.Equal("Playing", b.State);
             Assert.True(b.Score >= 56 / 8 * 100);
             Assert.True(b.All.GroupBy(b.Colour).Max(g => g.Count()) >= 56 / 3);

@@ -14,17 +14,7 @@ public class MapTests
     const string Menu = D + "Dialog_MenuPlay(Clone)/", Lock = D + "Dialog_StageLock(Clone)/Image/";
 
     /// <summary>Starts the player on a save holding the given int prefs ("key=value") and goes from the title to the map.</summary>
-    static PlayerSession Map(params string[] prefs)
-    {
-        var dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(dir);
-        File.WriteAllLines(Path.Combine(dir, "PlayerPrefs.txt"), prefs.Select(p => "int\t" + p.Replace("=", "\t")));
-        var s = new PlayerSession("--seed 1", dir);
-        s.Do("wait 2");
-        s.Do("tap Canvas/Start");
-        s.Do("wait 5");
-        return s;
-    }
+    static PlayerSession Map(params string[] prefs) => PlayerSession.ToMap("--seed 1", PlayerSession.SaveWith(prefs));
 
     /// <summary>Three stars on each of the first stages, then the rest, so the total is the given count.</summary>
     static string[] Stars(int total) =>
@@ -158,32 +148,8 @@ public class MapTests
     /// <summary>Drags the longest chain of one colour that `board` shows (hex neighbours as the board command describes).</summary>
     static void DragLongestChain(PlayerSession p)
     {
-        var grid = new Dictionary<(int c, int r), int>();
-        foreach (var line in Lines(p.Do("board")).Skip(2))
-        {
-            var cells = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-            for (int c = 1; c < cells.Length; c++)
-            {
-                var m = Regex.Match(cells[c], @"^\d+");
-                if (m.Success) grid[(c - 1, int.Parse(cells[0]))] = int.Parse(m.Value);
-            }
-        }
-        var best = new List<(int c, int r)>();
-        void Grow(List<(int c, int r)> path)
-        {
-            if (path.Count > best.Count) best = path.ToList();
-            var (c, r) = path[path.Count - 1];
-            int side = c % 2 == 1 ? 1 : -1;
-            foreach (var n in new[] { (c, r - 1), (c, r + 1), (c - 1, r), (c + 1, r), (c - 1, r + side), (c + 1, r + side) })
-                if (path.Count < 8 && grid.TryGetValue(n, out var colour) && colour == grid[path[0]] && !path.Contains(n))
-                {
-                    path.Add(n);
-                    Grow(path);
-                    path.RemoveAt(path.Count - 1);
-                }
-        }
-        foreach (var start in grid.Keys.ToList()) Grow(new List<(int c, int r)> { start });
-        if (best.Count >= 3) p.Do("drag " + string.Join(" ", best.Select(x => x.c + "," + x.r)));
+        var best = BoardView.Read(p).Chain(3, 8);
+        if (best != null) p.Do(BoardView.Drag(best));
     }
 
     [Fact]

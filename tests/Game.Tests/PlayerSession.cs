@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Text;
 using Xunit;
 
@@ -35,6 +36,26 @@ public sealed class PlayerSession : IDisposable
             lines.CompleteAdding();
         }) { IsBackground = true }.Start();
         Read();
+    }
+
+    /// <summary>A new save folder holding the given prefs, "key=value": a whole number is kept as an int, else as a string.</summary>
+    public static string SaveWith(params string[] prefs)
+    {
+        var dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        File.WriteAllLines(Path.Combine(dir, "PlayerPrefs.txt"), prefs.Select(p => p.Split('=')).Select(kv =>
+            (int.TryParse(kv[1], out _) ? "int\t" : "string\t") + kv[0] + "\t" + kv[1]));
+        return dir;
+    }
+
+    /// <summary>Boots the player on the save folder and goes from the title to the map, typing onTitle on the title first.</summary>
+    public static PlayerSession ToMap(string args, string dataDir, string onTitle = "wait 2")
+    {
+        var s = new PlayerSession(args, dataDir);
+        s.Do(onTitle);
+        s.Do("tap Canvas/Start");
+        s.Do("wait 5");
+        return s;
     }
 
     /// <summary>Types one command and returns what the player printed for it.</summary>

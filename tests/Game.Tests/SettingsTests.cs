@@ -14,17 +14,8 @@ public class SettingsTests
     const string NoGift = "ItemGet.FirstGame0001=1";
 
     /// <summary>Starts the player (with the options) on a save holding the int prefs ("key=value") and goes to the map.</summary>
-    static PlayerSession Map(string args = "", string dir = null, params string[] prefs)
-    {
-        dir = dir ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(dir);
-        if (prefs.Length > 0) File.WriteAllLines(Path.Combine(dir, "PlayerPrefs.txt"), prefs.Select(p => "int\t" + p.Replace("=", "\t")));
-        var s = new PlayerSession("--seed 1 " + args, dir);
-        s.Do("wait 2");
-        s.Do("tap Canvas/Start");
-        s.Do("wait 5");
-        return s;
-    }
+    static PlayerSession Map(string args = "", string dir = null, params string[] prefs) =>
+        PlayerSession.ToMap("--seed 1 " + args, dir ?? PlayerSession.SaveWith(prefs));
 
     static string[] Lines(string output) => output.Split('\n').Select(l => l.TrimEnd('\r')).ToArray();
 

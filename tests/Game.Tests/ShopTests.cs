@@ -17,17 +17,7 @@ public class ShopTests
 
     /// <summary>The same, running the given command on the title first.</summary>
     static PlayerSession MapAfter(string onTitle, string args, params string[] prefs)
-    {
-        var dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(dir);
-        File.WriteAllLines(Path.Combine(dir, "PlayerPrefs.txt"), prefs.Select(p => p.Split('=')).Select(kv =>
-            (int.TryParse(kv[1], out _) ? "int\t" : "string\t") + kv[0] + "\t" + kv[1]));
-        var s = new PlayerSession("--seed 1 " + args, dir);
-        s.Do(onTitle);
-        s.Do("tap Canvas/Start");
-        s.Do("wait 5");
-        return s;
-    }
+        => PlayerSession.ToMap("--seed 1 " + args, PlayerSession.SaveWith(prefs), onTitle);
 
     /// <summary>The exit time saved that many minutes ago, as NtpTimeManager saves it.</summary>
     static string ExitedAgo(int minutes) => "Time.DateOfExit=" + DateTime.Now.AddMinutes(-minutes).ToString(CultureInfo.InvariantCulture);

@@ -12,21 +12,8 @@ public class StoryTests
     const string Message = "text Canvas/MessageBox/Message: ", Name = "text Canvas/MessageBox/NameBox/Name: ";
 
     /// <summary>The player on a save holding the given int prefs ("key=value"), from the title to the map.</summary>
-    static PlayerSession Map(string dir = null, params string[] prefs)
-    {
-        if (dir == null)
-        {
-            dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            File.WriteAllLines(Path.Combine(dir, "PlayerPrefs.txt"), prefs.Concat(new[] { "ItemGet.FirstGame0001=1", "FastHelp.0001=1" })
-                .Select(p => "int\t" + p.Replace("=", "\t")));
-        }
-        var s = new PlayerSession("--seed 3", dir);
-        s.Do("wait 2");
-        s.Do("tap Canvas/Start");
-        s.Do("wait 5");
-        return s;
-    }
+    static PlayerSession Map(string dir = null, params string[] prefs) =>
+        PlayerSession.ToMap("--seed 3", dir ?? PlayerSession.SaveWith(prefs.Concat(new[] { "ItemGet.FirstGame0001=1", "FastHelp.0001=1" }).ToArray()));
 
     /// <summary>Opens the stage's menu on the map (closing a dialog the stage opens first) and starts it.</summary>
     static string Start(PlayerSession p, int stage)
@@ -172,7 +159,7 @@ public class StoryTests
         for (int i = 0; i < 20 && !p.Do("board").Contains("state Playing"); i++) p.Do("wait 0.5");
         for (int i = 0; i < 30 && p.Do("board").Contains("state Playing"); i++)
         {
-            p.Do(LongestChain(Lines(p.Do("board"))));
+            p.Do(BoardView.Drag(BoardView.Read(p).Chain(1, 5)));
             p.Do("wait 3");
         }
         for (int i = 0; i < 30 && !p.Show().Contains("Dialog_Complete"); i++) p.Do("wait 1");
@@ -188,26 +175,4 @@ public class StoryTests
     }
 
     /// <summary>A `drag` through the longest path (up to five) of touching pieces of one colour on the `board` output.</summary>
-    static string LongestChain(string[] board)
-    {
-        int at = Array.FindIndex(board, l => l.StartsWith("board "));
-        var cells = new Dictionary<(int c, int r), string>();
-        for (int r = 0; at + 2 + r < board.Length && board[at + 2 + r].Trim().Length > 0 && char.IsDigit(board[at + 2 + r].Trim()[0]); r++)
-        {
-            var row = board[at + 2 + r].Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-            for (int c = 1; c < row.Length; c++) cells[(c - 1, r)] = Regex.Match(row[c], @"^\d+").Value;
-        }
-        List<(int c, int r)> best = new List<(int c, int r)>();
-        void Walk(List<(int c, int r)> path)
-        {
-            if (path.Count > best.Count) best = path.ToList();
-            if (path.Count == 5) return;
-            var (c, r) = path.Last();
-            int d = c % 2 == 1 ? 1 : -1;   // odd columns sit half a square lower
-            foreach (var n in new[] { (c, r - 1), (c, r + 1), (c - 1, r), (c + 1, r), (c - 1, r + d), (c + 1, r + d) })
-                if (cells.TryGetValue(n, out var v) && v == cells[(c, r)] && !path.Contains(n)) { path.Add(n); Walk(path); path.RemoveAt(path.Count - 1); }
-        }
-        foreach (var s in cells.Where(kv => kv.Value != "").Select(kv => kv.Key).ToList()) Walk(new List<(int c, int r)> { s });
-        return "drag " + string.Join(" ", best.Select(s => s.c + "," + s.r));
-    }
 }
