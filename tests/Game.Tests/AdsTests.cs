@@ -143,19 +143,13 @@ public class AdsTests
         var data = Path.Combine(Path.GetTempPath(), "ads-test-" + Guid.NewGuid().ToString("N"));
         InProcess.Run(() =>
         {
-            PlayerPrefs.SetInt("ItemGet.FirstGame0001", 1);
-            UnityEngine.SceneManagement.SceneManager.LoadScene("MapScene");
-            Engine.Run(2);
-            Program.Commands["tap"](new[] { "Canvas/Btn_PaidShop" });
+            InProcess.InMap();
+            InProcess.Do("tap Canvas/Btn_PaidShop");
             Engine.Run(1);
             PurchaseManager.Approved = "remove_ads";   // the test's own approval; the billing stand-in declines all else
-            var o = Console.Out;
-            var w = new StringWriter();
-            Console.SetOut(w);
-            try { Program.Commands["tap"](new[] { "Canvas/Dialog_Manager/Dialog_PaidShop(Clone)/Image/Shop/Scroll_Pealent/ItemList_ALL/remove_ads/Button" }); Engine.Run(1); }
-            finally { Console.SetOut(o); }
-            Assert.Contains("[Ads] ads removed", w.ToString());
-            Assert.Equal("icon off, banner 1 off, banner 2 off", Banners(w.ToString()));
+            var bought = InProcess.Do("tap Canvas/Dialog_Manager/Dialog_PaidShop(Clone)/Image/Shop/Scroll_Pealent/ItemList_ALL/remove_ads/Button") + InProcess.Do("wait 1");
+            Assert.Contains("[Ads] ads removed", bought);
+            Assert.Equal("icon off, banner 1 off, banner 2 off", Banners(bought));
         }, "--data", data);
         using (var p = new PlayerSession("", data))
         {

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Xunit;
 
 /// <summary>
@@ -19,6 +20,27 @@ public static class InProcess
             Assert.True(error == null, error);
         }
         finally { AppDomain.Unload(domain); }
+    }
+
+    /// <summary>In the game's domain: what the action prints.</summary>
+    public static string Out(Action a)
+    {
+        var o = Console.Out;
+        var w = new System.IO.StringWriter();
+        Console.SetOut(w);
+        try { a(); } finally { Console.SetOut(o); }
+        return w.ToString();
+    }
+
+    /// <summary>In the game's domain: a player command as typed, and what it prints.</summary>
+    public static string Do(string line) => Out(() => Program.Commands[line.Split(' ')[0]](line.Split(' ').Skip(1).ToArray()));
+
+    /// <summary>In the game's domain: straight to the map with its first gift taken (the title's start needs the SNTP stand-in).</summary>
+    public static void InMap()
+    {
+        UnityEngine.PlayerPrefs.SetInt("ItemGet.FirstGame0001", 1);
+        UnityEngine.SceneManagement.SceneManager.LoadScene("MapScene");
+        Do("wait 2");
     }
 
     static void Inside()

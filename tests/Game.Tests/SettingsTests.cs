@@ -21,27 +21,6 @@ public class SettingsTests
 
     static string Prefs(PlayerSession p) => File.ReadAllText(Path.Combine(p.DataDir, "PlayerPrefs.txt"));
 
-    /// <summary>In the game's domain (InProcess): what the action prints.</summary>
-    static string Out(Action a)
-    {
-        var o = Console.Out;
-        var w = new StringWriter();
-        Console.SetOut(w);
-        try { a(); } finally { Console.SetOut(o); }
-        return w.ToString();
-    }
-
-    /// <summary>In the game's domain: a player command as typed, and what it prints.</summary>
-    static string Do(string line) => Out(() => Program.Commands[line.Split(' ')[0]](line.Split(' ').Skip(1).ToArray()));
-
-    /// <summary>In the game's domain: straight to the map, its first gift taken (the title's time check needs the SNTP stand-in).</summary>
-    static void InMap()
-    {
-        PlayerPrefs.SetInt("ItemGet.FirstGame0001", 1);
-        UnityEngine.SceneManagement.SceneManager.LoadScene("MapScene");
-        Do("wait 2");
-    }
-
     [Fact]
     public void SoundOffStaysOffAfterARestartAndMutesTheNextSound()
     {
@@ -137,17 +116,17 @@ public class SettingsTests
     public void AScreenshotShareHandsOverTheCapturedPicture_AndASecondShareWhileOneRunsIsIgnored() => InProcess.Run(() =>
     {
         Engine.Run(2);
-        var output = Out(() => { SocialManager.Instance.call_SNS_SS_Default(); SocialManager.Instance.call_SNS_Default(); Engine.Run(1); });
+        var output = InProcess.Out(() => { SocialManager.Instance.call_SNS_SS_Default(); SocialManager.Instance.call_SNS_Default(); Engine.Run(1); });
         Assert.Single(Regex.Matches(output, @"\[SocialConnector\]").Cast<Match>());
         Assert.Contains("picture=" + Application.persistentDataPath + "/PicSNSimg.png (68 bytes)", output);
-        Assert.Contains("[SocialConnector] Share text=パズルで遊んでいます！\t", Out(() => { SocialManager.Instance.call_SNS_Default(); Engine.Run(1); }));
+        Assert.Contains("[SocialConnector] Share text=パズルで遊んでいます！\t", InProcess.Out(() => { SocialManager.Instance.call_SNS_Default(); Engine.Run(1); }));
     });
 
     [Fact]
     public void TheLeaderboardReportFailsWhileNotSignedIn() => InProcess.Run(() =>
     {
         long score = -1;
-        var output = Out(() => { SocialGameCenter.ReportScore(1200); score = SocialGameCenter.LoadScores(); Engine.Frame(); });
+        var output = InProcess.Out(() => { SocialGameCenter.ReportScore(1200); score = SocialGameCenter.LoadScores(); Engine.Frame(); });
         Assert.Contains("PUSH Score NG", output);
         Assert.Contains("Dont Score Load", output);
         Assert.Equal(0, score);
@@ -197,22 +176,22 @@ public class SettingsTests
     [Fact]
     public void DebugWindowClosesOpensChangesSizeAndShowsItsText() => InProcess.Run(() =>
     {
-        InMap();
+        InProcess.InMap();
         MyDebugView.Instance.View_AddText("one");
         MyDebugView.Instance.View_AddText("two");
-        Assert.Contains("text MyDebugView/View/Panel/Text: one\\ntwo\\n", Do("show"));
+        Assert.Contains("text MyDebugView/View/Panel/Text: one\\ntwo\\n", InProcess.Do("show"));
         MyDebugView.Instance.View_NewText("three");
-        Assert.Contains("text MyDebugView/View/Panel/Text: three\\n\n", Do("show"));
-        Do("tap MyDebugView/Btn_Close");
-        var show = Do("show");
+        Assert.Contains("text MyDebugView/View/Panel/Text: three\\n\n", InProcess.Do("show"));
+        InProcess.Do("tap MyDebugView/Btn_Close");
+        var show = InProcess.Do("show");
         Assert.Contains("text MyDebugView/Btn_Close/Text: ▼OPEN", show);
         Assert.DoesNotContain("MyDebugView/View", show);
-        Do("tap MyDebugView/Btn_Close");
-        Assert.Contains("text MyDebugView/Btn_Close/Text: ▼CLOSE", Do("show"));
-        Do("tap MyDebugView/Btn_WindowSize");
-        Assert.Contains("text MyDebugView/Btn_WindowSize/Text: ▼Window：Max", Do("show"));
+        InProcess.Do("tap MyDebugView/Btn_Close");
+        Assert.Contains("text MyDebugView/Btn_Close/Text: ▼CLOSE", InProcess.Do("show"));
+        InProcess.Do("tap MyDebugView/Btn_WindowSize");
+        Assert.Contains("text MyDebugView/Btn_WindowSize/Text: ▼Window：Max", InProcess.Do("show"));
         Assert.Equal(900f, Program.Find("MyDebugView/View/Panel").GetComponent<RectTransform>().sizeDelta.y);
-        Do("tap MyDebugView/Btn_WindowSize");
+        InProcess.Do("tap MyDebugView/Btn_WindowSize");
         Assert.Equal(300f, Program.Find("MyDebugView/View/Panel").GetComponent<RectTransform>().sizeDelta.y);
     }, "--debug");
 
@@ -232,10 +211,10 @@ public class SettingsTests
     [Fact]
     public void TouchEffectsAppearWhereATouchBeginsAtMostFiveAndGoAway() => InProcess.Run(() =>
     {
-        InMap();
-        for (int i = 0; i < 7; i++) Do("swipe 360,640 360,600");
+        InProcess.InMap();
+        for (int i = 0; i < 7; i++) InProcess.Do("swipe 360,640 360,600");
         Assert.Equal(5, Program.Find("TouchAnimation/Particles").transform.childCount);
-        Do("wait 2");
+        InProcess.Do("wait 2");
         Assert.Equal(0, Program.Find("TouchAnimation/Particles").transform.childCount);
     });
 
@@ -255,14 +234,14 @@ public class SettingsTests
     {
         GlobalData.StageLevel = 1;   // as the menu's start (whose time check needs the SNTP stand-in) sets it
         UnityEngine.SceneManagement.SceneManager.LoadScene("GameScene");
-        Do("wait 3");
+        InProcess.Do("wait 3");
         var image = UnityEngine.Object.FindObjectOfType<Tutorial>().image;
         Assert.Equal("tutorial_1", image.sprite.name);
-        for (int i = 0; i < 4; i++) Do("tap Tutorial/Btn_Next");
+        for (int i = 0; i < 4; i++) InProcess.Do("tap Tutorial/Btn_Next");
         Assert.Equal("tutorial_3", image.sprite.name);
-        for (int i = 0; i < 4; i++) Do("tap Tutorial/Btn_Back");
+        for (int i = 0; i < 4; i++) InProcess.Do("tap Tutorial/Btn_Back");
         Assert.Equal("tutorial_1", image.sprite.name);
-        Do("tap Tutorial/Btn_Close");
+        InProcess.Do("tap Tutorial/Btn_Close");
         Assert.False(image.gameObject.activeInHierarchy);
     });
 
@@ -294,18 +273,18 @@ public class SettingsTests
     {
         Engine.Run(2);
         SingletonMB<SceneLoadManager>.Instance.SceneLoad("SaveScene", false, false);
-        var show = Lines(Do("wait 1") + Do("show"));
+        var show = Lines(InProcess.Do("wait 1") + InProcess.Do("show"));
         Assert.Contains(show, l => l.StartsWith("sound SE_save_ok: "));
         Assert.DoesNotContain("button Canvas/Button", show);
         Assert.Equal(6, show.Count(l => l.StartsWith("text ClearPanel/Mini")));
         var panel = UnityEngine.Object.FindObjectOfType<PanelPearent>();
         panel.PanelOpen(3, 2);
-        show = Lines(Do("show"));
+        show = Lines(InProcess.Do("show"));
         Assert.DoesNotContain(show, l => l.StartsWith("text ClearPanel/Mini1:") || l.StartsWith("text ClearPanel/Mini2:"));
         Assert.Contains("text ClearPanel/Mini3: 3", show);
         Assert.Equal("panel_stg3", Program.Find("ClearPanel/Picture").GetComponent<Image>().sprite.name);
         panel.PanelOpen(4, 9);
-        Assert.DoesNotContain("ClearPanel/Mini", Do("show"));
+        Assert.DoesNotContain("ClearPanel/Mini", InProcess.Do("show"));
         Assert.Equal("panel_stg4", Program.Find("ClearPanel/Picture").GetComponent<Image>().sprite.name);
     });
 
@@ -314,6 +293,6 @@ public class SettingsTests
     {
         Engine.Run(2);
         SingletonMB<SceneLoadManager>.Instance.SceneLoad("SaveScene", false, false);
-        Assert.Contains("button Canvas/Button", Do("wait 0.2") + Do("show"));
+        Assert.Contains("button Canvas/Button", InProcess.Do("wait 0.2") + InProcess.Do("show"));
     }, "--debug");
 }

@@ -138,24 +138,12 @@ public class ShopTests
         Assert.DoesNotContain("Paid.special01", Prefs(p));
     }
 
-    /// <summary>In the game's domain (InProcess): a player command as typed, and what it prints.</summary>
-    static string Do(string line)
-    {
-        var o = Console.Out;
-        var w = new StringWriter();
-        Console.SetOut(w);
-        try { Program.Commands[line.Split(' ')[0]](line.Split(' ').Skip(1).ToArray()); } finally { Console.SetOut(o); }
-        return w.ToString();
-    }
-
-    /// <summary>In the game's domain: straight to the map (the title's start needs NTP), its first gift taken, the paid shop open.</summary>
+    /// <summary>In the game's domain: the map, its first gift taken, the paid shop open.</summary>
     static void PaidShop()
     {
-        UnityEngine.PlayerPrefs.SetInt("ItemGet.FirstGame0001", 1);
-        UnityEngine.SceneManagement.SceneManager.LoadScene("MapScene");
-        Do("wait 2");
-        Do("tap Canvas/Btn_PaidShop");
-        Do("wait 1");
+        InProcess.InMap();
+        InProcess.Do("tap Canvas/Btn_PaidShop");
+        InProcess.Do("wait 1");
     }
 
     [Fact]
@@ -163,20 +151,20 @@ public class ShopTests
     {
         PaidShop();
         PurchaseManager.Approved = "special01";   // the test's own approval; the billing stand-in declines all else
-        Do("tap " + All + "special01/Button");
-        Assert.Contains("text Canvas/GUI_Coin: 21", Do("show"));
-        Do("tap " + Paid + "GetView/Close");
-        Do("wait 1");
-        Do("tap Canvas/Btn_PaidShop");
-        Do("wait 1");
-        var show = Do("show");
+        InProcess.Do("tap " + All + "special01/Button");
+        Assert.Contains("text Canvas/GUI_Coin: 21", InProcess.Do("show"));
+        InProcess.Do("tap " + Paid + "GetView/Close");
+        InProcess.Do("wait 1");
+        InProcess.Do("tap Canvas/Btn_PaidShop");
+        InProcess.Do("wait 1");
+        var show = InProcess.Do("show");
         Assert.DoesNotContain(All + "special01", show);
         Assert.Contains("button " + All + "special02/Button", show);
-        Do("tap " + Paid + "Shop/ItemList");
-        show = Do("show");
+        InProcess.Do("tap " + Paid + "Shop/ItemList");
+        show = InProcess.Do("show");
         Assert.DoesNotContain(Mini + "special01", show);
         Assert.Contains("button " + Mini + "special02/Button", show);
-        Assert.Contains("special02 declined", Do("tap " + Mini + "special02/Button"));
+        Assert.Contains("special02 declined", InProcess.Do("tap " + Mini + "special02/Button"));
         var prefs = SingletonMB<PrefsManager>.Instance;
         foreach (var item in new[] { GameItemType.Shovel, GameItemType.Shuffle, GameItemType.Colorful_bomb }) Assert.Equal(1, prefs.Load_GameItem(item));
         Assert.Equal(21, prefs.Load_GameCoin());
