@@ -18,7 +18,7 @@ public class LIFEManager : SingletonMB<LIFEManager>
 
 	TimeSpan TimeRemaining;
 
-	volatile bool CountCheck = true;
+	volatile bool CountCheck = false;
 
 	public bool PushNoticeFlg = true;
 
@@ -37,8 +37,8 @@ public class LIFEManager : SingletonMB<LIFEManager>
 		TimeSpan MAXTIME = TimeRemaining;
 
 		// Adds one full period per missing life after the current one, e.g. 2 lives with 10 min
-		// left gives 10 + 3×30 = 100 minutes.
-		for(int i = LifesCount; MAX_LIFE > i;++i)
+		// left gives 10 + 2×30 = 70 minutes.
+		for(int i = SingletonMB<PrefsManager>.Instance.Load_Life() + 1; MAX_LIFE > i;++i)
 		{
 			MAXTIME += BreakTimeSpan;
 		}

@@ -26,6 +26,7 @@ public class NtpTimeManager : MonoBehaviour
 
     [HideInInspector] public bool ALLCheckOK;
     [SerializeField] private string NtpServer = "ntp.jst.mfeed.ad.jp";
+    [SerializeField] private int NtpPort = 123;
 
     public DateTime NTPDateTime
     {
@@ -106,7 +107,7 @@ public class NtpTimeManager : MonoBehaviour
         //SNTP 서버에 요청을 보낸다.
         try
         {
-            sock.Send(data, data.Length, NtpServer, 123);
+            sock.Send(data, data.Length, NtpServer, NtpPort);
         }
         catch(Exception e)
         {

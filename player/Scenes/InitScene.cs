@@ -36,7 +36,7 @@ public static class InitScene
         B.Add<ItemManager>(B.Go("ItemManager"), m => m.GameItemData = ItemData());
         B.Add<GameControl>(B.Go("GameControl"), GameControlValues);
         B.Go("LIFEManager", null, typeof(LIFEManager));
-        B.Add<NtpTimeManager>(B.Go("NtpTimeManager"), n => B.Set(n, "NtpServer", "127.0.0.1"));
+        B.Add<NtpTimeManager>(B.Go("NtpTimeManager"), n => { B.Set(n, "NtpServer", "127.0.0.1"); B.Set(n, "NtpPort", SntpServer.Port); });
         B.Add<DevConnector>(B.Go("DevConnector"), d => B.Set(d, "Android_DevID", "example"));
         B.Go("QualityManager", null, typeof(QualityManager));
         B.Go("LocalizationSetting", null, typeof(LocalizationSetting));

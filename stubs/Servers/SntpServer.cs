@@ -1,6 +1,10 @@
-// Stands in for the NTP server that NtpTimeManager asks (ntp.jst.mfeed.ad.jp): SNTP on UDP 127.0.0.1:123,
-// answering with this machine's clock. The player starts it unless --no-ntp; `ntp on|off` starts and stops it.
+// Stands in for the NTP server that NtpTimeManager asks (ntp.jst.mfeed.ad.jp): SNTP on a free UDP port of 127.0.0.1,
+// which the init scene gives NtpTimeManager. It answers with the player's clock: this machine's time when the player
+// started plus the simulated time since, so that `wait` moves it on as it moves the game. The save folder keeps how far
+// that clock is ahead of the machine's, and the next run goes on from there. The player starts it unless --no-ntp;
+// `ntp on|off` starts and stops it.
 using System;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -8,9 +12,19 @@ using System.Threading;
 public static class SntpServer
 {
     static UdpClient udp;
+    /// <summary>The loopback port it listens on, chosen free at the start and kept across `ntp off`/`ntp on`.</summary>
+    public static int Port { get; private set; }
+    /// <summary>The player's clock when the simulated time was 0.</summary>
+    static DateTime start;
+    static string AheadFile => Path.Combine(UnityEngine.Application.persistentDataPath, "clock-ahead.txt");
+
+    static DateTime Now => start.AddSeconds(UnityEngine.Time.realtimeSinceStartup);
 
     public static void Register()
     {
+        using (var probe = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0))) Port = ((IPEndPoint)probe.Client.LocalEndPoint).Port;
+        start = DateTime.UtcNow.AddSeconds(File.Exists(AheadFile) ? double.Parse(File.ReadAllText(AheadFile), System.Globalization.CultureInfo.InvariantCulture) : 0);
+        Program.OnExit.Add(() => File.WriteAllText(AheadFile, (Now - DateTime.UtcNow).TotalSeconds.ToString("R", System.Globalization.CultureInfo.InvariantCulture)));
         if (!Program.Flag("no-ntp")) Program.OnStart.Add(Start);
         Program.OnExit.Add(Stop);
         Program.Commands["ntp"] = a => { if (a[0] == "on") Start(); else Stop(); Console.WriteLine("ntp server " + a[0]); };
@@ -20,7 +34,7 @@ public static class SntpServer
     {
         if (udp != null) return;
         UdpClient u;
-        try { u = udp = new UdpClient(new IPEndPoint(IPAddress.Loopback, 123)); }
+        try { u = udp = new UdpClient(new IPEndPoint(IPAddress.Loopback, Port)); }
         catch (SocketException e) { Console.WriteLine("ntp server not started: " + e.Message); return; }
         new Thread(() =>
         {
@@ -33,7 +47,7 @@ public static class SntpServer
                     var reply = new byte[48];
                     reply[0] = 0x1C;   // no leap warning, version 3, mode 4 (server)
                     reply[1] = 1;      // stratum 1
-                    var now = (DateTime.UtcNow - new DateTime(1900, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalSeconds;
+                    var now = (Now - new DateTime(1900, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalSeconds;
                     Stamp(reply, 32, now);   // receive time
                     Stamp(reply, 40, now);   // transmit time
                     u.Send(reply, reply.Length, from);
