@@ -55,13 +55,29 @@ public class ShopTests
         Assert.Matches(@"^2[45]:\d\d$", Timer(show));
     }
 
-    [Fact]
-    public void GoingToTheBackgroundSchedulesTheLivesFullNotice()
+    static DateTime? Notice(string output)
     {
-        using var p = Map("", NoGift, "GameData.Life=3");
-        var m = Regex.Match(p.Do("pause"), @"FelloPush: scheduled hp_max (\S+ \S+) 体力が全回復したよ！");
-        Assert.True(m.Success);
-        Assert.True(DateTime.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture) > DateTime.Now.AddMinutes(89));
+        var m = Regex.Match(output, @"FelloPush: scheduled hp_max (\S+ \S+) 体力が全回復したよ！");
+        return m.Success ? DateTime.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture) : (DateTime?)null;
+    }
+
+    [Fact]
+    public void GoingToTheBackgroundSchedulesTheLivesFullNoticeForWhenTheyAreFull_AgainAfterARestart_AndNoneWhenFull()
+    {
+        var save = PlayerSession.SaveWith(NoGift, "GameData.Life=3");
+        DateTime due;
+        using (var p = PlayerSession.ToMap("--seed 1", save))
+        {
+            var timer = TimeSpan.ParseExact(Timer(p.Show()), @"mm\:ss", CultureInfo.InvariantCulture);
+            due = Notice(p.Do("pause")).Value;
+            // The timer's period, then one more for the second missing life.
+            Assert.InRange((due - DateTime.Now - timer).TotalMinutes, 29, 31);
+            p.Do("resume");
+        }
+        using (var p = PlayerSession.ToMap("--seed 1", save))
+            Assert.InRange((Notice(p.Do("pause")).Value - due).TotalSeconds, -5, 5);
+        using (var p = Map("", NoGift, "GameData.Life=5"))
+            Assert.Null(Notice(p.Do("pause")));
     }
 
     [Fact]
