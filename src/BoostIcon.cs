@@ -38,12 +38,11 @@ public class BoostIcon : MonoBehaviour
             Choose(!chosen);
         }
     }
-    // Picked on the menu: SetPreBoosts uses one at the start (the bomb's BoostPackage is not used there).
+    // Picked on the menu: SetPreBoosts uses one at the start.
     private void Choose(bool on) {
         chosen = on;
         transform.Find("Check").gameObject.SetActive(on);
         if(type == GameItemType.Stripes) ItemManager.BoostStriped = on ? 1 : 0;
-        else if(type == GameItemType.Bomb) ItemManager.BoostPackage = on ? 1 : 0;
         else if(type == GameItemType.Colorful_bomb) ItemManager.BoostColorfullBomb = on ? 1 : 0;
     }
     // While another booster is active this one shows dimmed.

@@ -26,23 +26,12 @@ public class Item : MonoBehaviour
     }
     public void SleepItem() {
         transform.localScale = Vector3.one;
-        // Let go of in the chain: a lit piece goes out.
-        if(LevelManager.THIS.destroyAnyway.Contains(this)) nextType = ItemsTypes.NORMAL;
     }
-    /// <summary>
-    /// The chain's sixth piece lights: it stays when the chain goes and then turns striped, vertical
-    /// when the chain runs three down a column (CheckExtraPackage), else horizontal.
-    /// </summary>
+    // The chain's sixth piece lights; it goes with the chain, and its removal sends a flower that
+    // turns a random piece striped.
     public void SetLight() {
         if(currentType != ItemsTypes.NORMAL) return;
-        nextType = LevelManager.THIS.CheckExtraPackage(new List<List<Item>> { LevelManager.THIS.destroyAnyway }) ? ItemsTypes.VERTICAL_STRIPPED : ItemsTypes.HORIZONTAL_STRIPPED;
         anim.SetTrigger("light");
-        StartCoroutine(LightCor());
-    }
-    private IEnumerator LightCor() {
-        yield return new WaitUntil(() => !LevelManager.THIS.destroyAnyway.Contains(this));
-        if(nextType != ItemsTypes.NORMAL) ChangeType();
-        SleepItem();
     }
     // Applies nextType; the piece then waits for no other change. A new bomb counts down from the
     // stage's timer (InitBombs may give it its old count first).

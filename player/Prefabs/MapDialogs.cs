@@ -94,7 +94,7 @@ public static class MapDialogs
         B.Text(mode, "Time", "時間制限");
         B.Text(mode, "Move", "手数制限");
         var boosts = B.UI("Boost", image).transform;
-        B.Set(d, "Bicon", new[] { GameItemType.Stripes, GameItemType.Bomb, GameItemType.Colorful_bomb }.Select(type =>
+        B.Set(d, "Bicon", new[] { GameItemType.Stripes, GameItemType.Colorful_bomb }.Select(type =>
         {
             var icon = Boost(boosts, type);
             B.Text(icon.transform, "Check", "使う").gameObject.SetActive(false);

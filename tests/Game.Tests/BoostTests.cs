@@ -147,7 +147,7 @@ public class BoostTests
     }
 
     [Fact]
-    public void TheSixthPieceOfAChainTurnsStripedAndAChainThroughItClearsTheLineOfItsLastPiece()
+    public void TheSixthPieceOfAChainGoesWithItAndItsFlowerStripesAPieceWhoseChainClearsTheLineOfItsLastPiece()
     {
         using var p = Play(4, new string[0]);
         var b = BoardView.Read(p);
@@ -159,8 +159,8 @@ public class BoostTests
         int score = b.Score;
         Move(p, b.Chain(6, 6));
         b = BoardView.Read(p);
-        // Five go, with the combo bonus; the sixth stays, striped.
-        Assert.Equal(score + 5 * 130, b.Score);
+        // All six go, with the combo bonus; the sixth's flower turns another piece striped.
+        Assert.Equal(score + 6 * 130, b.Score);
         var striped = b.All.Single(s => b[s].EndsWith("h") || b[s].EndsWith("v"));
         for (int i = 0; i < 10 && b.Chain(3, 5, path => path.Contains(striped) ? 0 : -1) == null; i++)
         {

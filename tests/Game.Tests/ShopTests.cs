@@ -98,11 +98,11 @@ public class ShopTests
         using var p = Map("", NoGift, "Index.000.GameCoin=10");
         p.Do("click LevelsMap/Stage2");
         p.Do("wait 1");
-        p.Do("tap " + D + "Dialog_MenuPlay(Clone)/Image/Boost/Bomb");
+        p.Do("tap " + D + "Dialog_MenuPlay(Clone)/Image/Boost/Stripes");
         p.Do("wait 1");
         var show = p.Show();
         var description = File.ReadLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources/CSV/ItemDescription.csv"))
-            .First(l => l.StartsWith("Description_Bomb,")).Split(',')[1].Replace("@", "\\n");
+            .First(l => l.StartsWith("Description_Stripes,")).Split(',')[1].Replace("@", "\\n");
         Assert.Contains("text " + ItemShop + "Shop/ItemBoost/BoostDescription: " + description, show);
         var count = Regex.Match(show, Regex.Escape(ItemShop) + @"Shop/ItemBoost/Buy2/Count: x(\d+)").Groups[1].Value;
         int price = int.Parse(Regex.Match(show, Regex.Escape(ItemShop) + @"Shop/ItemBoost/Buy2/Price: (\d+)").Groups[1].Value);
@@ -120,7 +120,7 @@ public class ShopTests
         Assert.Contains("dialogs: Dialog_PaidShop(Clone)", show);
         Assert.Contains("text Canvas/GUI_Coin: " + (10 - price), show);
         var prefs = Prefs(p);
-        Assert.Contains("GameItem.Bomb\t" + count, prefs);
+        Assert.Contains("GameItem.Stripes\t" + count, prefs);
         Assert.DoesNotContain("GameItem.Colorful_bomb", prefs);
     }
 
