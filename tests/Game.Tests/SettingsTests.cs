@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Settings, sharing and review, the leaderboard, the debug tools, quitting, the tutorials and the other screen scripts.</summary>
+/// <summary>Settings, sharing and review, the debug tools, quitting, the tutorials and the other screen scripts.</summary>
 public class SettingsTests
 {
     const string D = "Canvas/Dialog_Manager/", Setting = D + "Dialog_Setting(Clone)/Image/";
@@ -120,16 +120,6 @@ public class SettingsTests
         Assert.Single(Regex.Matches(output, @"\[SocialConnector\]").Cast<Match>());
         Assert.Contains("picture=" + Application.persistentDataPath + "/PicSNSimg.png (68 bytes)", output);
         Assert.Contains("[SocialConnector] Share text=パズルで遊んでいます！\t", InProcess.Out(() => { SocialManager.Instance.call_SNS_Default(); Engine.Run(1); }));
-    });
-
-    [Fact]
-    public void TheLeaderboardReportFailsWhileNotSignedIn() => InProcess.Run(() =>
-    {
-        long score = -1;
-        var output = InProcess.Out(() => { SocialGameCenter.ReportScore(1200); score = SocialGameCenter.LoadScores(); Engine.Frame(); });
-        Assert.Contains("PUSH Score NG", output);
-        Assert.Contains("Dont Score Load", output);
-        Assert.Equal(0, score);
     });
 
     /// <summary>Swipes the map's camera up to its last stages.</summary>

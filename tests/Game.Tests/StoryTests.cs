@@ -173,6 +173,4 @@ public class StoryTests
         p.Do("wait 5");
         Assert.Equal("MapScene", Scene(p));
     }
-
-    /// <summary>A `drag` through the longest path (up to five) of touching pieces of one colour on the `board` output.</summary>
 }
