@@ -1,6 +1,5 @@
-// Stand-in for NGUI's widgets and tweens (UIWidget, UISprite, UITweener, TweenAlpha): only the members the game calls;
-// draws nothing, the alpha tween moves its value over its duration.
-using System.Collections;
+// Stand-in for NGUI's widgets and tweens (UIWidget, UISprite, UITweener, TweenAlpha): only the members the game names;
+// draws and tweens nothing.
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour { public int depth { get; set; } }
@@ -12,21 +11,12 @@ public abstract class UITweener : MonoBehaviour
     public enum Style { Once = 0 }
     public Style style;
     public float duration = 1f;
-    protected float factor;
-    public void ResetToBeginning() { factor = 0f; OnUpdate(0f); }
-    public void Play() { StartCoroutine(Run()); }
-    IEnumerator Run()
-    {
-        for (float t = 0f; t < duration; t += Time.deltaTime) { OnUpdate(factor = t / duration); yield return null; }
-        OnUpdate(factor = 1f);
-    }
-    protected abstract void OnUpdate(float f);
+    public void ResetToBeginning() { }
+    public void Play() { }
 }
 
 public class TweenAlpha : UITweener
 {
     public float from = 1f;
     public float to = 1f;
-    public float value;
-    protected override void OnUpdate(float f) { value = from + (to - from) * f; }
 }

@@ -37,7 +37,7 @@ public class iTween : UnityEngine.MonoBehaviour
             if (count < time) return;
             Destroy(this);
             if (args["oncomplete"] is string method)
-                (args["oncompletetarget"] as GameObject ?? gameObject).SendMessage(method, args["oncompleteparams"], SendMessageOptions.DontRequireReceiver);
+                (args["oncompletetarget"] as GameObject ?? gameObject).SendMessage(method, SendMessageOptions.DontRequireReceiver);
         }
     }
     /// <summary>Shakes the local position by up to "x"/"y"/"z" each frame for "time" seconds, then puts the object back.</summary>
