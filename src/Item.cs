@@ -8,7 +8,7 @@ public class Item : MonoBehaviour
 {
     public Sprite[] Sprite_items;        // indexed by color
     public SpriteRenderer sprRenderer;
-    public Animator anim;                // StopPlayback(), SetTrigger("appear")
+    public Animator anim;
     public Square square;
     public int color;                                // 0..colorLimit-1, ingredients 1000+i
     public ItemsTypes currentType;

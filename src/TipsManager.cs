@@ -13,7 +13,7 @@ public class TipsManager : MonoBehaviour
     void Awake() {
         THIS = this;
     }
-    public IEnumerator CheckPossibleCombines() {     // run with LevelManager.StartCoroutine
+    public IEnumerator CheckPossibleCombines() {
         gotTip = true;
         tipItems.Clear();
         int moveID = LevelManager.THIS.moveID;
