@@ -94,11 +94,8 @@ namespace UnityEngine
         internal string stateName;
         internal bool playing, fresh;
         public AnimationClip clip { get; internal set; }
-        public string name => stateName;
         public float time { get; set; }
         public float speed { get; set; } = 1f;
-        public float length => clip.length;
-        public bool enabled { get => playing; set => playing = value; }
 
         internal void Start() { if (!playing) { playing = true; fresh = true; } }
         internal void Stop() { playing = false; time = 0f; }
@@ -137,8 +134,6 @@ namespace UnityEngine
         }
 
         public AnimationState this[string name] => Find(name);
-        public bool isPlaying => states.Exists(s => s.playing);
-        public bool IsPlaying(string name) => Find(name)?.playing == true;
 
         public void AddClip(AnimationClip clip, string newName)
         {

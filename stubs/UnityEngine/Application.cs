@@ -1,6 +1,5 @@
 // Part of the plain stand-in of the Unity engine: application paths and requests, screen, quality, Debug, Gizmos, GUI.
 using System;
-using System.Collections.Generic;
 using System.IO;
 
 namespace UnityEngine
@@ -30,11 +29,10 @@ namespace UnityEngine
         public static bool isPlaying => true;
         public static int targetFrameRate { get; set; } = -1;
 
-        // Not Unity's: what the game asked of the device, kept for the player.
-        public static readonly List<string> OpenedURLs = new List<string>();
+        // Not Unity's: the game's request to quit, kept for the player.
         public static bool QuitRequested;
 
-        public static void OpenURL(string url) { Debug.Log("[OpenURL] " + url); OpenedURLs.Add(url); }
+        public static void OpenURL(string url) { Debug.Log("[OpenURL] " + url); }
         public static void Quit() { Debug.Log("[Quit]"); QuitRequested = true; }
 
         /// <summary>Writes a blank 1x1 transparent PNG at persistentDataPath/filename.</summary>
@@ -45,7 +43,7 @@ namespace UnityEngine
         }
     }
 
-    public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
+    public enum ScreenOrientation { Portrait = 1 }
 
     /// <summary>720x1280 portrait by default; width and height are settable by the player.</summary>
     public sealed class Screen

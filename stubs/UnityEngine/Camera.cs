@@ -5,9 +5,8 @@ namespace UnityEngine
 {
     public sealed class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5f;
-        public float nearClipPlane = 0.3f, farClipPlane = 1000f;
+        public float nearClipPlane = 0.3f;
 
         /// <summary>The first active camera tagged "MainCamera", else the first active camera.</summary>
         public static Camera main
@@ -18,8 +17,6 @@ namespace UnityEngine
                 return all.FirstOrDefault(c => c.gameObject.tag == "MainCamera") ?? all.FirstOrDefault();
             }
         }
-
-        public float aspect => (float)Screen.width / Screen.height;
 
         /// <summary>x, y from the screen centre in units of half the screen height times orthographicSize; z is the distance from the camera.</summary>
         public Vector3 ScreenToWorldPoint(Vector3 position)
@@ -72,16 +69,6 @@ namespace UnityEngine
         }
 
         public virtual bool OverlapPoint(Vector2 point) => false;
-    }
-
-    public sealed class BoxCollider2D : Collider2D
-    {
-        public Vector2 size = Vector2.one;
-        public override bool OverlapPoint(Vector2 point)
-        {
-            var c = Center(out var s);
-            return System.Math.Abs(point.x - c.x) <= System.Math.Abs(size.x * s.x) / 2 && System.Math.Abs(point.y - c.y) <= System.Math.Abs(size.y * s.y) / 2;
-        }
     }
 
     public sealed class CircleCollider2D : Collider2D

@@ -9,7 +9,6 @@ namespace UnityEngine.EventSystems
         /// <summary>The event system that became active last (null once it stops being active).</summary>
         public static EventSystem current { get; set; }
 
-        public bool IsPointerOverGameObject() => PointerOverGameObject;
         public bool IsPointerOverGameObject(int pointerId) => PointerOverGameObject;
 
         protected internal override void EngineEnable() => current = this;

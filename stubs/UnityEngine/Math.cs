@@ -49,7 +49,6 @@ namespace UnityEngine
     public class AnimationCurve
     {
         List<Keyframe> keyList = new List<Keyframe>();
-        public AnimationCurve() { }
         public AnimationCurve(params Keyframe[] keys) { foreach (var k in keys) AddKey(k.time, k.value); }
         public Keyframe[] keys => keyList.ToArray();
         public int length => keyList.Count;

@@ -15,7 +15,6 @@ namespace UnityEngine
         public bool enabled { get; set; } = true;
         public string sortingLayerName { get; set; } = "Default";
         public int sortingOrder { get; set; }
-        public Material sharedMaterial { get => mat; set { mat = value; matOwner = 0; } }
 
         /// <summary>This renderer's own material: the shared one is copied on first use, as Unity does.</summary>
         public Material material

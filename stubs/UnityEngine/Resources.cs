@@ -11,9 +11,7 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         readonly byte[] data;
-        public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text ?? ""); }
         internal TextAsset(byte[] bytes) { data = bytes; }
-        public byte[] bytes => data;
         public string text
         {
             get
@@ -47,7 +45,6 @@ namespace UnityEngine
         public static void AddPrefab(string path, Func<GameObject> build) { builders[path] = build; loaded.Remove("prefab:" + path); }
 
         public static Object Load(string path) => Load(path, typeof(Object));
-        public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
 
         /// <summary>A registered prefab (or its component of the type), else a file Resources/path.* as an asset of the type, else null.</summary>
         public static Object Load(string path, Type systemTypeInstance)

@@ -6,7 +6,6 @@ using System.Reflection;
 
 namespace UnityEngine.Events
 {
-    public delegate void UnityAction();
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
     /// <summary>Not Unity's type name: one serialized call of a UnityEvent, as the inspector sets it.</summary>
