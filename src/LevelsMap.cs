@@ -5,9 +5,10 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// The map's stages, one DemoButton object a stage from stage 1 up, and the player's marker. A click on a stage raises
-/// LevelSelected; GoToLevel walks the marker there stage by stage, then raises LevelReached. Each stage shows its stars
-/// (children Star1..Star3) and whether it is cleared (child Clear), read through IMapProgressManager.
+/// The map's stages, one DemoButton object a stage from stage 1 up, and the player's marker. A click on stage 1, or on a
+/// stage whose previous stage is cleared, raises LevelSelected; a click on a stage not yet reached does nothing. GoToLevel
+/// walks the marker there stage by stage, then raises LevelReached. Each stage shows its stars (children Star1..Star3)
+/// and whether it is cleared (child Clear), read through IMapProgressManager.
 /// </summary>
 public class LevelsMap : MonoBehaviour
 {
@@ -23,6 +24,7 @@ public class LevelsMap : MonoBehaviour
     private float WarpTime = 0.5f;                        // seconds of a warp before LevelReached
 
     private int characterLevel;
+    private IMapProgressManager progress;
 
     void Awake()
     {
@@ -30,13 +32,17 @@ public class LevelsMap : MonoBehaviour
         for (int i = 0; i < MapLevels.Count; i++)
         {
             var number = i + 1;
-            MapLevels[i].Click += (sender, e) => { if (LevelSelected != null) LevelSelected(this, new LevelReachedEventArgs(number)); };
+            MapLevels[i].Click += (sender, e) =>
+            {
+                if (number > 1 && progress.LoadLevelComplete(number - 1) != 1) return;
+                if (LevelSelected != null) LevelSelected(this, new LevelReachedEventArgs(number));
+            };
         }
     }
 
     void Start()
     {
-        var progress = FindObjectsOfType<MonoBehaviour>().OfType<IMapProgressManager>().First();
+        progress = FindObjectsOfType<MonoBehaviour>().OfType<IMapProgressManager>().First();
         for (int i = 0; i < MapLevels.Count; i++)
         {
             var stage = MapLevels[i].transform;

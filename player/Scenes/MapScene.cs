@@ -68,6 +68,9 @@ public static class MapScene
         B.Button(canvas, "Btn_Help", buttons, "Call_GameHelp");
         B.Button(canvas, "Btn_Story", buttons, "Call_Story");
         B.Button(canvas, "Btn_Title", buttons, "Call_ReturnTitle");
+        B.Button(canvas, "Btn_SNS", buttons, "Call_SNS");
+        B.Button(canvas, "Btn_Review", buttons, "Call_Review");
+        B.Button(canvas, "Btn_Ranking", buttons, "Call_Ranking");
 
         var dialogs = B.UI("Dialog_Manager", canvas);
         var background = B.Image(dialogs.transform, "Background").gameObject;

@@ -115,7 +115,7 @@ public class AdsTests
     [Fact]
     public void AfterThreePlaysTheMapOffersTheVideoWhoseRewardIsOneCoin()
     {
-        using (var p = new PlayerSession("--seed 4"))
+        using (var p = new PlayerSession("--seed 4", PlayerSession.SaveWith(PlayerSession.Cleared(1))))
         {
             ToMap(p);
             for (int i = 0; i < 4; i++)

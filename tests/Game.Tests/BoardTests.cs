@@ -20,10 +20,10 @@ public class BoardTests
     static int ScoreStage(string limit) => Stage(v => v("MODE") == "0" && v("LIMIT").StartsWith(limit + "/"));
     static int TimeStage() => Stage(v => v("LIMIT").StartsWith("1/"));
 
-    /// <summary>From the title through the map and the stage's menu into play, on a save holding the given int prefs.</summary>
+    /// <summary>From the title through the map and the stage's menu into play, on a save holding the stages before it cleared and the given int prefs.</summary>
     static PlayerSession Play(int stage, params string[] prefs)
     {
-        var p = PlayerSession.ToMap("--seed 3", PlayerSession.SaveWith(prefs.Concat(new[] { "ItemGet.FirstGame0001=1" }).ToArray()));
+        var p = PlayerSession.ToMap("--seed 3", PlayerSession.SaveWith(PlayerSession.Cleared(stage - 1).Concat(prefs).Concat(new[] { "ItemGet.FirstGame0001=1" }).ToArray()));
         p.Do("click LevelsMap/Stage" + stage);
         p.Do("wait 1");
         p.Do("tap " + D + "Dialog_MenuPlay(Clone)/Image/Btn_Start");

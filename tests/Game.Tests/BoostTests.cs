@@ -10,10 +10,10 @@ public class BoostTests
 {
     const string D = "Canvas/Dialog_Manager/", Menu = D + "Dialog_MenuPlay(Clone)/Image/";
 
-    /// <summary>From the title through the map and the stage's menu (tapping the given buttons there) into play, on a save holding the given int prefs.</summary>
+    /// <summary>From the title through the map and the stage's menu (tapping the given buttons there) into play, on a save holding the stages before it cleared and the given int prefs.</summary>
     static PlayerSession Play(int stage, string[] menu, params string[] prefs)
     {
-        var s = PlayerSession.ToMap("--seed 3", PlayerSession.SaveWith(prefs.Concat(new[] { "ItemGet.FirstGame0001=1" }).ToArray()));
+        var s = PlayerSession.ToMap("--seed 3", PlayerSession.SaveWith(PlayerSession.Cleared(stage - 1).Concat(prefs).Concat(new[] { "ItemGet.FirstGame0001=1" }).ToArray()));
         foreach (var c in new[] { "click LevelsMap/Stage" + stage, "wait 1" }.Concat(menu.Select(b => "tap " + Menu + b)))
             s.Do(c);
         s.Do("tap " + Menu + "Btn_Start");

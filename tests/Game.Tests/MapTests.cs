@@ -16,10 +16,6 @@ public class MapTests
     /// <summary>Starts the player on a save holding the given int prefs ("key=value") and goes from the title to the map.</summary>
     static PlayerSession Map(params string[] prefs) => PlayerSession.ToMap("--seed 1", PlayerSession.SaveWith(prefs));
 
-    /// <summary>Three stars on each of the first stages, then the rest, so the total is the given count.</summary>
-    static string[] Stars(int total) =>
-        Enumerable.Range(1, (total + 2) / 3).Select(i => string.Format("Level.{0:000}.StarsCount={1}", i, Math.Min(3, total - 3 * (i - 1)))).ToArray();
-
     static string[] Lines(string output) => output.Split('\n').Select(l => l.TrimEnd('\r')).ToArray();
 
     static string Prefs(PlayerSession p) => File.ReadAllText(Path.Combine(p.DataDir, "PlayerPrefs.txt"));
@@ -46,7 +42,7 @@ public class MapTests
     [Fact]
     public void ClickingStage2OpensTheMenuWithItsGoalModeAndBestScore()
     {
-        using var p = Map(NoGift, "Level.002.HiScore=1234");
+        using var p = Map(PlayerSession.Cleared(1).Concat(new[] { NoGift, "Level.002.HiScore=1234" }).ToArray());
         p.Do("click LevelsMap/Stage2");
         p.Do("wait 1");
         var level = File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources/Levels/2.txt"));
@@ -92,7 +88,7 @@ public class MapTests
     [Fact]
     public void Stage21StaysLockedBelow30StarsAndOpensWhenUnlockedWith30()
     {
-        using (var p = Map(Stars(29).Concat(new[] { NoGift }).ToArray()))
+        using (var p = Map(PlayerSession.Cleared(20, 29).Concat(new[] { NoGift }).ToArray()))
         {
             p.Do("click LevelsMap/Stage21");
             p.Do("wait 1");
@@ -105,7 +101,7 @@ public class MapTests
             Assert.Contains("dialogs: none", p.Show());
             Assert.DoesNotContain("StageRock", Prefs(p));
         }
-        using (var p = Map(Stars(30).Concat(new[] { NoGift, "thisStageLevel=20" }).ToArray()))
+        using (var p = Map(PlayerSession.Cleared(20, 30).Concat(new[] { NoGift, "thisStageLevel=20" }).ToArray()))
         {
             p.Do("click LevelsMap/Stage21");
             p.Do("wait 1");
@@ -123,9 +119,21 @@ public class MapTests
     }
 
     [Fact]
+    public void AStageBehindAStageNotYetClearedOpensNothing()
+    {
+        using var p = Map(PlayerSession.Cleared(20, 29).Concat(new[] { NoGift }).ToArray());
+        p.Do("click LevelsMap/Stage22");
+        p.Do("wait 1");
+        Assert.Contains("dialogs: none", p.Show());
+        p.Do("click LevelsMap/Stage21");
+        p.Do("wait 1");
+        Assert.Contains("dialogs: Dialog_StageLock(Clone)", p.Show());
+    }
+
+    [Fact]
     public void TheMenusStartLoadsTheGameSceneOrTheStoryBeforeStage1()
     {
-        using (var p = Map(NoGift))
+        using (var p = Map(PlayerSession.Cleared(1).Concat(new[] { NoGift }).ToArray()))
         {
             p.Do("click LevelsMap/Stage2");
             p.Do("wait 1");
@@ -155,7 +163,7 @@ public class MapTests
     [Fact]
     public void AfterAClearedStageTheMarkerWalksToTheNextStageAndItsMenuOpens()
     {
-        using var p = Map(NoGift);
+        using var p = Map(PlayerSession.Cleared(1).Concat(new[] { NoGift }).ToArray());
         p.Do("click LevelsMap/Stage2");
         p.Do("wait 1");
         p.Do("tap " + Menu + "Image/Btn_Start");
@@ -229,7 +237,7 @@ public class MapTests
     [Fact]
     public void LockThresholdsAre30_70_115_155Stars()
     {
-        using var p = Map(Stars(114).Concat(new[] { NoGift, "Level.021.StageRock=1" }).ToArray());
+        using var p = Map(PlayerSession.Cleared(80, 114).Concat(new[] { NoGift, "Level.021.StageRock=1" }).ToArray());
         p.Do("click LevelsMap/Stage41");
         p.Do("wait 1");
         var lines = Lines(p.Show());
@@ -258,7 +266,7 @@ public class MapTests
     [Fact]
     public void Stage15AsksForAReviewAndEveryTenthStageForAShareOnce_ThenTheQueuedMenuOpens()
     {
-        using var p = Map(NoGift);
+        using var p = Map(PlayerSession.Cleared(29).Concat(new[] { NoGift }).ToArray());
         p.Do("click LevelsMap/Stage15");
         p.Do("wait 1");
         Assert.Contains("dialogs: Dialog_Review(Clone)", p.Show());
@@ -294,7 +302,7 @@ public class MapTests
     public void TheFirstVisitGives10CoinsAndAShareQueuesOneMoreCoinBeforeTheMenu()
     {
         string dir;
-        using (var p = Map())
+        using (var p = PlayerSession.ToMap("--seed 1 --debug", PlayerSession.SaveWith()))
         {
             dir = p.DataDir;
             var lines = Lines(p.Show());
@@ -304,6 +312,9 @@ public class MapTests
             p.Do("wait 1");
             Assert.Contains("dialogs: none", p.Show());
 
+            p.Do("tap DebugManager/Btn_Debug");
+            p.Do("tap DebugManager/DebugView/Debug_StageALLOpen");
+            p.Do("wait 3");
             p.Do("click LevelsMap/Stage10");
             p.Do("wait 1");
             p.Do("tap " + D + "Dialog_SNS(Clone)/Image/Btn_SNS");

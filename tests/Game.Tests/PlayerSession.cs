@@ -48,6 +48,10 @@ public sealed class PlayerSession : IDisposable
         return dir;
     }
 
+    /// <summary>The prefs a clear writes ("key=value") for stages 1 to last: 1 to 3 stars each, the first stages the most, stars in all.</summary>
+    public static string[] Cleared(int last, int stars = 300) => Enumerable.Range(1, last).SelectMany(i => new[]
+        { $"Level.{i:000}.StarsCount={1 + Math.Min(2, Math.Max(0, stars - last - 2 * (i - 1)))}", $"Level.{i:000}.Complete=1" }).ToArray();
+
     /// <summary>Boots the player on the save folder and goes from the title to the map, typing onTitle on the title first.</summary>
     public static PlayerSession ToMap(string args, string dataDir, string onTitle = "wait 2")
     {

@@ -81,7 +81,7 @@ public class ShopTests
     [Fact]
     public void AStartWithNoLivesOpensTheLifeShopAndNoStage()
     {
-        using var p = Map("", NoGift, "GameData.Life=0");
+        using var p = Map("", PlayerSession.Cleared(1).Concat(new[] { NoGift, "GameData.Life=0" }).ToArray());
         p.Do("click LevelsMap/Stage2");
         p.Do("wait 1");
         var output = p.Do("tap " + D + "Dialog_MenuPlay(Clone)/Image/Btn_Start") + p.Do("wait 3");
@@ -95,7 +95,7 @@ public class ShopTests
     [Fact]
     public void ABoosterTierBoughtWithEnoughCoinsAddsItsCount_WithTooFewOpensThePaidShop()
     {
-        using var p = Map("", NoGift, "Index.000.GameCoin=10");
+        using var p = Map("", PlayerSession.Cleared(1).Concat(new[] { NoGift, "Index.000.GameCoin=10" }).ToArray());
         p.Do("click LevelsMap/Stage2");
         p.Do("wait 1");
         p.Do("tap " + D + "Dialog_MenuPlay(Clone)/Image/Boost/Bomb");

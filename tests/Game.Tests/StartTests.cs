@@ -86,7 +86,7 @@ public class StartTests
     [Fact]
     public void HomeFromPlayFadesStraightToTheMapWithoutTheLoadingScreen()
     {
-        using var p = new PlayerSession();
+        using var p = new PlayerSession("", PlayerSession.SaveWith(PlayerSession.Cleared(1)));
         p.Do("wait 2");
         p.Do(Start);
         p.Do("wait 4");

@@ -154,7 +154,7 @@ public class StoryTests
     [Fact]
     public void ClearingStage100PlaysTheLastStoryThenTheMap()
     {
-        using var p = Map(null, Enumerable.Range(1, 99).SelectMany(i => new[] { $"Level.{i:000}.StarsCount=3", $"Level.{i:000}.Complete=1" }).ToArray());
+        using var p = Map(null, PlayerSession.Cleared(99));
         Start(p, 100);
         for (int i = 0; i < 20 && !p.Do("board").Contains("state Playing"); i++) p.Do("wait 0.5");
         for (int i = 0; i < 30 && p.Do("board").Contains("state Playing"); i++)
