@@ -31,9 +31,6 @@ public class BoardTests
         return p;
     }
 
-
-    static string Prefs(PlayerSession p) => File.ReadAllText(Path.Combine(p.DataDir, "PlayerPrefs.txt"));
-
     [Fact]
     public void AChainOfThreeTouchingPiecesOfOneColourIsRemovedScoresAndSpendsOneMove()
     {
@@ -131,7 +128,7 @@ public class BoardTests
         p.Do("tap Canvas/Button");
         p.Do("wait 5");
         Assert.Contains("scene: MapScene", p.Show());
-        var prefs = Prefs(p);
+        var prefs = p.Prefs();
         Assert.Contains(string.Format("int\tLevel.{0:000}.StarsCount\t{1}", stage, b.Stars), prefs);
         Assert.Contains(string.Format("int\tLevel.{0:000}.Complete\t1", stage), prefs);
         Assert.Contains(string.Format("int\tLevel.{0:000}.HiScore\t{1}", stage, b.Score), prefs);
@@ -158,7 +155,7 @@ public class BoardTests
         }
         PlayOut();
         p.Do("tap " + retry + "ExItemShop/Button");
-        Assert.Contains("int\tIndex.000.GameCoin\t11", Prefs(p));
+        Assert.Contains("int\tIndex.000.GameCoin\t11", p.Prefs());
         p.Do("tap " + retry + "GetItem/Btn_Restart");
         p.Do("wait 1");
         Assert.Equal((5, "Playing"), (BoardView.Read(p).Left, BoardView.Read(p).State));

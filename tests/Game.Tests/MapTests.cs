@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using static PlayerSession;
 
 /// <summary>The map: stages with their stars, the dialogs a stage opens before play, stage locks, moving the map.</summary>
 public class MapTests
@@ -15,10 +16,6 @@ public class MapTests
 
     /// <summary>Starts the player on a save holding the given int prefs ("key=value") and goes from the title to the map.</summary>
     static PlayerSession Map(params string[] prefs) => PlayerSession.ToMap("--seed 1", PlayerSession.SaveWith(prefs));
-
-    static string[] Lines(string output) => output.Split('\n').Select(l => l.TrimEnd('\r')).ToArray();
-
-    static string Prefs(PlayerSession p) => File.ReadAllText(Path.Combine(p.DataDir, "PlayerPrefs.txt"));
 
     static (float x, float y, float size) Camera(PlayerSession p)
     {
@@ -60,7 +57,7 @@ public class MapTests
         var goal = new[] { "目標スコア：", "アイテムの数：", "お菓子の数：", "チョコパネルの数：", "アイスパネルの耐久値：", "ボムの数：" }[mode];
         p.Do("tap " + lines.First(l => l.StartsWith("button " + Menu + "Image/TargetIngr/TargetIngr/Ingr")).Substring(7));
         Assert.Contains(Lines(p.Show()), l => l.StartsWith("text " + Menu + "TargetDetails/Image/Text: " + goal));
-        Assert.Contains("int\tthisStageLevel\t2", Prefs(p));
+        Assert.Contains("int\tthisStageLevel\t2", p.Prefs());
     }
 
     [Fact]
@@ -99,7 +96,7 @@ public class MapTests
             p.Do("tap " + Lock + "Btn_Close");
             p.Do("wait 1");
             Assert.Contains("dialogs: none", p.Show());
-            Assert.DoesNotContain("StageRock", Prefs(p));
+            Assert.DoesNotContain("StageRock", p.Prefs());
         }
         using (var p = Map(PlayerSession.Cleared(20, 30).Concat(new[] { NoGift, "thisStageLevel=20" }).ToArray()))
         {
@@ -109,7 +106,7 @@ public class MapTests
             Assert.Contains("text " + Lock + "NowStar/Count: 30", lines);
             Assert.DoesNotContain("button " + Lock + "Btn_Close", lines);
             p.Do("tap " + Lock + "Btn_Open");
-            Assert.Contains("int\tLevel.021.StageRock\t1", Prefs(p));
+            Assert.Contains("int\tLevel.021.StageRock\t1", p.Prefs());
             Assert.Contains("input: off", p.Show());
             p.Do("wait 1");
             lines = Lines(p.Show());
@@ -140,7 +137,7 @@ public class MapTests
             p.Do("tap " + Menu + "Image/Btn_Start");
             p.Do("wait 6");
             Assert.Contains("scene: GameScene", p.Show());
-            Assert.Contains("int\tthisStageLevel\t2", Prefs(p));
+            Assert.Contains("int\tthisStageLevel\t2", p.Prefs());
         }
         using (var p = Map(NoGift, HelpSeen))
         {
@@ -149,7 +146,7 @@ public class MapTests
             p.Do("tap " + Menu + "Image/Btn_Start");
             p.Do("wait 6");
             Assert.Contains("scene: AdvScene", p.Show());
-            Assert.Contains("int\tStory.st1_Start\t1", Prefs(p));
+            Assert.Contains("int\tStory.st1_Start\t1", p.Prefs());
         }
     }
 
@@ -292,7 +289,7 @@ public class MapTests
             p.Do("tap " + Menu + "Image/Btn_Close");
             p.Do("wait 1");
         }
-        Assert.Contains("int\tPushSNS20\t1", Prefs(p));
+        Assert.Contains("int\tPushSNS20\t1", p.Prefs());
         p.Do("click LevelsMap/Stage20");
         p.Do("wait 1");
         Assert.Contains("dialogs: Dialog_MenuPlay(Clone)", p.Show());
@@ -318,7 +315,7 @@ public class MapTests
             p.Do("click LevelsMap/Stage10");
             p.Do("wait 1");
             p.Do("tap " + D + "Dialog_SNS(Clone)/Image/Btn_SNS");
-            Assert.Contains("int\tDialogEvent\t1", Prefs(p));
+            Assert.Contains("int\tDialogEvent\t1", p.Prefs());
             p.Do("pause");
             p.Do("resume");
             p.Do("wait 1");
@@ -330,10 +327,7 @@ public class MapTests
             Assert.Contains("text " + Menu + "Image/Stage/StageLevel: 10", p.Show());
         }
         // The gift comes once: the next visit opens no dialog.
-        using var again = new PlayerSession("--seed 1", dir);
-        again.Do("wait 2");
-        again.Do("tap Canvas/Start");
-        again.Do("wait 5");
+        using var again = PlayerSession.ToMap("--seed 1", dir);
         var after = Lines(again.Show());
         Assert.Contains("dialogs: none", after);
         Assert.Contains("text Canvas/GUI_Coin: 11", after);

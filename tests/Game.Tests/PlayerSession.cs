@@ -73,6 +73,11 @@ public sealed class PlayerSession : IDisposable
 
     public string Show() => Do("show");
 
+    /// <summary>The saved prefs file as it stands.</summary>
+    public string Prefs() => File.ReadAllText(Path.Combine(DataDir, "PlayerPrefs.txt"));
+
+    public static string[] Lines(string output) => output.Split('\n').Select(l => l.TrimEnd('\r')).ToArray();
+
     string Read()
     {
         var sb = new StringBuilder();

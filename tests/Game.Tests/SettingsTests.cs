@@ -6,6 +6,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static PlayerSession;
 
 /// <summary>Settings, sharing and review, the debug tools, quitting, the tutorials and the other screen scripts.</summary>
 public class SettingsTests
@@ -16,10 +17,6 @@ public class SettingsTests
     /// <summary>Starts the player (with the options) on a save holding the int prefs ("key=value") and goes to the map.</summary>
     static PlayerSession Map(string args = "", string dir = null, params string[] prefs) =>
         PlayerSession.ToMap("--seed 1 " + args, dir ?? PlayerSession.SaveWith(prefs));
-
-    static string[] Lines(string output) => output.Split('\n').Select(l => l.TrimEnd('\r')).ToArray();
-
-    static string Prefs(PlayerSession p) => File.ReadAllText(Path.Combine(p.DataDir, "PlayerPrefs.txt"));
 
     [Fact]
     public void SoundOffStaysOffAfterARestartAndMutesTheNextSound()
@@ -189,13 +186,13 @@ public class SettingsTests
     public void QuittingFromTheQuitDialogEndsThePlayerAndSavesTheExitTime()
     {
         using var p = Map("", null, NoGift);
-        Assert.DoesNotContain("Time.DateOfExit", Prefs(p));
+        Assert.DoesNotContain("Time.DateOfExit", p.Prefs());
         p.Do("key Escape");
         p.Do("wait 1");
         var output = p.Do("tap " + D + "Dialog_Quit(Clone)/Image/Btn_Quit");
         Assert.Contains("[Quit]", output);
         Assert.True(p.Exited(5), "the player did not end");
-        Assert.Matches(@"string\tTime\.DateOfExit\t\S+", Prefs(p));
+        Assert.Matches(@"string\tTime\.DateOfExit\t\S+", p.Prefs());
     }
 
     [Fact]

@@ -22,7 +22,7 @@ public class ShopTests
     /// <summary>The exit time saved that many minutes ago, as NtpTimeManager saves it.</summary>
     static string ExitedAgo(int minutes) => "Time.DateOfExit=" + DateTime.Now.AddMinutes(-minutes).ToString(CultureInfo.InvariantCulture);
 
-    static string Prefs(PlayerSession p) { p.Dispose(); return File.ReadAllText(Path.Combine(p.DataDir, "PlayerPrefs.txt")); }
+    static string Prefs(PlayerSession p) { p.Dispose(); return p.Prefs(); }
 
     static string Timer(string show) => Regex.Match(show, @"text Canvas/GUI_LifesTimer(/Full)?: (.*)").Groups[2].Value.Trim();
 

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using static PlayerSession;
 
 /// <summary>The story scenes (AdvScene) read from Resources/AdventureCsv, and the story list.</summary>
 public class StoryTests
@@ -24,8 +25,6 @@ public class StoryTests
         return p.Do("tap " + D + "Dialog_MenuPlay(Clone)/Image/Btn_Start") + p.Do("wait 4");
     }
 
-    static string[] Lines(string output) => output.Split('\n').Select(l => l.TrimEnd('\r')).ToArray();
-
     /// <summary>The speaker's name ("" when the name box is hidden) and the message as shown.</summary>
     static (string name, string text) Page(PlayerSession p)
     {
@@ -36,8 +35,6 @@ public class StoryTests
 
     static string Scene(PlayerSession p) => Regex.Match(p.Show(), @"scene: (\w+)").Groups[1].Value;
 
-    static string Prefs(PlayerSession p) => File.ReadAllText(Path.Combine(p.DataDir, "PlayerPrefs.txt"));
-
     [Fact]
     public void Stage1sFirstStartPlaysItsStoryPageByPageThenTheGame_TheSecondGoesStraightToTheGame()
     {
@@ -46,7 +43,7 @@ public class StoryTests
         {
             dir = p.DataDir;
             Assert.Contains("loaded scene AdvScene", Start(p, 1));
-            Assert.Contains("int\tStory.st1_Start\t1", Prefs(p));
+            Assert.Contains("int\tStory.st1_Start\t1", p.Prefs());
             // Rows from st1_Start's row to its TextEnd row; '#' splits a cell into pages, '@' is a new line.
             var pages = new[]
             {
@@ -168,7 +165,7 @@ public class StoryTests
         var story = p.Do("tap Canvas/Button") + p.Do("wait 5");
         Assert.Contains("loaded scene AdvScene", story);
         Assert.Equal(("", @"お菓子の国に\n平和がもどりました。"), Page(p));
-        Assert.Contains("int\tStory.st6_Start\t1", Prefs(p));
+        Assert.Contains("int\tStory.st6_Start\t1", p.Prefs());
         p.Do(Skip);
         p.Do("wait 5");
         Assert.Equal("MapScene", Scene(p));
