@@ -66,8 +66,10 @@ public class AdsWWW : MonoBehaviour {
 		//---------------
 		bool bChkLocal = false;
 		bool bFileLoad = false;
+		// Stays the cached version unless the server answers with its own.
+		int iSrvVer = iFileVer;
 		yield return StartCoroutine (ResponceCheckForTimeOutWWW (wwwVer, AdsManager.instance.C_AdsWWWInfo.fTimeOut));
-		if (wwwVer.error != null) {
+		if (wwwVer.error != null || !wwwVer.isDone) {
 			if (bDebugLog) {
 				Debug.Log ("Ver Connect Failded");
 			}
@@ -87,7 +89,8 @@ public class AdsWWW : MonoBehaviour {
 
 			// A cached file is used when the server version is not newer. A non-numeric response
 			// throws here.
-			if (int.Parse (wwwVer.text) <= iFileVer) {
+			iSrvVer = int.Parse (wwwVer.text);
+			if (iSrvVer <= iFileVer) {
 				if (bDebugLog) {
 					Debug.Log ("Local Success Start");
 				}
@@ -111,7 +114,7 @@ public class AdsWWW : MonoBehaviour {
 			www = new WWW ("file://" + Application.temporaryCachePath + "/" + AdsManager.instance.C_AdsWWWInfo.Setting);
 			
 			yield return StartCoroutine( ResponceCheckForTimeOutWWW(www, AdsManager.instance.C_AdsWWWInfo.fTimeOut) );
-			if(www.error != null)
+			if(www.error != null || !www.isDone)
 			{
 				if (bDebugLog) {
 					Debug.Log ("Local Connect Failed");
@@ -145,7 +148,7 @@ public class AdsWWW : MonoBehaviour {
 			www = new WWW (AdsManager.instance.C_AdsWWWInfo.URL + AdsManager.instance.C_AdsWWWInfo.Setting);
 			
 			yield return StartCoroutine (ResponceCheckForTimeOutWWW (www, AdsManager.instance.C_AdsWWWInfo.fTimeOut));
-			if (www.error != null) {
+			if (www.error != null || !www.isDone) {
 				if (bDebugLog) {
 					Debug.Log ("Json Connect Failed");
 				}
@@ -170,9 +173,9 @@ public class AdsWWW : MonoBehaviour {
 			if (AdsManager.instance.C_AdsWWWInfo.bModeDev) {
 				// The version is saved only after the file is written, so a failed write never
 				// marks a stale cache as current.
-				PlayerPrefs.SetInt ("AdsVer_AndroidDev", int.Parse (wwwVer.text));
+				PlayerPrefs.SetInt ("AdsVer_AndroidDev", iSrvVer);
 			} else {
-				PlayerPrefs.SetInt ("AdsVer_AndroidPub", int.Parse (wwwVer.text));
+				PlayerPrefs.SetInt ("AdsVer_AndroidPub", iSrvVer);
 			}
 
 			PlayerPrefs.Save ();

@@ -84,13 +84,13 @@ public class NtpTimeManager : MonoBehaviour
         thread = new Thread(Request);
         thread.Start();
 
-        StartCoroutine(WaitForRequest());
+        StartCoroutine("WaitForRequest");
     }
     public void SyncDate_Close()
     {
         ALLCheckOK = false;
         Save_TIME();
-        StopCoroutine(WaitForRequest());
+        StopCoroutine("WaitForRequest");
         if (thread != null) thread.Abort();
         if (sock != null) sock.Close();
     }
@@ -99,6 +99,8 @@ public class NtpTimeManager : MonoBehaviour
         //UdpClient를 생성한다.
         ipAny = new IPEndPoint(IPAddress.Any, 123);
         sock = new UdpClient();
+        // A lost reply ends the wait after 10 s, as a failed send does.
+        sock.Client.ReceiveTimeout = 10000;
 
         //NTP 메세지를 생성
         byte[] data = new byte[48];
@@ -108,18 +110,19 @@ public class NtpTimeManager : MonoBehaviour
         try
         {
             sock.Send(data, data.Length, NtpServer, NtpPort);
+
+            //NTP 메세지 수신.
+            rcvData = sock.Receive(ref ipAny);
         }
         catch(Exception e)
         {
             Debug.Log("ERROR [ "+this.GetType().FullName+" > "+MethodBase.GetCurrentMethod()+" ] " + e);
-            // Tells the coroutine to close the socket and stop waiting.
-            DontRequest = true;
+            // Tells the coroutine to close the socket and stop waiting, unless a retry has
+            // started a newer request since.
+            if (thread == Thread.CurrentThread) DontRequest = true;
             return;
         }
 
-
-        //NTP 메세지 수신.
-        rcvData = sock.Receive(ref ipAny);
 
         // Cleared only after rcvData is assigned, so the coroutine reads the reply only once it
         // has arrived.
@@ -186,6 +189,8 @@ public class NtpTimeManager : MonoBehaviour
     }
     void Save_TIME()
     {
+        // A session that never had the server's time has no PastTime to keep.
+        if (PastTime == default(DateTime)) return;
         PlayerPrefs.SetString("Time.DateOfExit", PastTime.ToString());
         PlayerPrefs.Save();
     }

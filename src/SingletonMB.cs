@@ -62,7 +62,7 @@ public class SingletonMB<T> : MonoBehaviour where T : MonoBehaviour {
             // FindObjectOfType may return some other existing instance rather than this one.
             instance = (T)FindObjectOfType(typeof(T));
             return true;
-        } else if (DontDestroyFlg) {
+        } else if (DontDestroyFlg && instance != this) {
             Destroy(this.gameObject);
         }
 

@@ -197,7 +197,7 @@ public class SocialManager : MonoBehaviour {
 	//-------------------------------------------------------
 	public void Call_Mall(){
 
-		string Vercion;
+		string Vercion = string.Empty;
 		string msgsubject = string.Empty;
 		string msgBody = string.Empty;
 

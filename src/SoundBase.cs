@@ -55,10 +55,17 @@ public class SoundBase : MonoBehaviour
         Instance = this;
     }
     
+    void OnEnable()
+    {
+        // Awake runs only once, so re-enabling this object sets Instance here.
+        Instance = this;
+    }
+
     void OnDisable()
     {
-        // Awake runs only once, so re-enabling this object leaves Instance null.
         Instance = null;
+        // Disabling stops the throttle coroutines, so their clips are released here.
+        clipsPlaying.Clear();
     }
     #endregion
     

@@ -30,6 +30,7 @@ public class greeWebView : MonoBehaviour {
 	public void closeWebview()
 	{
 		webViewObject.SetVisibility(false);
+		Destroy(webViewObject.gameObject);
 		Destroy(goTelvovoCanvas);
 		goTelvovoCanvas = null;
 	}

@@ -202,10 +202,9 @@ namespace MyLibrary
                         if (typeof(GameObject) == eachInfo.PropertyType && null != eachInfo) {
                             // Destroy 行う
                             Object.Destroy(eachInfo.GetValue(TargetClass, null) as GameObject);
+                            // Only a GameObject property with a setter is cleared.
+                            if (eachInfo.CanWrite) eachInfo.SetValue(TargetClass, null, null);
                         }
-                        // SetValue throws if the property has no setter, and it sets null even on
-                        // properties that are not GameObjects.
-                        eachInfo.SetValue(TargetClass, null, null);
                     }
                 }
             }
@@ -220,9 +219,8 @@ namespace MyLibrary
                                 if (typeof(GameObject) == eachInfo.PropertyType && null != eachInfo) {
                                     // Destroy 行う
                                     Object.Destroy(eachInfo.GetValue(TargetClass, null) as GameObject);
+                                    if (eachInfo.CanWrite) eachInfo.SetValue(TargetClass, null, null);
                                 }
-
-                                eachInfo.SetValue(TargetClass, null, null);
                             }
                             // Property names are unique, so the search stops after the first match
                             // for each requested name.
@@ -246,8 +244,9 @@ namespace MyLibrary
                 DataA = DataB;
                 DataB = temp;
             }
+            // A zero DataB would give a NaN remainder, which never equals 0; GCD(a, 0) is a.
+            if (0 == DataB) return DataA;
             float mod;
-            // A zero DataB gives a NaN remainder, which never equals 0, so the loop never ends.
             while ((mod = DataA % DataB) != 0) {
                 DataA = DataB;
                 DataB = mod;

@@ -97,7 +97,8 @@ namespace MyLibrary_CSVLoad {
             // 配列に格納
             for (int y = 0; y < lines.Length; y++) {
                 string[] s = lines[y].Split(new char[] {SearchChar});
-                for (int x = 0; x < s.Length; x++) {
+                // Cells past the first line's count have no column and are dropped.
+                for (int x = 0; x < s.Length && x < m_split_count; x++) {
                     grid[y, x] = s[x];
                 }
             }

@@ -64,8 +64,8 @@ namespace UnityEngine
             }
             catch (WebException e) when (e.Response is HttpWebResponse r)
             {
+                errorText = (int)r.StatusCode + " " + r.StatusDescription;   // before ReadAll disposes the response
                 try { data = ReadAll(r); } catch (Exception) { }
-                errorText = (int)r.StatusCode + " " + r.StatusDescription;
             }
             catch (Exception e) { errorText = e.Message; }
             finally { done = true; finished.Set(); }

@@ -185,7 +185,7 @@ public class AdsTests
     }
 
     [Fact]
-    public void ASilentServerTimesOutAndTheAdsDoNotStart()
+    public void ASilentServerTimesOutAndTheBuiltInSettingsStart()
     {
         var silent = new TcpListener(IPAddress.Loopback, 0);
         silent.Start();
@@ -193,13 +193,23 @@ public class AdsTests
         {
             using (var p = new PlayerSession("--no-ads-server --ads-port " + ((IPEndPoint)silent.LocalEndpoint).Port))
             {
-                Assert.DoesNotContain("FormatException", p.Do("wait 2.5"));
+                Assert.DoesNotContain("[Ads] started", p.Do("wait 2.5"));
                 var log = p.Do("wait 1");
-                Assert.Contains("FormatException", log);
-                Assert.DoesNotContain("[Ads] started", log);
+                Assert.Contains(BuiltIn, log);
+                Assert.Contains("[Ads] started", log);
             }
         }
         finally { silent.Stop(); }
+    }
+
+    [Fact]
+    public void AFailedVersionCheckWithItsCacheFileGoneDownloadsTheSettingsAndStarts()
+    {
+        var dir = AdsDir();
+        File.Delete(Path.Combine(dir, "AdsVer.txt"));
+        var log = Start("--ads-dir " + dir, PlayerSession.SaveWith("AdsVer_AndroidPub=1"));
+        Assert.Contains(Served, log);
+        Assert.Contains("[Ads] started", log);
     }
 
     [Fact]

@@ -55,6 +55,17 @@ public class ShopTests
         Assert.Matches(@"^2[45]:\d\d$", Timer(show));
     }
 
+    [Fact]
+    public void AStartWithoutTheTimeServerLeavesTheSavedTimeForTheNext()
+    {
+        var save = PlayerSession.SaveWith(NoGift, "GameData.Life=2", ExitedAgo(10));
+        using (var p = new PlayerSession("--no-ntp", save)) p.Do("wait 2");
+        using var q = PlayerSession.ToMap("--seed 1", save);
+        var show = q.Show();
+        Assert.Contains("text Canvas/GUI_Life: 2", show);
+        Assert.Matches(@"^19:[45]\d$", Timer(show));
+    }
+
     static DateTime? Notice(string output)
     {
         var m = Regex.Match(output, @"FelloPush: scheduled hp_max (\S+ \S+) 体力が全回復したよ！");
