@@ -276,7 +276,7 @@ public class AdventureData : MonoBehaviour
 	private	void Get_C_CommonDataTagIndex ()
 	{
 		// 1行程度のセリフはタグがないので
-		if (0 > C_CommonData.CsvData.Length) {
+		if (2 > C_CommonData.CsvData.GetLength (0)) {
 			return;
 		}
 
@@ -313,7 +313,7 @@ public class AdventureData : MonoBehaviour
 	private	void Get_C_CharaDataTagIndex ()
 	{
 		// 1行程度のセリフはタグがないので
-		if (0 > C_CharaData.CsvData.Length) {
+		if (2 > C_CharaData.CsvData.GetLength (0)) {
 			return;
 		}
 
@@ -367,7 +367,7 @@ public class AdventureData : MonoBehaviour
 	public	void Get_C_TextTagIndex ()
 	{
 		// 1行程度のセリフはタグがないので
-		if (0 > C_Text.CsvData.Length) {
+		if (2 > C_Text.CsvData.GetLength (0)) {
 			return;
 		}
 

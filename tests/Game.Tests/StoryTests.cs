@@ -105,6 +105,15 @@ public class StoryTests
     }
 
     [Fact]
+    public void AMainTextSheetOfOneRowHasNoTagRowAndLoads() => InProcess.Run(() =>
+    {
+        UnityEngine.SceneManagement.SceneManager.LoadScene("AdvScene");
+        InProcess.Do("wait 1");
+        AdventureData.Instance.C_Text.CsvData = new[,] { { "TextData", "" } };
+        AdventureData.Instance.Get_C_TextTagIndex();
+    });
+
+    [Fact]
     public void SkipEndsTheStoryAtOnce()
     {
         using var p = Map();
