@@ -316,8 +316,8 @@ public class MessageBox_Manager : MonoBehaviour
         int index_PositionR = AdventureData.Instance.C_CharaData.Index_PositionRight;
 
         int index_LeftY = AdventureData.Instance.C_CharaData.Index_PositionLeft + 1;
-        int index_CenY = AdventureData.Instance.C_CharaData.Index_PositionLeft + 1;
-        int index_RgtY = AdventureData.Instance.C_CharaData.Index_PositionLeft + 1;
+        int index_CenY = AdventureData.Instance.C_CharaData.Index_PositionCentral + 1;
+        int index_RgtY = AdventureData.Instance.C_CharaData.Index_PositionRight + 1;
 
         int index_ReverseLeft = AdventureData.Instance.C_CharaData.Index_ReverseLeft;
         int index_ReverseCentral = AdventureData.Instance.C_CharaData.Index_ReverseCentral;
