@@ -565,14 +565,14 @@ public class MessageBox_Manager : MonoBehaviour
         C_ObjCharacter.CharaObj_Destroy();
     }
 
-    private void Init_TextData(string m_text = "")
+    private void Init_TextData(string m_text = "", int m_TextArrayIndex = 0)
     {
         System.Array.Clear(TextDataArray, 0, TextDataArray.Length);
         TextData = MyLibrary_CSVLoad.MyCSVLoad._TextReplacement(m_text, '@');
         // Pages within one cell are separated by '#'.
         TextDataArray = MyLibrary_CSVLoad.MyCSVLoad._TextSplit(TextData, '#');
         TextArrayLength = TextDataArray.Length;
-        TextArrayIndex = 0;
+        TextArrayIndex = m_TextArrayIndex;
 
         Set_TextData();
     }
@@ -621,7 +621,7 @@ public class MessageBox_Manager : MonoBehaviour
 
         try
         {
-            Init_TextData(AdventureData.Instance.C_Text.CsvData[SearchCommand_Index, AdventureData.Instance.C_Text.Index_Text]);
+            Init_TextData(AdventureData.Instance.C_Text.CsvData[SearchCommand_Index, AdventureData.Instance.C_Text.Index_Text], Math.Max(0, m_TextArrayIndex));
         }
         catch (IndexOutOfRangeException)
         {
