@@ -212,7 +212,7 @@ public class MessageBox : MessageBox_Manager
                 {
                     goTapButton.SetActive(false);
                     goMessageBoxParent.SetActive(false);
-                    SwitchEventType = "illust_03_2";
+                    SwitchEventType = "illust_03_2_End";
                     uGUI_EffectCanvas.Instance.Alpha[0].MoveAlpha_SetData(255, 0, this.gameObject, "SwitchEvent", 2);
                 }
                 break;

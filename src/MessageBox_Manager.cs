@@ -266,8 +266,8 @@ public class MessageBox_Manager : MonoBehaviour
         int index_FlagNameJp = AdventureData.Instance.C_CharaData.Index_NameView;
         int index_FlagNameP = AdventureData.Instance.C_CharaData.Index_NameParameter;
 
-        // An empty name cell hides the name box. A name not found in the character sheet leaves
-        // NameCdataGyou at -1, so no position or portrait is set.
+        // An empty name cell, or a name not found in the character sheet, hides the name box. Not
+        // found leaves NameCdataGyou at -1, so no position or portrait is set.
         string FlgName = AdventureData.Instance.C_Text.CsvData[m_Gyou, AdventureData.Instance.C_Text.Index_Name];
 
         if (string.Empty != FlgName)
@@ -294,7 +294,7 @@ public class MessageBox_Manager : MonoBehaviour
                 }
             }
         }
-        else
+        if (0 > C_ObjCharacter.NameCdataGyou)
         {
             //名前をFalseに
             View_NameMessage(false);
@@ -663,6 +663,7 @@ public class MessageBox_Manager : MonoBehaviour
         {
             //立ち絵がなしの場合は非表示にして返す
             C_ObjCharacter.CharaObj_View(false);
+            C_ObjCharacter.CharaInstPos = "";
             return;
         }
 
@@ -828,6 +829,9 @@ public class MessageBox_Manager : MonoBehaviour
                 SortingLayer = 2;
             }
 
+            C_ObjCharacter.CharaCentral.GetComponent<tk2dSprite_Manager>().tk2d_SpGroup.sortingLayerName
+                = SortingLayer;
+
             C_ObjCharacter.CharaCentral.GetComponent<tk2dSprite_Manager>().tk2d_SpGroup.Color32Brightness
                 = ("C" == C_ObjCharacter.CharaInstPos) ? (byte)255 : (byte)150;
         }
@@ -847,6 +851,9 @@ public class MessageBox_Manager : MonoBehaviour
                 GetByte = 150;
                 SortingLayer = 1;
             }
+            C_ObjCharacter.CharaRight.GetComponent<tk2dSprite_Manager>().tk2d_SpGroup.sortingLayerName
+                = SortingLayer;
+
             C_ObjCharacter.CharaRight.GetComponent<tk2dSprite_Manager>().tk2d_SpGroup.Color32Brightness
                 = ("R" == C_ObjCharacter.CharaInstPos) ? (byte)255 : (byte)150;
         }

@@ -101,7 +101,7 @@ public class StoryTests
         // ショコラ 右 驚き(3), no stand type (0): "300" at the right (its own X and Y columns), flipped; ミルク is dimmed behind.
         var two = Lines(p.Do("portraits"));
         Assert.Contains("portrait Canvas/CharaPanel/Chara_Milk(Clone): sprite 000 at -220,-40 flip 1 brightness 150 order 1", two);
-        Assert.Contains("portrait Canvas/CharaPanel/Chara_Chocolat(Clone): sprite 300 at 220,-30 flip -1 brightness 255 order 0", two);
+        Assert.Contains("portrait Canvas/CharaPanel/Chara_Chocolat(Clone): sprite 300 at 220,-30 flip -1 brightness 255 order 3", two);
     }
 
     [Fact]
