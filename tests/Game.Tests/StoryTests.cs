@@ -98,11 +98,20 @@ public class StoryTests
         p.Do("wait 2");
         p.Do(Tap);
         p.Do("wait 2");
-        // ショコラ 右 驚き(3), no stand type (0): "300" at the right, flipped; ミルク is dimmed behind.
+        // ショコラ 右 驚き(3), no stand type (0): "300" at the right (its own X and Y columns), flipped; ミルク is dimmed behind.
         var two = Lines(p.Do("portraits"));
         Assert.Contains("portrait Canvas/CharaPanel/Chara_Milk(Clone): sprite 000 at -220,-40 flip 1 brightness 150 order 1", two);
-        Assert.Contains("portrait Canvas/CharaPanel/Chara_Chocolat(Clone): sprite 300 at 220,-40 flip -1 brightness 255 order 0", two);
+        Assert.Contains("portrait Canvas/CharaPanel/Chara_Chocolat(Clone): sprite 300 at 220,-30 flip -1 brightness 255 order 3", two);
     }
+
+    [Fact]
+    public void AMainTextSheetOfOneRowHasNoTagRowAndLoads() => InProcess.Run(() =>
+    {
+        UnityEngine.SceneManagement.SceneManager.LoadScene("AdvScene");
+        InProcess.Do("wait 1");
+        AdventureData.Instance.C_Text.CsvData = new[,] { { "TextData", "" } };
+        AdventureData.Instance.Get_C_TextTagIndex();
+    });
 
     [Fact]
     public void SkipEndsTheStoryAtOnce()
