@@ -555,12 +555,13 @@ public class AppMainManager : MonoBehaviour
 
                 try
                 {
+                    // With a video ready its dialog opens instead of the menu; without one, or on
+                    // a NullReferenceException, the menu dialog below opens.
                     if (AdsManager.instance.CheckShowVideo())
+                    {
                         SingletonMB<Dialog_Manager>.Instance.OpenDialog("Dialog_AdsMovie");
-                    // The return is reached whether or not a video is ready, so the menu dialog
-                    // below never opens in this path; only a NullReferenceException falls through
-                    // to it.
-                    return;
+                        return;
+                    }
                 }
                 catch (NullReferenceException)
                 {

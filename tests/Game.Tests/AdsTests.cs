@@ -137,6 +137,25 @@ public class AdsTests
         }
     }
 
+    /// <summary>The same roll with no video ready (the ads never started: a bad version text) opens the menu.</summary>
+    [Fact]
+    public void WithNoVideoReadyTheRollOpensTheMenu()
+    {
+        var dir = AdsDir();
+        File.WriteAllText(Path.Combine(dir, "AdsVer.txt"), "v2");
+        using (var p = new PlayerSession("--seed 4 --ads-dir " + dir, PlayerSession.SaveWith(PlayerSession.Cleared(1))))
+        {
+            ToMap(p);
+            for (int i = 0; i < 5; i++)
+            {
+                p.Do("click LevelsMap/Stage2");
+                Assert.Contains("dialogs: Dialog_MenuPlay(Clone)", p.Show());
+                p.Do(Dialogs + "Dialog_MenuPlay(Clone)/Image/Btn_Close");
+                p.Do("wait 1");
+            }
+        }
+    }
+
     [Fact]
     public void RemovedAdsStayOffAfterARestart()
     {
