@@ -61,6 +61,7 @@ public class Dialog_Help : Dialog_Main
 		MoveObject_MAXCount = MoveObject_Parent.Length;
 		MovePoint = 0;
 		MoveObj_ViewSetting (MovePoint);
+		MoveObj.transform.localPosition = new Vector3 (0, MoveObj.transform.localPosition.y, MoveObj.transform.localPosition.z);
 	}
 
 	protected override void Vi_Dialog_Cloas ()

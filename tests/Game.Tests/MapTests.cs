@@ -82,6 +82,20 @@ public class MapTests
         Assert.Contains("text " + Menu + "Image/Stage/StageLevel: 1", lines);
     }
 
+    /// <summary>A help dialog kept under the dialog manager (not destroyed on close), closed on its second page, opens again on the first.</summary>
+    [Fact]
+    public void AKeptHelpDialogReopensOnItsFirstPage() => InProcess.Run(() =>
+    {
+        InProcess.InMap();
+        InProcess.Do("tap Canvas/Btn_Help");
+        var help = UnityEngine.Object.FindObjectOfType<Dialog_Help>();
+        help.name = "Dialog_Help";
+        help.DialogDestroyFlg = false;
+        foreach (var c in new[] { "wait 1", "tap " + D + "Dialog_Help/Image/Btn_Next", "wait 1", "tap " + D + "Dialog_Help/Image/Btn_Close", "wait 1", "tap Canvas/Btn_Help", "wait 1" })
+            InProcess.Do(c);
+        Assert.Equal(0f, help.MoveObj.transform.localPosition.x);
+    });
+
     [Fact]
     public void Stage21StaysLockedBelow30StarsAndOpensWhenUnlockedWith30()
     {
