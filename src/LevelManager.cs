@@ -343,8 +343,8 @@ public class LevelManager : UnityEngine.MonoBehaviour {
 
     public void RestartTimer() {
         if(limitType == LIMIT.TIME) {
-            StopCoroutine(TimeTick());
-            StartCoroutine(TimeTick());
+            StopCoroutine("TimeTick");
+            StartCoroutine("TimeTick");
         }
     }
     private IEnumerator TimeTick() {
@@ -665,6 +665,8 @@ public class LevelManager : UnityEngine.MonoBehaviour {
             if(target == Target.BLOCKS && SingletonMB<GameControl>.Instance.TargetBlocks > 0) {
                 win = true;
             } else if(target == Target.CAGES && SingletonMB<GameControl>.Instance.TargetCages > 0) {
+                win = true;
+            } else if(target == Target.BOMBS && SingletonMB<GameControl>.Instance.TargetBombs < SingletonMB<GameControl>.Instance.bombsCollect) {
                 win = true;
             } else if(target == Target.ITEMS && GetRestIngredients() > 0) {
                 win = true;

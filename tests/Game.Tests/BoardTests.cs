@@ -78,6 +78,19 @@ public class BoardTests
         Assert.Equal(resolving.Left, BoardView.Read(p).Left);
     }
 
+    /// <summary>The clock restarted while it runs (as the retry dialog's extra seconds may) still takes a second a second.</summary>
+    [Fact]
+    public void ATimeStagesClockRestartedWhileRunningTakesASecondASecond() => InProcess.Run(() =>
+    {
+        UnityEngine.PlayerPrefs.SetInt("thisStageLevel", TimeStage());
+        UnityEngine.SceneManagement.SceneManager.LoadScene("GameScene");
+        InProcess.Do("wait 8");
+        LevelManager.THIS.RestartTimer();
+        int left = SingletonMB<GameControl>.Instance.Limit;
+        InProcess.Do("wait 5");
+        Assert.InRange(left - SingletonMB<GameControl>.Instance.Limit, 4, 5);
+    });
+
     [Fact]
     public void PauseStopsTheClockAndEscapeOpensIt()
     {

@@ -147,6 +147,17 @@ public class BoostTests
     }
 
     [Fact]
+    public void OutOfTimeWithOneStarButABombLeftLosesTheStage()
+    {
+        // Stage 13: three bombs in 90 seconds, one star at 1200.
+        using var p = Play(13, new string[0]);
+        for (var b = BoardView.Read(p); b.Score < 1200; b = BoardView.Read(p))
+            Move(p, b.Chain(3, 5, path => path.Any(s => b[s].EndsWith("b")) ? -1 : 0));
+        p.Do("wait 90");
+        Assert.Equal("GameOver", BoardView.Read(p).State);
+    }
+
+    [Fact]
     public void TheSixthPieceOfAChainGoesWithItAndItsFlowerStripesAPieceWhoseChainClearsTheLineOfItsLastPiece()
     {
         using var p = Play(4, new string[0]);
