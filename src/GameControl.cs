@@ -117,9 +117,9 @@ public class GameControl : SingletonMB<GameControl>
 		}
 		set
 		{
-			if (targetBlocks < 0)
+			if (value < 0)
 			{
-				targetBlocks = 0;
+				value = 0;
 			}
 			targetBlocks = value;
 		}
@@ -133,9 +133,9 @@ public class GameControl : SingletonMB<GameControl>
 		}
 		set
 		{
-			if (targetCages < 0)
+			if (value < 0)
 			{
-				targetCages = 0;
+				value = 0;
 			}
 			targetCages = value;
 		}
@@ -352,7 +352,8 @@ public class GameControl : SingletonMB<GameControl>
 					
 					if(target == Target.COLLECT)
 					{
-						ingrTarget.Add(collectedIngredients[l]);
+						// A copy, so the goal's count, name and sprite leave the inspector's list as it is.
+						ingrTarget.Add(new CollectedIngredients { name = collectedIngredients[l].name, sprite = collectedIngredients[l].sprite, check = collectedIngredients[l].check });
 					}
 					else
 					{
@@ -648,16 +649,13 @@ public class GameControl : SingletonMB<GameControl>
 						
 						if (ForMapFlg) 
 						{
-							if (ForMapFlg) 
-							{
 							//マップ用にプレファブ変更している為
 							tempCounter.name = "MapTarget";
 							temp.SetDescription("アイスパネルの耐久値："+ingrTarget_Count[0]);
-							}
-							else 
-							{
-								tempCounter.name = "TargetCagessCount";
-							}
+						}
+						else 
+						{
+							tempCounter.name = "TargetCagessCount";
 						}
 						break;
 					case Target.BOMBS:
