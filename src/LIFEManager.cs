@@ -64,7 +64,7 @@ public class LIFEManager : SingletonMB<LIFEManager>
 		{
 			ViewTime = string.Empty;
 			CountCheck = true;
-			StartCoroutine(IE_CountManager());
+			StartCoroutine("IE_CountManager");
 		}
 		else
 		{
@@ -84,9 +84,8 @@ public class LIFEManager : SingletonMB<LIFEManager>
 	{
 		ViewTime = string.Empty;
 		CountCheck = false;
-		// Starts another loop even when stopping; each Stop/Start pair adds one, and with
-		// CountCheck false they all just write "Full " every frame.
-		StartCoroutine(IE_CountManager());
+		// Stops the loop that LifeCount_Start started by name; LifeCount_Start starts it again.
+		StopCoroutine("IE_CountManager");
 	}
 
 	IEnumerator IE_CountManager()
