@@ -98,7 +98,10 @@ public class Dialog_Manager : SingletonMB<Dialog_Manager> {
                 ThereDialog.Add(MyMethod._ObjectInstanceStartRetrun( "Dialog/" + mTarget, transform) );
             }catch(Exception e){
                 Debug.LogError("[Error:" + e + "] Does not Argument >> " + mTarget);
-                // On failure nothing is pushed, and dialogName keeps the name of the previous top.
+                // On failure nothing is pushed: the previous top shows again (or with none the
+                // background goes), and dialogName keeps the name of the previous top.
+                if(0 == ThereDialog.Count){ DialogSetting(false); }
+                else if(null != ThereDialog[(ThereDialog.Count-1)]){ ThereDialog[(ThereDialog.Count-1)].SetActive(true); }
                 return;
             }
         }

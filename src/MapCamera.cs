@@ -145,6 +145,8 @@ public class MapCamera : MonoBehaviour
                     Camera.orthographicSize = v;// -> 카메라가 보는 크기를 큰=작은 순으로 설정
                 }
             }
+            // The finger left when the other lifts pans on from where it is.
+            _prevPosition = (finger1.phase == TouchPhase.Ended) ? finger2.position : finger1.position;
         }
 
 

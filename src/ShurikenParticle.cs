@@ -15,8 +15,8 @@ public class ShurikenParticle : MonoBehaviour
 	void Update () {
 
 		//エフェクトが消えていたら自分も消す
-		if ((ThisParticle != null && ThisParticle.particleCount == 0)){
-			// The whole GameObject is removed as soon as the live particle count is zero.
+		if ((ThisParticle != null && ThisParticle.particleCount == 0 && !ThisParticle.isPlaying)){
+			// The whole GameObject is removed once the system has stopped and no particle is left.
 			Destroy (this.gameObject);
 		}
 	}
