@@ -111,6 +111,18 @@ public class AdsTests
         Assert.True(AdsManager.instance.CArr_AdsBanner[1].gcAdsBanner.bView);
     });
 
+    /// <summary>Clicks stage 2 and closes its menu, that many times.</summary>
+    static void CloseTheMenu(PlayerSession p, int times)
+    {
+        for (int i = 0; i < times; i++)
+        {
+            p.Do("click LevelsMap/Stage2");
+            Assert.Contains("dialogs: Dialog_MenuPlay(Clone)", p.Show());
+            p.Do(Dialogs + "Dialog_MenuPlay(Clone)/Image/Btn_Close");
+            p.Do("wait 1");
+        }
+    }
+
     /// <summary>The first menu of a run skips the video check (Fast_GamePlay); the next three count as plays.</summary>
     [Fact]
     public void AfterThreePlaysTheMapOffersTheVideoWhoseRewardIsOneCoin()
@@ -118,13 +130,7 @@ public class AdsTests
         using (var p = new PlayerSession("--seed 4", PlayerSession.SaveWith(PlayerSession.Cleared(1))))
         {
             ToMap(p);
-            for (int i = 0; i < 4; i++)
-            {
-                p.Do("click LevelsMap/Stage2");
-                Assert.Contains("dialogs: Dialog_MenuPlay(Clone)", p.Show());
-                p.Do(Dialogs + "Dialog_MenuPlay(Clone)/Image/Btn_Close");
-                p.Do("wait 1");
-            }
+            CloseTheMenu(p, 4);
             p.Do("click LevelsMap/Stage2");
             var screen = p.Show();
             Assert.Contains("dialogs: Dialog_AdsMovie(Clone)", screen);
@@ -146,13 +152,7 @@ public class AdsTests
         using (var p = new PlayerSession("--seed 4 --ads-dir " + dir, PlayerSession.SaveWith(PlayerSession.Cleared(1))))
         {
             ToMap(p);
-            for (int i = 0; i < 5; i++)
-            {
-                p.Do("click LevelsMap/Stage2");
-                Assert.Contains("dialogs: Dialog_MenuPlay(Clone)", p.Show());
-                p.Do(Dialogs + "Dialog_MenuPlay(Clone)/Image/Btn_Close");
-                p.Do("wait 1");
-            }
+            CloseTheMenu(p, 5);
         }
     }
 
