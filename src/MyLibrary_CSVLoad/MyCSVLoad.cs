@@ -14,9 +14,7 @@ namespace MyLibrary_CSVLoad {
         /// </summary>
         public static string[,] CSVLoad(TextAsset CsvText, bool FastRetuSkipFlg, bool DebugFlg = false)
         {
-            string[,] grid = SplitCsvGrid(CsvText);
-
-            return grid;
+            return SplitCsvGrid(CsvText);
         }
 
         /// <summary>
