@@ -786,7 +786,7 @@ public class MessageBox_Manager : MonoBehaviour
             default: break;
         }
 
-        byte GetByte = 0;
+        byte brightness = 0;
         int SortingLayer = 0;
 
         //キャラクターの位置に合わせて、明るさ設定
@@ -797,12 +797,12 @@ public class MessageBox_Manager : MonoBehaviour
             {
                 // The speaking slot gets full brightness 255, and the other portraits are dimmed
                 // to 150.
-                GetByte = 255;
+                brightness = 255;
                 SortingLayer = 3;
             }
             else
             {
-                GetByte = 150;
+                brightness = 150;
                 SortingLayer = 1;
             }
 
@@ -810,22 +810,22 @@ public class MessageBox_Manager : MonoBehaviour
                 = SortingLayer;
 
             C_ObjCharacter.CharaLeft.GetComponent<tk2dSprite_Manager>().tk2d_SpGroup.Color32Brightness
-                = GetByte;
+                = brightness;
         }
 
-        GetByte = 0;
+        brightness = 0;
         SortingLayer = 0;
 
         if (null != C_ObjCharacter.CharaCentral)
         {
             if("C" == C_ObjCharacter.CharaInstPos)
             {
-                GetByte = 255;
+                brightness = 255;
                 SortingLayer = 3;
             }
             else
             {
-                GetByte = 150;
+                brightness = 150;
                 SortingLayer = 2;
             }
 
@@ -836,19 +836,19 @@ public class MessageBox_Manager : MonoBehaviour
                 = ("C" == C_ObjCharacter.CharaInstPos) ? (byte)255 : (byte)150;
         }
 
-        GetByte = 0;
+        brightness = 0;
         SortingLayer = 0;
 
         if (null != C_ObjCharacter.CharaRight)
         {
             if("R" == C_ObjCharacter.CharaInstPos)
             {
-                GetByte = 255;
+                brightness = 255;
                 SortingLayer = 3;
             }
             else
             {
-                GetByte = 150;
+                brightness = 150;
                 SortingLayer = 1;
             }
             C_ObjCharacter.CharaRight.GetComponent<tk2dSprite_Manager>().tk2d_SpGroup.sortingLayerName
