@@ -161,7 +161,7 @@ public class MessageBox_Manager : MonoBehaviour
     private float TextIntervalTime = 0.04f;
     private float TEXT_INTERVEL_TIME = 0.08f;
     public bool TextAnimeFlg = false;
-    private bool TextAnimeFlgTemp = false;
+    private bool TextAnimeFlgRequested = false;
 
     public GameObject goTarget;
     public string stFunctionName;
@@ -609,9 +609,9 @@ public class MessageBox_Manager : MonoBehaviour
             goMessageBoxParent.SetActive(true);
         }
 
-        // The requested mode is kept in TextAnimeFlgTemp because ViewTextAnimation_End clears
+        // The requested mode is kept in TextAnimeFlgRequested because ViewTextAnimation_End clears
         // TextAnimeFlg. Each new page restores it from there.
-        TextAnimeFlgTemp = PlayTextAnimation;
+        TextAnimeFlgRequested = PlayTextAnimation;
         TextAnimeFlg = PlayTextAnimation;
 
         //テキスト試案して指定場所に文章をセットする
@@ -885,7 +885,7 @@ public class MessageBox_Manager : MonoBehaviour
             Set_TextData();
         }
 
-        TextAnimeFlg = TextAnimeFlgTemp;
+        TextAnimeFlg = TextAnimeFlgRequested;
 
         //自動進行用テキストか
         if (Auto_Next)
