@@ -159,13 +159,13 @@ public class MessageBox : MessageBox_Manager
 
             // --- TweenShake ---
             case "Ev_Shake":
-                Hashtable SampleShake = new Hashtable();
-                SampleShake.Add("x", 0.3f);
-                SampleShake.Add("y", 0.3f);
-                SampleShake.Add("time", 0.5f);
-                iTween.ShakePosition(Tf_Background.gameObject, SampleShake); // 背景揺らすやつ
-                iTween.ShakePosition(Tf_CharaPanel.gameObject, SampleShake);
-                iTween.ShakePosition(Tf_MessageBox.gameObject, SampleShake);
+                Hashtable shakeArgs = new Hashtable();
+                shakeArgs.Add("x", 0.3f);
+                shakeArgs.Add("y", 0.3f);
+                shakeArgs.Add("time", 0.5f);
+                iTween.ShakePosition(Tf_Background.gameObject, shakeArgs); // 背景揺らすやつ
+                iTween.ShakePosition(Tf_CharaPanel.gameObject, shakeArgs);
+                iTween.ShakePosition(Tf_MessageBox.gameObject, shakeArgs);
 
                 break;
 
