@@ -78,11 +78,11 @@ public class Dialog_Story : Dialog_Main
 	/// </summary>
 	private void StoryButtonOpen(int index ,string AdvTag)
 	{
-		string str = "Story." + AdvTag;
+		string key = "Story." + AdvTag;
 		// Only the value 1 unlocks a scene; any other value shows the closed button.
-		bool PF = ( SingletonMB<PrefsManager>.Instance.Load_CustomInt (str, 0) == 1 ? true:false );
-		OpenStoryButton[index].gameObject.SetActive(PF);
-		CloseStoryButton[index].gameObject.SetActive(!PF);
+		bool isOpen = ( SingletonMB<PrefsManager>.Instance.Load_CustomInt (key, 0) == 1 ? true:false );
+		OpenStoryButton[index].gameObject.SetActive(isOpen);
+		CloseStoryButton[index].gameObject.SetActive(!isOpen);
 	}
 	
 	//ストーリー再生
