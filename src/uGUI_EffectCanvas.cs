@@ -17,7 +17,7 @@ public class uGUI_EffectCanvas : MonoBehaviour
 
     public class AlphaMover : MonoBehaviour
     {
-        private float From, To, MoveTime, Count;
+        private float From, To, MoveTime, Elapsed;
         private GameObject goTarget;
         private string stFunctionName;
 
@@ -31,7 +31,7 @@ public class uGUI_EffectCanvas : MonoBehaviour
             From = from / 255f;
             To = to / 255f;
             MoveTime = time;
-            Count = 0f;
+            Elapsed = 0f;
             goTarget = target;
             stFunctionName = callbackMethod;
             SetAlpha(From);
@@ -40,9 +40,9 @@ public class uGUI_EffectCanvas : MonoBehaviour
 
         void Update()
         {
-            Count += Time.deltaTime;
-            SetAlpha(From + (To - From) * Mathf.Clamp01(Count / MoveTime));
-            if (Count < MoveTime) return;
+            Elapsed += Time.deltaTime;
+            SetAlpha(From + (To - From) * Mathf.Clamp01(Elapsed / MoveTime));
+            if (Elapsed < MoveTime) return;
             enabled = false;
             goTarget.SendMessage(stFunctionName);
         }
