@@ -161,7 +161,7 @@ public class MessageBox_Manager : MonoBehaviour
     private float TextIntervalTime = 0.04f;
     private float TEXT_INTERVEL_TIME = 0.08f;
     public bool TextAnimeFlg = false;
-    private bool TextAnimeFlgTemp = false;
+    private bool TextAnimeFlgRequested = false;
 
     public GameObject goTarget;
     public string stFunctionName;
@@ -609,9 +609,9 @@ public class MessageBox_Manager : MonoBehaviour
             goMessageBoxParent.SetActive(true);
         }
 
-        // The requested mode is kept in TextAnimeFlgTemp because ViewTextAnimation_End clears
+        // The requested mode is kept in TextAnimeFlgRequested because ViewTextAnimation_End clears
         // TextAnimeFlg. Each new page restores it from there.
-        TextAnimeFlgTemp = PlayTextAnimation;
+        TextAnimeFlgRequested = PlayTextAnimation;
         TextAnimeFlg = PlayTextAnimation;
 
         //テキスト試案して指定場所に文章をセットする
@@ -786,7 +786,7 @@ public class MessageBox_Manager : MonoBehaviour
             default: break;
         }
 
-        byte GetByte = 0;
+        byte brightness = 0;
         int SortingLayer = 0;
 
         //キャラクターの位置に合わせて、明るさ設定
@@ -797,12 +797,12 @@ public class MessageBox_Manager : MonoBehaviour
             {
                 // The speaking slot gets full brightness 255, and the other portraits are dimmed
                 // to 150.
-                GetByte = 255;
+                brightness = 255;
                 SortingLayer = 3;
             }
             else
             {
-                GetByte = 150;
+                brightness = 150;
                 SortingLayer = 1;
             }
 
@@ -810,22 +810,22 @@ public class MessageBox_Manager : MonoBehaviour
                 = SortingLayer;
 
             C_ObjCharacter.CharaLeft.GetComponent<tk2dSprite_Manager>().tk2d_SpGroup.Color32Brightness
-                = GetByte;
+                = brightness;
         }
 
-        GetByte = 0;
+        brightness = 0;
         SortingLayer = 0;
 
         if (null != C_ObjCharacter.CharaCentral)
         {
             if("C" == C_ObjCharacter.CharaInstPos)
             {
-                GetByte = 255;
+                brightness = 255;
                 SortingLayer = 3;
             }
             else
             {
-                GetByte = 150;
+                brightness = 150;
                 SortingLayer = 2;
             }
 
@@ -836,19 +836,19 @@ public class MessageBox_Manager : MonoBehaviour
                 = ("C" == C_ObjCharacter.CharaInstPos) ? (byte)255 : (byte)150;
         }
 
-        GetByte = 0;
+        brightness = 0;
         SortingLayer = 0;
 
         if (null != C_ObjCharacter.CharaRight)
         {
             if("R" == C_ObjCharacter.CharaInstPos)
             {
-                GetByte = 255;
+                brightness = 255;
                 SortingLayer = 3;
             }
             else
             {
-                GetByte = 150;
+                brightness = 150;
                 SortingLayer = 1;
             }
             C_ObjCharacter.CharaRight.GetComponent<tk2dSprite_Manager>().tk2d_SpGroup.sortingLayerName
@@ -885,7 +885,7 @@ public class MessageBox_Manager : MonoBehaviour
             Set_TextData();
         }
 
-        TextAnimeFlg = TextAnimeFlgTemp;
+        TextAnimeFlg = TextAnimeFlgRequested;
 
         //自動進行用テキストか
         if (Auto_Next)
