@@ -93,13 +93,13 @@ public class MapCamera : MonoBehaviour
 
             float SizeRate = (float)Screen.height / (float)Screen.width;   //현재 화면의 비율
 
-            float test8 = (float)Math.Round((double)(SizeRate * ASsize), 5);
-            Camera.orthographicSize = test8;
+            float fittedSize = (float)Math.Round(SizeRate * ASsize, 5);
+            Camera.orthographicSize = fittedSize;
 
-            viewMax = test8;//원래사이즈가 Max 사이 값
+            viewMax = fittedSize;//원래사이즈가 Max 사이 값
             // viewMax is the starting size. With viewMinScale 2, the view can zoom in to half of
             // it.
-            viewMin = test8 / viewMinScale; //원래사이즈 / 특정배율 원을 당겨줌
+            viewMin = fittedSize / viewMinScale; //원래사이즈 / 특정배율 원을 당겨줌
 
         }
     }
