@@ -238,7 +238,7 @@ public class MapCamera : MonoBehaviour
         {
             speed = Time.time - currentTime;
             Vector3 v1 = transform.position - (Vector3)deltaV;
-            Vector3 v2 = transform.position - (Vector3)v1 / 20;
+            Vector3 v2 = transform.position - v1 / 20;
         }
         else
         {
