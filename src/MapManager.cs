@@ -79,7 +79,7 @@ public class MapManager : MonoBehaviour, IMapProgressManager
     {
         int MaxStarCount = 0;
         // Only levels 1 to 100 are summed. Levels with no saved key count as 0 stars.
-        for (int i = 1; i <= 100; i++)
+        for (int i = 1; i <= GlobalData.MAXStageLevel; i++)
         {
             MaxStarCount += SingletonMB<PrefsManager>.Instance.Load_LevelStarsCount(i);
         }
