@@ -25,8 +25,8 @@ public class MapCamera : MonoBehaviour
     float OldmposY;  // 첫 터치의 Y위치
     float NewmposY;
 
-    float v = 1;
-    float backDist = 0;
+    float zoomSize = 1;
+    float pinchStartDist = 0;
     float viewInit;
     public bool ChangeScale = true;
 
@@ -118,7 +118,7 @@ public class MapCamera : MonoBehaviour
             if (finger2.phase == TouchPhase.Began)  // began = 터치상태에서 첫번째 터치를 뜻함
             {
                 viewInit = Camera.orthographicSize;
-                backDist = Vector2.Distance(finger1.position, finger2.position);
+                pinchStartDist = Vector2.Distance(finger1.position, finger2.position);
             }
             else if (finger1.phase == TouchPhase.Moved && finger2.phase == TouchPhase.Moved) //손가락1,2가 움직이는 상태
             {
@@ -127,22 +127,22 @@ public class MapCamera : MonoBehaviour
                 // 100 pixels of pinch equal 1 unit of orthographic size. Closing the fingers
                 // raises the size, which zooms out. For example, size 5 with fingers moving from
                 // 300 px to 200 px apart gives 6.
-                v = (viewInit + ((backDist - dist) / 100f));
+                zoomSize = (viewInit + ((pinchStartDist - dist) / 100f));
  
                
                 // The size stays within viewMin..viewMax.
-                if (v > viewMax)
+                if (zoomSize > viewMax)
                 {
-                    v = viewMax;
+                    zoomSize = viewMax;
                 }
-                else if (v < viewMin)
+                else if (zoomSize < viewMin)
                 {
-                    v = viewMin;
+                    zoomSize = viewMin;
                 }
 
-                if (v != 0)
+                if (zoomSize != 0)
                 {
-                    Camera.orthographicSize = v;// -> 카메라가 보는 크기를 큰=작은 순으로 설정
+                    Camera.orthographicSize = zoomSize;// -> 카메라가 보는 크기를 큰=작은 순으로 설정
                 }
             }
             // The finger left when the other lifts pans on from where it is.
@@ -200,19 +200,19 @@ public class MapCamera : MonoBehaviour
 
                 NewmposY = Input.mousePosition.y;
                 float dist = OldmposY - NewmposY;
-                v = (viewInit + ((backDist - dist) / 100f));
-                if (v > viewMax)
+                zoomSize = (viewInit + ((pinchStartDist - dist) / 100f));
+                if (zoomSize > viewMax)
                 {
-                    v = viewMax;
+                    zoomSize = viewMax;
                 }
-                else if (v < viewMin)
+                else if (zoomSize < viewMin)
                 {
-                    v = viewMin;
+                    zoomSize = viewMin;
                 }
 
-                if (v != 0)
+                if (zoomSize != 0)
                 {
-                    Camera.orthographicSize = v;
+                    Camera.orthographicSize = zoomSize;
                 }
             }
         }
