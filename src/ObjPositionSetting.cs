@@ -17,11 +17,11 @@ public class ObjPositionSetting : MonoBehaviour {
     {
         bool fastFlg = false;
 
-        RectTransform buffRT_1;
-        RectTransform buffRT_2;
+        RectTransform selfRT;
+        RectTransform childRT;
 
-        Vector3 buffPosi_1 = Vector3.zero;
-        Vector2 buffSaize_2 = Vector2.zero;
+        Vector3 lastPosition = Vector3.zero;
+        Vector2 lastSize = Vector2.zero;
         float buffLimit_1 = 0;
         float buffLimit_2 = 0;
 
@@ -31,20 +31,20 @@ public class ObjPositionSetting : MonoBehaviour {
             if(!item.gameObject.activeSelf){
                 continue;
             }
-            buffRT_2 = item.GetComponent(typeof(RectTransform)) as RectTransform;
+            childRT = item.GetComponent(typeof(RectTransform)) as RectTransform;
 
             if(!fastFlg){
 
                 if(enumDirection.UP == Objdirection){
                     // The first child is placed at FastPosition, and UP shifts it down by
                     // ObjMargin.
-                    buffPosi_1 = new Vector3(FastPosition.x,FastPosition.y - ObjMargin, FastPosition.z);
+                    lastPosition = new Vector3(FastPosition.x,FastPosition.y - ObjMargin, FastPosition.z);
                 }else{
-                    buffPosi_1 = new Vector3(FastPosition.x,FastPosition.y, FastPosition.z);
+                    lastPosition = new Vector3(FastPosition.x,FastPosition.y, FastPosition.z);
                 }
 
-                buffSaize_2    = buffRT_2.sizeDelta;
-                buffRT_2.localPosition = buffPosi_1;
+                lastSize    = childRT.sizeDelta;
+                childRT.localPosition = lastPosition;
 
                 fastFlg = true;
                 
@@ -54,21 +54,21 @@ public class ObjPositionSetting : MonoBehaviour {
                     // Gap between edges is |ObjMargin|. Example: previous child at y=-50 with
                     // height 40, next child height 20, margin 10: 50+20=70, then 70+10+10=90, so
                     // it goes to y=-90.
-                    buffLimit_1    = Math.Abs(buffPosi_1.y)    + ( Math.Abs(buffSaize_2.y) / 2);
-                    buffLimit_2 = buffLimit_1 + (Math.Abs(buffRT_2.sizeDelta.y) / 2) + Math.Abs(ObjMargin);
+                    buffLimit_1    = Math.Abs(lastPosition.y)    + ( Math.Abs(lastSize.y) / 2);
+                    buffLimit_2 = buffLimit_1 + (Math.Abs(childRT.sizeDelta.y) / 2) + Math.Abs(ObjMargin);
 
-                    buffRT_2.localPosition = new Vector3(FastPosition.x,(buffLimit_2 * -1),FastPosition.z);
+                    childRT.localPosition = new Vector3(FastPosition.x,(buffLimit_2 * -1),FastPosition.z);
 
                 }else{
 
-                    buffLimit_1    = Math.Abs(buffPosi_1.x)    + ( Math.Abs(buffSaize_2.x) / 2);
-                    buffLimit_2 = buffLimit_1 + (Math.Abs(buffRT_2.sizeDelta.x) / 2) + Math.Abs(ObjMargin);
+                    buffLimit_1    = Math.Abs(lastPosition.x)    + ( Math.Abs(lastSize.x) / 2);
+                    buffLimit_2 = buffLimit_1 + (Math.Abs(childRT.sizeDelta.x) / 2) + Math.Abs(ObjMargin);
 
-                    buffRT_2.localPosition = new Vector3(buffLimit_2 * 1,FastPosition.y,FastPosition.z);
+                    childRT.localPosition = new Vector3(buffLimit_2 * 1,FastPosition.y,FastPosition.z);
                 }
 
-                buffPosi_1    = buffRT_2.localPosition;       // 変更に伴い最適化
-                buffSaize_2    = buffRT_2.sizeDelta;           // 変更に伴い最適化
+                lastPosition    = childRT.localPosition;       // 変更に伴い最適化
+                lastSize    = childRT.sizeDelta;           // 変更に伴い最適化
             }
         }
 
@@ -76,14 +76,14 @@ public class ObjPositionSetting : MonoBehaviour {
 
             // Size is the far edge of the last child plus a fixed 5. With no active children this
             // gives 5.
-            buffLimit_2 = Math.Abs(buffPosi_1.y) + (Math.Abs(buffSaize_2.y) / 2) + 5;       //最終座標 + サイズの半分 + Ｙマージン
-            buffRT_1 = this.gameObject.GetComponent(typeof(RectTransform)) as RectTransform;
-            buffRT_1.sizeDelta = new Vector2(buffRT_1.sizeDelta.x,buffLimit_2);
+            buffLimit_2 = Math.Abs(lastPosition.y) + (Math.Abs(lastSize.y) / 2) + 5;       //最終座標 + サイズの半分 + Ｙマージン
+            selfRT = this.gameObject.GetComponent(typeof(RectTransform)) as RectTransform;
+            selfRT.sizeDelta = new Vector2(selfRT.sizeDelta.x,buffLimit_2);
         }else{
 
-            buffLimit_1 = Math.Abs(buffPosi_1.x) + (Math.Abs(buffSaize_2.x) / 2) + 5;       //最終座標 + サイズの半分 + Ｘマージン
-            buffRT_1 = this.gameObject.GetComponent(typeof(RectTransform)) as RectTransform;
-            buffRT_1.sizeDelta = new Vector2(buffLimit_1,buffRT_1.sizeDelta.y);
+            buffLimit_1 = Math.Abs(lastPosition.x) + (Math.Abs(lastSize.x) / 2) + 5;       //最終座標 + サイズの半分 + Ｘマージン
+            selfRT = this.gameObject.GetComponent(typeof(RectTransform)) as RectTransform;
+            selfRT.sizeDelta = new Vector2(buffLimit_1,selfRT.sizeDelta.y);
         }
     }
 }
