@@ -195,7 +195,7 @@ public class AdsWWW : MonoBehaviour {
 			
 			switch (C_adsData.adType) {
 			case "banner":
-				iNum = (int)C_adsData.number;
+				iNum = C_adsData.number;
 				
 				// Banner numbers are 1-based and must not exceed the inspector count; zero or a
 				// negative number would index out of range.
