@@ -198,11 +198,11 @@ public class AdsViewSeting : MonoBehaviour {
 		//----------
 		// 最大公約数を求める
 		//----------
-		float	temp_Weight = GreatestCommonDivisor ( Screen.height , Screen.width );
+		float	gcd = GreatestCommonDivisor ( Screen.height , Screen.width );
 		
 		//ここから幅の割合を求める
-		float	Ratio_Height = ((float)Screen.height) / temp_Weight;
-		float	Ratio_Width = ((float)Screen.width) / temp_Weight;
+		float	Ratio_Height = Screen.height / gcd;
+		float	Ratio_Width = Screen.width / gcd;
 
 		// 倍率
 		AdsIconDisplaySizeViewFlg = Ratio_Height / Ratio_Width >= 1.64f ? true : false;
