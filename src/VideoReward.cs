@@ -19,12 +19,12 @@ public class VideoReward : MonoBehaviour
 		4 ADF_Status_PlayingFailure,
 		*/
 
-		int iA = (int)vars[ 0 ];	// Status
-		string im = ( string )vars[ 1 ];// String apiVersion
-		string id = ( string )vars[ 2 ];// String appId
+		int statusCode = (int)vars[ 0 ];	// Status
+		string apiVersion = ( string )vars[ 1 ];// String apiVersion
+		string appId = ( string )vars[ 2 ];// String appId
 		
 		// The status codes map onto the enum values listed above.
-		AdfurikunMovieRewardUtility.ADF_MovieStatus status = ( AdfurikunMovieRewardUtility.ADF_MovieStatus )iA;
+		AdfurikunMovieRewardUtility.ADF_MovieStatus status = ( AdfurikunMovieRewardUtility.ADF_MovieStatus )statusCode;
 		switch ( status ) {
 		case AdfurikunMovieRewardUtility.ADF_MovieStatus.ADF_Status_PrepareSuccess:
  			
