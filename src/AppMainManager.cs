@@ -323,14 +323,14 @@ public class AppMainManager : MonoBehaviour
     {
         //scene index
         var Number = GlobalData.StageLevel;
-        bool TYPE = false;
+        bool locked = false;
         // A locked level has already shown the lock dialog, so no help, review, SNS or ad prompt
         // is stacked on it.
-        TYPE = StagelockCheck(Number);
+        locked = StagelockCheck(Number);
         
         //잠김판의 경우 OpenDialog..
         //리뷰 / SNS를 중첩시키지 말고 StageNo값으로만 체크하도록 수정.)
-        if (!TYPE)
+        if (!locked)
         {
             switch (Number)
             {
@@ -372,33 +372,33 @@ public class AppMainManager : MonoBehaviour
     public bool StagelockCheck(int mLevel)
     {
         // The result is true when the level is locked and the lock dialog has been opened.
-        bool TYPE = false;
+        bool locked = false;
         // Levels 21, 41, 61 and 81 open new chapters; the count set here is the progress needed to
         // unlock, read by the lock dialog through LockStageOpenStartCount.
         switch (mLevel)
         {
             case 21:
                 lockStageOpenStartCount=30;
-                TYPE = OpenStageRockcheck(mLevel);
+                locked = OpenStageRockcheck(mLevel);
                 break;
             case 41:
                 lockStageOpenStartCount = 70;
-                TYPE = OpenStageRockcheck(mLevel);
+                locked = OpenStageRockcheck(mLevel);
                 break;
             case 61:
                 lockStageOpenStartCount = 115;
-                TYPE = OpenStageRockcheck(mLevel);
+                locked = OpenStageRockcheck(mLevel);
                 break;
             case 81:
                 lockStageOpenStartCount = 155;
-                TYPE = OpenStageRockcheck(mLevel);
+                locked = OpenStageRockcheck(mLevel);
                 break;
             // Every other level is never locked.
             default:
-                TYPE = false;
+                locked = false;
                 break;
         }
-        return TYPE;
+        return locked;
     }
 
 
@@ -490,14 +490,14 @@ public class AppMainManager : MonoBehaviour
     /// <param name="stageNo"></param>
     bool OpenStageRockcheck(int stageNo)
     {
-        bool TYPE = false;
+        bool unlocked = false;
         int count = SingletonMB<PrefsManager>.Instance.Load_StageRock(stageNo);
         // A stored value of 1 means unlocked; any other value, including an unsaved level, counts
         // as locked.
-        TYPE = (count == 1 ? true : false);
+        unlocked = (count == 1 ? true : false);
 
         //ROCK LOCK
-        if (!TYPE)
+        if (!unlocked)
         {
             // The locked level is kept so the lock dialog can read it through LockStagelevel.
             lockStagelevel = stageNo;
