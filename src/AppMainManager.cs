@@ -203,7 +203,7 @@ public class AppMainManager : MonoBehaviour
     {
         // Only levels 1 to 100 jump on the map; 0 or anything out of range resets to 0 and takes
         // the first-entry path.
-        if (0 != GlobalData.StageNextLevel && 100>= GlobalData.StageNextLevel)
+        if (0 != GlobalData.StageNextLevel && GlobalData.MAXStageLevel>= GlobalData.StageNextLevel)
         {
             // A locked chapter start opens the lock dialog inside StagelockCheck, so the map does
             // not move on.
