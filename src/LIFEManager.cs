@@ -153,8 +153,7 @@ public class LIFEManager : SingletonMB<LIFEManager>
 	public bool Lifes_MaxOver
 	{get{
 		int life = SingletonMB<PrefsManager>.Instance.Load_Life();
-		bool bRes = MAX_LIFE <= life ? true : false;
-		return bRes;
+		return MAX_LIFE <= life ? true : false;
 	}}
 
 	/// <summary>
