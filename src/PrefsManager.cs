@@ -54,7 +54,7 @@ public class PrefsManager : SingletonMB<PrefsManager>
     public int Load_Life()
     {
         // With no saved value, 5 lives are returned.
-        return PlayerPrefs.GetInt(GetKey_Life(), 5);
+        return PlayerPrefs.GetInt(GetKey_Life(), LIFEManager.MAX_LIFE);
     }
     #endregion 라이프
 
