@@ -126,8 +126,8 @@ public class Dialog_ItemShop:Dialog_Main
 		Image imageSprite = imageTransform.GetComponent <Image>();
 		imageSprite.sprite = SingletonMB <ItemManager>.Instance.GameItemData [dataIndex].IconImage;
 
-		Text txComment = transform.Find ("Image/getBoost/Image/itemCount").transform.GetComponent <Text>();
-		txComment.text = "x" + mcount;
+		Text countText = transform.Find ("Image/getBoost/Image/itemCount").transform.GetComponent <Text>();
+		countText.text = "x" + mcount;
 
 		SingletonMB <AudioManager>.Instance._Play ("SE_dia");
 	}
