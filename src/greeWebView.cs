@@ -38,22 +38,22 @@ public class greeWebView : MonoBehaviour {
 	int screenSizeChageWidth(){
 		// For a 1080x1920 screen, 1920/2.5*6/5 = 921.6 and (1080-921.6)/2 rounds up to 80. A
 		// negative result also becomes 80.
-		int temp = Mathf.CeilToInt((Screen.width - Screen.height / 2.5f * 6f / 5f) / 2f);
-		if(temp < 0){
-			temp = 80;
+		int margin = Mathf.CeilToInt((Screen.width - Screen.height / 2.5f * 6f / 5f) / 2f);
+		if(margin < 0){
+			margin = 80;
 		}
 
-		return temp;
+		return margin;
 	}
 
 	int screenSizeChageHeight(){
 		// For a 1920 height, (1920-768)/2 = 576, which leaves a centred area 2/5 of the screen
 		// height.
-		int temp = Mathf.CeilToInt((Screen.height - Screen.height / 2.5f) / 2f);
-		if(temp < 0){
-			temp = 576;
+		int margin = Mathf.CeilToInt((Screen.height - Screen.height / 2.5f) / 2f);
+		if(margin < 0){
+			margin = 576;
 		}
 
-		return temp;
+		return margin;
 	}
 }
