@@ -33,13 +33,13 @@ public static class AdsPrefabs
                 free.Stop();
             }
         });
-        B.Prefab("Dialog/Dialog_AdsMovie", () =>
+        Make.Prefab("Dialog/Dialog_AdsMovie", () =>
         {
-            var d = B.Dialog<Dialog_AdsMovie>("Dialog_AdsMovie");
-            var image = B.Image(d.transform, "Image").transform;
-            B.Text(image, "Text", "動画を見てコインをもらおう！");
-            B.Button(image, "Btn_Play", d, "Call_MoviePlay");
-            B.Button(image, "Btn_Close", d, "Call_DialogCloas");
+            var d = Make.Dialog<Dialog_AdsMovie>("Dialog_AdsMovie");
+            var image = Make.Image(d.transform, "Image").transform;
+            Make.Text(image, "Text", "動画を見てコインをもらおう！");
+            Make.Button(image, "Btn_Play", d, "Call_MoviePlay");
+            Make.Button(image, "Btn_Close", d, "Call_DialogCloas");
             return d.gameObject;
         });
     }
@@ -47,21 +47,21 @@ public static class AdsPrefabs
     /// <summary>The AdsManager object of the init scene with its built-in settings, used when the server and cache fail.</summary>
     public static GameObject Manager()
     {
-        var g = B.Go("AdsManager", null, typeof(AdsWWW), typeof(AdsViewSeting), typeof(VideoReward), typeof(AdfurikunMovieRewardUtility));
+        var g = Make.Go("AdsManager", null, typeof(AdsWWW), typeof(AdsViewSeting), typeof(VideoReward), typeof(AdfurikunMovieRewardUtility));
         var m = g.AddComponent<AdsManager>();
         m.C_AdsWWWInfo = new AdsManager.ClassAdsWWWInfo { URL = "http://127.0.0.1:" + port + "/", Ver = "AdsVer.txt", Setting = "AdsSetting.json", fTimeOut = 3f };
         m.iBannerNumInspector = 2;
         m.CArr_AdsBanner = new[] { Banner(g, 1), Banner(g, 2) };
-        var inters = B.Go("Inters", g.transform, typeof(ZucksAdStartShowInterstitial)).AddComponent<AdsManager.AdsIntersController>();
+        var inters = Make.Go("Inters", g.transform, typeof(ZucksAdStartShowInterstitial)).AddComponent<AdsManager.AdsIntersController>();
         inters.C_AdsDataInters = new AdsManager.AdsDataInters { iFrequency = 1, fInterval = 60f, iRateNend = 100 };
         m.C_AdsInters = new AdsManager.ClassAdsInters { gcAdsInters = inters };
-        m.goFelloPush = B.Go("FelloPush", g.transform, typeof(FelloPush));
+        m.goFelloPush = Make.Go("FelloPush", g.transform, typeof(FelloPush));
         return g;
     }
 
     static AdsManager.ClassAdsBanner Banner(GameObject g, int number)
     {
-        var c = B.Go("Banner" + number, g.transform, typeof(ZucksAdStartShowRelativeBanner)).AddComponent<AdsManager.AdsBannerController>();
+        var c = Make.Go("Banner" + number, g.transform, typeof(ZucksAdStartShowRelativeBanner)).AddComponent<AdsManager.AdsBannerController>();
         c.C_AdsDataBanner = new AdsManager.AdsDataBanner { fSwitchTime = 30f, iRateNend = 100 };
         return new AdsManager.ClassAdsBanner { gcAdsBanner = c };
     }
@@ -69,10 +69,10 @@ public static class AdsPrefabs
     /// <summary>The title's Telvovo_Canvas: greeWebView, and the frame and close button it shows with the web view.</summary>
     public static GameObject WebView()
     {
-        var c = B.UI("Telvovo_Canvas", null);
+        var c = Make.UI("Telvovo_Canvas", null);
         var w = c.AddComponent<greeWebView>();
-        B.Image(c.transform, "Image").gameObject.SetActive(false);
-        B.Button(c.transform, "Button", w, "closeWebview").gameObject.SetActive(false);
+        Make.Image(c.transform, "Image").gameObject.SetActive(false);
+        Make.Button(c.transform, "Button", w, "closeWebview").gameObject.SetActive(false);
         return c;
     }
 }

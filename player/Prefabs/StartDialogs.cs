@@ -5,12 +5,12 @@ public static class StartDialogs
 {
     public static void Register()
     {
-        B.Prefab("Dialog/Dialog_Error", () =>
+        Make.Prefab("Dialog/Dialog_Error", () =>
         {
-            var d = B.Dialog<Dialog_Error>("Dialog_Error");
-            var image = B.Image(d.transform, "Image").transform;
-            B.Text(image, "Text", "通信エラー\n時刻を取得できませんでした。");
-            B.Button(image, "Btn_Retry", d, "Call_RetryNTPTime");
+            var d = Make.Dialog<Dialog_Error>("Dialog_Error");
+            var image = Make.Image(d.transform, "Image").transform;
+            Make.Text(image, "Text", "通信エラー\n時刻を取得できませんでした。");
+            Make.Button(image, "Btn_Retry", d, "Call_RetryNTPTime");
             return d.gameObject;
         });
     }

@@ -14,19 +14,19 @@ public static class StoryPrefabs
 
     public static void Register()
     {
-        foreach (var name in Charas) B.Prefab("AdventureChara/" + name, () => Chara(name));
+        foreach (var name in Charas) Make.Prefab("AdventureChara/" + name, () => Chara(name));
         foreach (var name in new[] { "illust_01", "illust_02", "illust_03", "illust_04", "illust_End" })
-            B.Prefab("AdventureEvent/" + name, () =>
+            Make.Prefab("AdventureEvent/" + name, () =>
             {
-                var g = B.UI(name, null);
-                B.Image(g.transform, "Illust");
-                B.Animation(g, false,
-                    B.Clip("AdvEv_StartEf", 1f, (1f, "AnimationEnd")),
-                    B.Clip("AdvEv_EndEf", 1f, (1f, "AnimationEnd")));
+                var g = Make.UI(name, null);
+                Make.Image(g.transform, "Illust");
+                Make.Animation(g, false,
+                    Make.Clip("AdvEv_StartEf", 1f, (1f, "AnimationEnd")),
+                    Make.Clip("AdvEv_EndEf", 1f, (1f, "AnimationEnd")));
                 g.AddComponent<AdvAnimation>();
                 return g;
             });
-        B.Prefab("Dialog/Dialog_Story", StoryDialog);
+        Make.Prefab("Dialog/Dialog_Story", StoryDialog);
         Program.Commands["portraits"] = a =>
         {
             foreach (var p in Engine.AllObjects().Where(g => g && g.activeInHierarchy).Select(g => g.GetComponent<tk2dSprite_Manager>()).Where(p => p != null))
@@ -41,26 +41,26 @@ public static class StoryPrefabs
     /// <summary>A portrait: one blank sprite for each key face (0-4) + stand type (0-1) + "0".</summary>
     static GameObject Chara(string name)
     {
-        var g = B.Go(name, null, typeof(SpriteRenderer));
-        B.Add<tk2dSprite_Manager>(g, m => m.Sprites = (from f in "01234" from s in "01" select B.Sprite(f + "" + s + "0")).ToArray());
+        var g = Make.Go(name, null, typeof(SpriteRenderer));
+        Make.Add<tk2dSprite_Manager>(g, m => m.Sprites = (from f in "01234" from s in "01" select Make.Sprite(f + "" + s + "0")).ToArray());
         return g;
     }
 
     /// <summary>Story list: Image/Story1…6 (seen, replays the story) and Image/Lock1…6 (not seen yet), Image/Close.</summary>
     static GameObject StoryDialog()
     {
-        var d = B.Dialog<Dialog_Story>("Dialog_Story");
-        var image = B.Image(d.transform, "Image").transform;
-        B.Text(image, "Title", "ストーリー");
+        var d = Make.Dialog<Dialog_Story>("Dialog_Story");
+        var image = Make.Image(d.transform, "Image").transform;
+        Make.Text(image, "Title", "ストーリー");
         d.OpenStoryButton = new Transform[7];
         d.CloseStoryButton = new Transform[7];
         for (int i = 1; i <= 6; i++)
         {
-            d.OpenStoryButton[i] = B.Button(image, "Story" + i, d, "Call_StoryPlay", "st" + i + "_Start").transform;
-            B.Text(d.OpenStoryButton[i], "Text", "ストーリー" + i);
-            d.CloseStoryButton[i] = B.Image(image, "Lock" + i).transform;
+            d.OpenStoryButton[i] = Make.Button(image, "Story" + i, d, "Call_StoryPlay", "st" + i + "_Start").transform;
+            Make.Text(d.OpenStoryButton[i], "Text", "ストーリー" + i);
+            d.CloseStoryButton[i] = Make.Image(image, "Lock" + i).transform;
         }
-        B.Button(image, "Close", d, "Call_DialogCloas");
+        Make.Button(image, "Close", d, "Call_DialogCloas");
         return d.gameObject;
     }
 }

@@ -9,8 +9,8 @@ public static class InitScene
 {
     public static void Build()
     {
-        var app = B.Go("AppMainManager", null, typeof(AppMainManager));
-        B.Add<SocialManager>(app, s =>
+        var app = Make.Go("AppMainManager", null, typeof(AppMainManager));
+        Make.Add<SocialManager>(app, s =>
         {
             s.Android_URL = "https://play.google.com/store/apps/details?id=example.puzzle";
             s.iOS_URL = "https://apps.apple.com/app/id0000000000";
@@ -19,29 +19,29 @@ public static class InitScene
             s.PushText = new List<string> { "パズルで遊んでいます！" };
             s.PicturePath = new List<string> { "share.png" };
         });
-        B.Go("SceneLoadManager", null, typeof(SceneLoadManager));
-        var events = B.Go("MainEventSystem", null, typeof(EventSystem));
-        B.Add<MainEventSystem>(events, m => m.EvSystems = events.GetComponent<EventSystem>());
-        B.Go("AudioManager", null, typeof(AudioManager));
+        Make.Go("SceneLoadManager", null, typeof(SceneLoadManager));
+        var events = Make.Go("MainEventSystem", null, typeof(EventSystem));
+        Make.Add<MainEventSystem>(events, m => m.EvSystems = events.GetComponent<EventSystem>());
+        Make.Go("AudioManager", null, typeof(AudioManager));
 
-        var fading = B.Go("FadingManager");
-        var fade = B.Image(fading.transform, "Fade");
+        var fading = Make.Go("FadingManager");
+        var fade = Make.Image(fading.transform, "Fade");
         fade.gameObject.SetActive(false);
-        var textures = new[] { B.Sprite("fade_black"), B.Sprite("fade_white") };
+        var textures = new[] { Make.Sprite("fade_black"), Make.Sprite("fade_white") };
         fade.sprite = textures[0];
-        B.Add<FadingManager>(fading, f => { B.Set(f, "FadeImage", fade); B.Set(f, "FadeTexture", textures); });
+        Make.Add<FadingManager>(fading, f => { Make.Set(f, "FadeImage", fade); Make.Set(f, "FadeTexture", textures); });
 
-        B.Go("PrefsManager", null, typeof(PrefsManager));
-        B.Go("GlobalData", null, typeof(GlobalData));
-        B.Add<ItemManager>(B.Go("ItemManager"), m => m.GameItemData = ItemData());
-        B.Add<GameControl>(B.Go("GameControl"), GameControlValues);
-        B.Go("LIFEManager", null, typeof(LIFEManager));
-        B.Add<NtpTimeManager>(B.Go("NtpTimeManager"), n => { B.Set(n, "NtpServer", "127.0.0.1"); B.Set(n, "NtpPort", SntpServer.Port); });
-        B.Add<DevConnector>(B.Go("DevConnector"), d => B.Set(d, "Android_DevID", "example"));
-        B.Go("QualityManager", null, typeof(QualityManager));
-        B.Go("LocalizationSetting", null, typeof(LocalizationSetting));
+        Make.Go("PrefsManager", null, typeof(PrefsManager));
+        Make.Go("GlobalData", null, typeof(GlobalData));
+        Make.Add<ItemManager>(Make.Go("ItemManager"), m => m.GameItemData = ItemData());
+        Make.Add<GameControl>(Make.Go("GameControl"), GameControlValues);
+        Make.Go("LIFEManager", null, typeof(LIFEManager));
+        Make.Add<NtpTimeManager>(Make.Go("NtpTimeManager"), n => { Make.Set(n, "NtpServer", "127.0.0.1"); Make.Set(n, "NtpPort", SntpServer.Port); });
+        Make.Add<DevConnector>(Make.Go("DevConnector"), d => Make.Set(d, "Android_DevID", "example"));
+        Make.Go("QualityManager", null, typeof(QualityManager));
+        Make.Go("LocalizationSetting", null, typeof(LocalizationSetting));
         AdsPrefabs.Manager();
-        B.Go("PurchaseManager", null, typeof(PurchaseManager));
+        Make.Go("PurchaseManager", null, typeof(PurchaseManager));
     }
 
     /// <summary>One entry per GameItemType in enum order (the shop indexes it by the type's value), four tiers each.</summary>
@@ -51,7 +51,7 @@ public static class InitScene
             {
                 ItemTag = t.ToString(),
                 type = t,
-                IconImage = B.Sprite("icon_" + t),
+                IconImage = Make.Sprite("icon_" + t),
                 GetCount = t == GameItemType.life ? new[] { 5, 5, 5, 5 } : new[] { 1, 3, 5, 10 },
                 GamePrice = t == GameItemType.life || t == GameItemType.ExtraMoves || t == GameItemType.ExtraTime ? new[] { 9, 25, 40, 75 }
                     : t == GameItemType.Stripes || t == GameItemType.Bomb ? new[] { 3, 8, 12, 22 } : new[] { 5, 13, 20, 36 },
@@ -61,21 +61,21 @@ public static class InitScene
     {
         // Indexed score, blocks, collect, items, cages, bombs (GUI_TextSetting, PrePlay); "%n" is the score, "@" a new line.
         g.targetDiscriptions = new[] { "%n点を@目指そう！", "ブロックを@全部消そう！", "材料を@集めよう！", "お菓子を@集めよう！", "おりを@全部壊そう！", "爆弾を@全部消そう！" };
-        g.ingrediendSprites = Enumerable.Range(1, 4).Select(i => B.Sprite("ingredient" + i)).ToArray();
+        g.ingrediendSprites = Enumerable.Range(1, 4).Select(i => Make.Sprite("ingredient" + i)).ToArray();
         g.collectedIngredients = g.ingrediendSprites.Select(s => new CollectedIngredients { name = s.name, sprite = s }).ToList();
-        g.blockSprite = B.Sprite("block");
-        g.wireBlockSprite = B.Sprite("wireBlock");
-        g.bombSprite = B.Sprite("bomb");
-        g.starSprite = B.Sprite("star");
+        g.blockSprite = Make.Sprite("block");
+        g.wireBlockSprite = Make.Sprite("wireBlock");
+        g.bombSprite = Make.Sprite("bomb");
+        g.starSprite = Make.Sprite("star");
         // An interstitial after each lost stage, and after every third won one.
         g.adsEvents = new List<AdEvents> {
             new AdEvents { gameEvent = "OnLose", adType = AdType.AdmobInterstitial },
             new AdEvents { gameEvent = "OnWin", adType = AdType.AdmobInterstitial, everyLevel = 3 },
         };
-        B.Set(g, "goItem", B.Asset(() =>
+        Make.Set(g, "goItem", Make.Asset(() =>
         {
-            var item = B.Go("Item").AddComponent<Item>();
-            item.Sprite_items = Enumerable.Range(1, 6).Select(i => B.Sprite("item" + i)).ToArray();
+            var item = Make.Go("Item").AddComponent<Item>();
+            item.Sprite_items = Enumerable.Range(1, 6).Select(i => Make.Sprite("item" + i)).ToArray();
             return item.gameObject;
         }));
     }

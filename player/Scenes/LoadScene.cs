@@ -5,9 +5,9 @@ public static class LoadScene
 {
     public static void Build()
     {
-        var canvas = B.UI("Canvas", null).transform;
-        B.Text(canvas, "Loading", "Now Loading...");
-        var bar = B.Image(canvas, "LoadingBar");
-        B.Set(B.Go("LoadSceneMain").AddComponent<LoadSceneMain>(), "LoadingBar", bar);
+        var canvas = Make.UI("Canvas", null).transform;
+        Make.Text(canvas, "Loading", "Now Loading...");
+        var bar = Make.Image(canvas, "LoadingBar");
+        Make.Set(Make.Go("LoadSceneMain").AddComponent<LoadSceneMain>(), "LoadingBar", bar);
     }
 }

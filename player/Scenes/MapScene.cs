@@ -29,52 +29,52 @@ public static class MapScene
 
     public static void Build()
     {
-        var manager = B.Go("MapManager").AddComponent<MapManager>();
+        var manager = Make.Go("MapManager").AddComponent<MapManager>();
 
-        var cameraObject = B.Go("Main Camera");
+        var cameraObject = Make.Go("Main Camera");
         cameraObject.tag = "MainCamera";
         cameraObject.transform.position = new Vector3(0, 0, -10);
         var camera = cameraObject.AddComponent<Camera>();
-        B.Add<MapCamera>(cameraObject, c =>
+        Make.Add<MapCamera>(cameraObject, c =>
         {
             c.Camera = camera;
             float top = (GlobalData.MAXStageLevel - 1) * StageGap;
             c.Bounds = new Bounds(new Vector3(0, top / 2, 0), new Vector3(8, top + 8, 0));
         });
 
-        var map = B.Go("LevelsMap").AddComponent<LevelsMap>();
+        var map = Make.Go("LevelsMap").AddComponent<LevelsMap>();
         map.MapCamera = cameraObject.GetComponent<MapCamera>();
         for (int n = 1; n <= GlobalData.MAXStageLevel; n++)
         {
-            var stage = B.Go("Stage" + n, map.transform, typeof(SpriteRenderer), typeof(CircleCollider2D));
+            var stage = Make.Go("Stage" + n, map.transform, typeof(SpriteRenderer), typeof(CircleCollider2D));
             stage.transform.position = new Vector3(2f * (float)System.Math.Sin(n * 0.7f), (n - 1) * StageGap, 0);
-            foreach (var mark in new[] { "Star1", "Star2", "Star3", "Clear" }) B.Go(mark, stage.transform, typeof(SpriteRenderer));
+            foreach (var mark in new[] { "Star1", "Star2", "Star3", "Clear" }) Make.Go(mark, stage.transform, typeof(SpriteRenderer));
             map.MapLevels.Add(stage.AddComponent<DemoButton>());
         }
-        map.Character = B.Go("Marker", map.transform, typeof(SpriteRenderer)).transform;
+        map.Character = Make.Go("Marker", map.transform, typeof(SpriteRenderer)).transform;
 
-        var canvas = B.UI("Canvas", null).transform;
+        var canvas = Make.UI("Canvas", null).transform;
         var buttons = canvas.gameObject.AddComponent<GUI_BtnController>();
         foreach (var name in new[] { "GUI_Coin", "GUI_Life" })
         {
-            var counter = B.Text(canvas, name);
-            B.Set(counter.gameObject.AddComponent<GUI_Counter>(), "txt", counter);
+            var counter = Make.Text(canvas, name);
+            Make.Set(counter.gameObject.AddComponent<GUI_Counter>(), "txt", counter);
         }
-        var timer = B.Text(canvas, "GUI_LifesTimer");
-        B.Add<GUI_LifesTimer>(timer.gameObject, t => { B.Set(t, "txt", timer); B.Set(t, "Full", B.Text(timer.transform, "Full", "FULL").gameObject); });
-        B.Button(canvas, "Btn_PaidShop", manager, "Call_OpenPaidShop");
-        B.Button(canvas, "Btn_LifeShop", manager, "Call_OpenLifeShop");
-        B.Button(canvas, "Btn_Setting", buttons, "Call_GameSetting");
-        B.Button(canvas, "Btn_Help", buttons, "Call_GameHelp");
-        B.Button(canvas, "Btn_Story", buttons, "Call_Story");
-        B.Button(canvas, "Btn_Title", buttons, "Call_ReturnTitle");
-        B.Button(canvas, "Btn_SNS", buttons, "Call_SNS");
-        B.Button(canvas, "Btn_Review", buttons, "Call_Review");
-        B.Button(canvas, "Btn_Ranking", buttons, "Call_Ranking");
+        var timer = Make.Text(canvas, "GUI_LifesTimer");
+        Make.Add<GUI_LifesTimer>(timer.gameObject, t => { Make.Set(t, "txt", timer); Make.Set(t, "Full", Make.Text(timer.transform, "Full", "FULL").gameObject); });
+        Make.Button(canvas, "Btn_PaidShop", manager, "Call_OpenPaidShop");
+        Make.Button(canvas, "Btn_LifeShop", manager, "Call_OpenLifeShop");
+        Make.Button(canvas, "Btn_Setting", buttons, "Call_GameSetting");
+        Make.Button(canvas, "Btn_Help", buttons, "Call_GameHelp");
+        Make.Button(canvas, "Btn_Story", buttons, "Call_Story");
+        Make.Button(canvas, "Btn_Title", buttons, "Call_ReturnTitle");
+        Make.Button(canvas, "Btn_SNS", buttons, "Call_SNS");
+        Make.Button(canvas, "Btn_Review", buttons, "Call_Review");
+        Make.Button(canvas, "Btn_Ranking", buttons, "Call_Ranking");
 
-        var dialogs = B.UI("Dialog_Manager", canvas);
-        var background = B.Image(dialogs.transform, "Background").gameObject;
+        var dialogs = Make.UI("Dialog_Manager", canvas);
+        var background = Make.Image(dialogs.transform, "Background").gameObject;
         background.SetActive(false);
-        B.Add<Dialog_Manager>(dialogs, d => d.Background = background);
+        Make.Add<Dialog_Manager>(dialogs, d => d.Background = background);
     }
 }

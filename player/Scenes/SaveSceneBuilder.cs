@@ -9,16 +9,16 @@ public static class SaveSceneBuilder
 {
     public static void Build()
     {
-        var canvas = B.UI("Canvas", null);
-        B.Text(canvas.transform, "Text", "セーブしました");
-        var button = B.Button(canvas.transform, "Button").gameObject;
+        var canvas = Make.UI("Canvas", null);
+        Make.Text(canvas.transform, "Text", "セーブしました");
+        var button = Make.Button(canvas.transform, "Button").gameObject;
         button.SetActive(false);
-        var clip = B.Clip("Save", 2f);
+        var clip = Make.Clip("Save", 2f);
         clip.SetCurve("Button", typeof(GameObject), "m_IsActive", new AnimationCurve(new Keyframe(0, 0), new Keyframe(1.9f, 0), new Keyframe(2f, 1)));
-        var animator = B.Add<Animator>(canvas, a => a.clip = clip);
+        var animator = Make.Add<Animator>(canvas, a => a.clip = clip);
         var save = canvas.AddComponent<SaveScene>();
         button.GetComponent<Button>().onClick.AddPersistentListener(save, "GoToNextScene");
-        B.Set(save, "Amr", animator);
-        B.Set(save, "Button", button);
+        Make.Set(save, "Amr", animator);
+        Make.Set(save, "Button", button);
     }
 }

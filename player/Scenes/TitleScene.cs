@@ -5,14 +5,14 @@ public static class TitleScene
 {
     public static void Build()
     {
-        var home = B.Go("HomeManager").AddComponent<HomeManager>();
-        var canvas = B.UI("Canvas", null).transform;
-        B.Text(canvas, "Title", "パズル");
-        B.Button(canvas, "Start", home, "call_NextSceneMap");
-        var dialogs = B.UI("Dialog_Manager", canvas);
-        var background = B.Image(dialogs.transform, "Background").gameObject;
+        var home = Make.Go("HomeManager").AddComponent<HomeManager>();
+        var canvas = Make.UI("Canvas", null).transform;
+        Make.Text(canvas, "Title", "パズル");
+        Make.Button(canvas, "Start", home, "call_NextSceneMap");
+        var dialogs = Make.UI("Dialog_Manager", canvas);
+        var background = Make.Image(dialogs.transform, "Background").gameObject;
         background.SetActive(false);
-        B.Add<Dialog_Manager>(dialogs, d => d.Background = background);
+        Make.Add<Dialog_Manager>(dialogs, d => d.Background = background);
         AdsPrefabs.WebView();
     }
 }

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 /// Small helpers with which the scene and prefab builders lay out objects, as the engine's editor
 /// would have saved them.
 /// </summary>
-public static class B
+public static class Make
 {
     /// <summary>A plain object under the parent.</summary>
     public static GameObject Go(string name, Transform parent = null, params Type[] components)
