@@ -20,8 +20,8 @@ public class iTween : UnityEngine.MonoBehaviour
         m.args = args;
         m.local = args["islocal"] is bool b && b;
         m.from = m.local ? target.transform.localPosition : target.transform.position;
-        m.to = new Vector3(args.ContainsKey("x") ? ShakeArg(args, "x") : m.from.x, args.ContainsKey("y") ? ShakeArg(args, "y") : m.from.y, args.ContainsKey("z") ? ShakeArg(args, "z") : m.from.z);
-        m.time = args.ContainsKey("time") ? ShakeArg(args, "time") : 1f;
+        m.to = new Vector3(args.ContainsKey("x") ? FloatArg(args, "x") : m.from.x, args.ContainsKey("y") ? FloatArg(args, "y") : m.from.y, args.ContainsKey("z") ? FloatArg(args, "z") : m.from.z);
+        m.time = args.ContainsKey("time") ? FloatArg(args, "time") : 1f;
     }
     class Move : UnityEngine.MonoBehaviour
     {
@@ -44,10 +44,10 @@ public class iTween : UnityEngine.MonoBehaviour
     public static void ShakePosition(UnityEngine.GameObject target, Hashtable args)
     {
         var s = target.AddComponent<Shake>();
-        s.amount = new Vector3(ShakeArg(args, "x"), ShakeArg(args, "y"), ShakeArg(args, "z"));
-        s.time = args.ContainsKey("time") ? ShakeArg(args, "time") : 1f;
+        s.amount = new Vector3(FloatArg(args, "x"), FloatArg(args, "y"), FloatArg(args, "z"));
+        s.time = args.ContainsKey("time") ? FloatArg(args, "time") : 1f;
     }
-    static float ShakeArg(Hashtable args, string key) => args.ContainsKey(key) ? Convert.ToSingle(args[key]) : 0f;
+    static float FloatArg(Hashtable args, string key) => args.ContainsKey(key) ? Convert.ToSingle(args[key]) : 0f;
     class Shake : UnityEngine.MonoBehaviour
     {
         internal Vector3 amount, origin;
