@@ -85,8 +85,7 @@ public static class Program
 
     static bool InputOn()
     {
-        var off = Engine.AllObjects().Any(g => g && g.activeInHierarchy && g.GetComponent<EventSystem>() is EventSystem e && !e.enabled);
-        return !off;
+        return !Engine.AllObjects().Any(g => g && g.activeInHierarchy && g.GetComponent<EventSystem>() is EventSystem e && !e.enabled);
     }
 
     /// <summary>
