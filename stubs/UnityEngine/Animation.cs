@@ -26,7 +26,7 @@ namespace UnityEngine
                 if (ps.Length == 1)
                 {
                     var t = ps[0].ParameterType;
-                    arg = t == typeof(string) ? stringParameter : t == typeof(float) ? floatParameter : t == typeof(int) ? (object)intParameter
+                    arg = t == typeof(string) ? stringParameter : t == typeof(float) ? floatParameter : t == typeof(int) ? intParameter
                         : t == typeof(AnimationEvent) ? this : (object)objectReferenceParameter;
                 }
                 Engine.Send(mb, functionName, arg);
