@@ -203,9 +203,9 @@ public class ShopTests
         var prefs = SingletonMB<PrefsManager>.Instance;
         prefs.Save_Life(4);
         SingletonMB<LIFEManager>.Instance.Life_Add(3);          // as a win's refund adds: up to the cap
-        Assert.Equal(5, prefs.Load_Life());
+        Assert.Equal(LIFEManager.MAX_LIFE, prefs.Load_Life());
         SingletonMB<LIFEManager>.Instance.Life_Add(1);          // at the cap: nothing
-        Assert.Equal(5, prefs.Load_Life());
+        Assert.Equal(LIFEManager.MAX_LIFE, prefs.Load_Life());
         SingletonMB<LIFEManager>.Instance.Life_Add(5, true);    // as the life shop adds: over the cap
         Assert.Equal(10, prefs.Load_Life());
     });
