@@ -276,14 +276,14 @@ public class LevelManager : UnityEngine.MonoBehaviour {
         star3 = SingletonMB<GameControl>.Instance.star3;
         GameclearScore = 0;
         // Only 1, 2 or 3 select a star score. Any other value leaves GameclearScore at 0.
-        switch((int)SingletonMB<GameControl>.Instance.starsTargetCount) {
-            case 1:
+        switch(SingletonMB<GameControl>.Instance.starsTargetCount) {
+            case CollectStars.STAR_1:
             GameclearScore = star1;
             break;
-            case 2:
+            case CollectStars.STARS_2:
             GameclearScore = star2;
             break;
-            case 3:
+            case CollectStars.STARS_3:
             GameclearScore = star3;
             break;
         }
