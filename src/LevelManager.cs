@@ -1006,11 +1006,11 @@ public class LevelManager : UnityEngine.MonoBehaviour {
     private float offset = 0.0f;
     private void GenerateLevel() {
         bool chessColor = false;
-        float z = 1.6f;
-        float y = z / 2;
+        float cellWidth = 1.6f;
+        float halfCell = cellWidth / 2;
         // x centres the grid. With 7 columns, -7 × 1.6 / 2 + 0.8 = -4.8, and the last column sits
         // at +4.8. y is maxRows / 1.4, so 9 rows give about 6.43.
-        Vector3 pos = new Vector3((float)((float)-maxCols * z / 2 + y), maxRows / 1.4f, -10.0f);
+        Vector3 pos = new Vector3(-maxCols * cellWidth / 2 + halfCell, maxRows / 1.4f, -10.0f);
         for(int row = 0; row < maxRows; row++) {
             // With an even column count, a row ends on the parity it began with. The extra flip
             // keeps the checker pattern alternating between rows.
