@@ -1049,8 +1049,7 @@ public class LevelManager : UnityEngine.MonoBehaviour {
     }
 
     private void CreateSquare(int col, int row, bool chessColor = false) {
-        GameObject square = null;
-        square = Instantiate(squarePrefab, Vector2.zero, Quaternion.identity) as GameObject;
+        GameObject square = Instantiate(squarePrefab, Vector2.zero, Quaternion.identity) as GameObject;
         square.transform.SetParent(GameField);
         float posX = (col * squareWidth);
         float posY = -(row * squareHeight);
@@ -1883,8 +1882,7 @@ public class LevelManager : UnityEngine.MonoBehaviour {
         int posX = square.col;
         int posY = square.row;
         List<Item> items = new List<Item> { };
-        Item itemm = null;
-        itemm = GetSquare(posX - 1, posY, true).item;
+        Item itemm = GetSquare(posX - 1, posY, true).item;
         if(exceptList.IndexOf(itemm) <= -1)
             if(itemm.color == COLOR || COLOR == -1)
                 items.Add(itemm);
