@@ -733,7 +733,7 @@ public class LevelManager : UnityEngine.MonoBehaviour {
         GameObject.Find("Canvas").transform.Find("PreCompleteBanner").gameObject.SetActive(true);
         yield return new WaitForSeconds(3.0f);
         GameObject.Find("Canvas").transform.Find("PreCompleteBanner").gameObject.SetActive(false);
-        Vector3 pos1 = GameObject.Find("Limit").transform.position;
+        Vector3 limitPos = GameObject.Find("Limit").transform.position;
         yield return new WaitForSeconds(1.0f);
         // In MOVES mode each leftover move becomes one flower, capped at 8. TIME mode always gives
         // 3. For example, 11 moves left give 8 flowers, Limit falls to 3, and it is then set to 0.
@@ -746,7 +746,7 @@ public class LevelManager : UnityEngine.MonoBehaviour {
             }
             GameObject flowerParticle = GetFlowerFromPool();
             flowerParticle.GetComponent<SpriteRenderer>().sortingLayerName = "UI";
-            flowerParticle.GetComponent<Flower>().StartFly(pos1, true);
+            flowerParticle.GetComponent<Flower>().StartFly(limitPos, true);
             yield return new WaitForSeconds(0.5f);
         }
         SingletonMB<GameControl>.Instance.Limit = 0;
@@ -757,8 +757,8 @@ public class LevelManager : UnityEngine.MonoBehaviour {
         while(GetAllExtraItems().Count > 0) {
             // Special items are popped one at a time. Each pop is resolved by FallingDown, which
             // clears DragBlocked when done, before the next one is taken.
-            Item itemHoriz = GetAllExtraItems()[0];
-            itemHoriz.DestroyItem(false, string.Empty, false, true);
+            Item extraItem = GetAllExtraItems()[0];
+            extraItem.DestroyItem(false, string.Empty, false, true);
             DragBlocked = true;
             yield return new WaitForSeconds(0.1f);
             FindMatches();
