@@ -1806,11 +1806,11 @@ public class LevelManager : UnityEngine.MonoBehaviour {
         List<Item> removedItems = new List<Item>();
         // A count of 0 or less returns an empty list without searching.
         if(count <= 0) return removedItems;
-        GameObject[] extraItems = GameObject.FindGameObjectsWithTag("Item");
-        if(extraItems.Length < count) count = extraItems.Length;
+        GameObject[] foundItems = GameObject.FindGameObjectsWithTag("Item");
+        if(foundItems.Length < count) count = foundItems.Length;
         // Only items that are not being destroyed, are normal now and will stay normal, and are
         // not in a wire block can be picked.
-        foreach(var item in extraItems) {
+        foreach(var item in foundItems) {
             // Selected  NORMAL
             if(!item.GetComponent<Item>().destroying && item.GetComponent<Item>().currentType == ItemsTypes.NORMAL && item.GetComponent<Item>().nextType == ItemsTypes.NORMAL) {
                 if(item.GetComponent<Item>().square.type != SquareTypes.WIREBLOCK)
@@ -1829,8 +1829,8 @@ public class LevelManager : UnityEngine.MonoBehaviour {
     }
     private List<Item> GetAllExtraItems() {
         List<Item> items = new List<Item>();
-        GameObject[] extraItems = GameObject.FindGameObjectsWithTag("Item");
-        foreach(var item in extraItems) {
+        GameObject[] foundItems = GameObject.FindGameObjectsWithTag("Item");
+        foreach(var item in foundItems) {
 
             if(item.GetComponent<Item>().currentType != ItemsTypes.NORMAL) {
                 items.Add(item.GetComponent<Item>());
