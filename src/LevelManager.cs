@@ -1803,9 +1803,9 @@ public class LevelManager : UnityEngine.MonoBehaviour {
     }
     public List<Item> GetRandomItems(int count) {
         List<Item> items = new List<Item>();
-        List<Item> removedItems = new List<Item>();
+        List<Item> pickedItems = new List<Item>();
         // A count of 0 or less returns an empty list without searching.
-        if(count <= 0) return removedItems;
+        if(count <= 0) return pickedItems;
         GameObject[] foundItems = GameObject.FindGameObjectsWithTag("Item");
         if(foundItems.Length < count) count = foundItems.Length;
         // Only items that are not being destroyed, are normal now and will stay normal, and are
@@ -1820,12 +1820,12 @@ public class LevelManager : UnityEngine.MonoBehaviour {
         if(items.Count < count) count = items.Count;
         // Picks are random without repetition, by rejecting repeats. count was clamped to the
         // eligible list first, so the loop always ends.
-        while(removedItems.Count < count) {
+        while(pickedItems.Count < count) {
             Item item = items[UnityEngine.Random.Range(0, items.Count)];
-            if(removedItems.IndexOf(item) < 0)
-                removedItems.Add(item);
+            if(pickedItems.IndexOf(item) < 0)
+                pickedItems.Add(item);
         }
-        return removedItems;
+        return pickedItems;
     }
     private List<Item> GetAllExtraItems() {
         List<Item> items = new List<Item>();
