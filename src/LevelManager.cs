@@ -1924,10 +1924,10 @@ public class LevelManager : UnityEngine.MonoBehaviour {
         }
         return items;
     }
-    public void SetTypeByColor(int p, ItemsTypes nextType) {
+    public void SetTypeByColor(int color, ItemsTypes nextType) {
         GameObject[] foundItems = GameObject.FindGameObjectsWithTag("Item");
         foreach(var item in foundItems) {
-            if(item.GetComponent<Item>().color == p) {
+            if(item.GetComponent<Item>().color == color) {
                 // Either stripe request gives each item a random stripe direction.
                 if(nextType == ItemsTypes.HORIZONTAL_STRIPPED || nextType == ItemsTypes.VERTICAL_STRIPPED) {
                     item.GetComponent<Item>().nextType = (ItemsTypes)UnityEngine.Random.Range(1, 3);
@@ -1946,13 +1946,13 @@ public class LevelManager : UnityEngine.MonoBehaviour {
         StartCoroutine(SetColorToRandomItemscCor());
     }
     private IEnumerator SetColorToRandomItemscCor() {
-        int p = UnityEngine.Random.Range(0, colorLimit);
+        int color = UnityEngine.Random.Range(0, colorLimit);
         // About a third of the tagged items are recoloured to one random colour. For example, 45
         // items give 15.
         List<Item> items = GetRandomItems(GameObject.FindGameObjectsWithTag("Item").Length / 3);
         foreach(Item item in items) {
             yield return new WaitForSeconds(0.01f);
-            item.SetColor(p);
+            item.SetColor(color);
             item.anim.SetTrigger("appear");
         }
     }
