@@ -1413,9 +1413,9 @@ public class LevelManager : UnityEngine.MonoBehaviour {
         extraCageAddItem = 0;
         bool nearEmptySquareDetected = false;
         int combo = 0;
-        List<Item> itemss = GetItems();
-        for(int i = 0; i < itemss.Count; i++) {
-            Item item = itemss[i];
+        List<Item> itemsBeforeMove = GetItems();
+        for(int i = 0; i < itemsBeforeMove.Count; i++) {
+            Item item = itemsBeforeMove[i];
             if(item != null)
                 item.anim.StopPlayback();
         }
@@ -1540,7 +1540,7 @@ public class LevelManager : UnityEngine.MonoBehaviour {
         // After settling, any item that its own square no longer points to is destroyed. The index
         // range comes from the item count taken before the move.
         List<Item> fallenItems = GetItems();
-        for(int i = 0; i < itemss.Count; i++) {
+        for(int i = 0; i < itemsBeforeMove.Count; i++) {
             if(fallenItems.Count > i) {
                 Item item = fallenItems[i];
                 if(item != null) {
@@ -1601,10 +1601,10 @@ public class LevelManager : UnityEngine.MonoBehaviour {
         yield return new WaitForEndOfFrame();
         // The bomb countdown is broadcast only after a frame end, once every item has landed.
         GameField.BroadcastMessage("BombTick");
-        List<Item> items1 = GetItems();
+        List<Item> boardItems = GetItems();
         // Current bomb timers are recorded so InitBombs can give them back after a reshuffle.
         bombTimers.Clear();
-        foreach(Item item in items1) {
+        foreach(Item item in boardItems) {
             if(item.currentType == ItemsTypes.BOMB) {
                 bombTimers.Add(item.bombTimer);
             }
