@@ -860,8 +860,8 @@ public class LevelManager : UnityEngine.MonoBehaviour {
                                                     destroyAnyway.Add(item);
                                                     // The step sound rises with chain length and stays
                                                     // at the 6th clip from 6 items on.
-                                                    int tmp = Mathf.Clamp(destroyAnyway.Count, 1, 6);
-                                                    SoundBase.Instance.PlaySound(SoundBase.Instance.SE_Move[tmp - 1]);
+                                                    int soundStep = Mathf.Clamp(destroyAnyway.Count, 1, 6);
+                                                    SoundBase.Instance.PlaySound(SoundBase.Instance.SE_Move[soundStep - 1]);
                                                     // Every (6 + extraCageAddItem)th item in the chain
                                                     // lights up. When that item sits in a cage, the
                                                     // divisor grows by one and the next item is checked
