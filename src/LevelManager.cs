@@ -276,14 +276,14 @@ public class LevelManager : UnityEngine.MonoBehaviour {
         star3 = SingletonMB<GameControl>.Instance.star3;
         GameclearScore = 0;
         // Only 1, 2 or 3 select a star score. Any other value leaves GameclearScore at 0.
-        switch((int)SingletonMB<GameControl>.Instance.starsTargetCount) {
-            case 1:
+        switch(SingletonMB<GameControl>.Instance.starsTargetCount) {
+            case CollectStars.STAR_1:
             GameclearScore = star1;
             break;
-            case 2:
+            case CollectStars.STARS_2:
             GameclearScore = star2;
             break;
-            case 3:
+            case CollectStars.STARS_3:
             GameclearScore = star3;
             break;
         }
@@ -733,7 +733,7 @@ public class LevelManager : UnityEngine.MonoBehaviour {
         GameObject.Find("Canvas").transform.Find("PreCompleteBanner").gameObject.SetActive(true);
         yield return new WaitForSeconds(3.0f);
         GameObject.Find("Canvas").transform.Find("PreCompleteBanner").gameObject.SetActive(false);
-        Vector3 pos1 = GameObject.Find("Limit").transform.position;
+        Vector3 limitPos = GameObject.Find("Limit").transform.position;
         yield return new WaitForSeconds(1.0f);
         // In MOVES mode each leftover move becomes one flower, capped at 8. TIME mode always gives
         // 3. For example, 11 moves left give 8 flowers, Limit falls to 3, and it is then set to 0.
@@ -746,7 +746,7 @@ public class LevelManager : UnityEngine.MonoBehaviour {
             }
             GameObject flowerParticle = GetFlowerFromPool();
             flowerParticle.GetComponent<SpriteRenderer>().sortingLayerName = "UI";
-            flowerParticle.GetComponent<Flower>().StartFly(pos1, true);
+            flowerParticle.GetComponent<Flower>().StartFly(limitPos, true);
             yield return new WaitForSeconds(0.5f);
         }
         SingletonMB<GameControl>.Instance.Limit = 0;
@@ -757,8 +757,8 @@ public class LevelManager : UnityEngine.MonoBehaviour {
         while(GetAllExtraItems().Count > 0) {
             // Special items are popped one at a time. Each pop is resolved by FallingDown, which
             // clears DragBlocked when done, before the next one is taken.
-            Item itemHoriz = GetAllExtraItems()[0];
-            itemHoriz.DestroyItem(false, string.Empty, false, true);
+            Item extraItem = GetAllExtraItems()[0];
+            extraItem.DestroyItem(false, string.Empty, false, true);
             DragBlocked = true;
             yield return new WaitForSeconds(0.1f);
             FindMatches();
@@ -860,8 +860,8 @@ public class LevelManager : UnityEngine.MonoBehaviour {
                                                     destroyAnyway.Add(item);
                                                     // The step sound rises with chain length and stays
                                                     // at the 6th clip from 6 items on.
-                                                    int tmp = Mathf.Clamp(destroyAnyway.Count, 1, 6);
-                                                    SoundBase.Instance.PlaySound(SoundBase.Instance.SE_Move[tmp - 1]);
+                                                    int soundStep = Mathf.Clamp(destroyAnyway.Count, 1, 6);
+                                                    SoundBase.Instance.PlaySound(SoundBase.Instance.SE_Move[soundStep - 1]);
                                                     // Every (6 + extraCageAddItem)th item in the chain
                                                     // lights up. When that item sits in a cage, the
                                                     // divisor grows by one and the next item is checked
@@ -1006,11 +1006,11 @@ public class LevelManager : UnityEngine.MonoBehaviour {
     private float offset = 0.0f;
     private void GenerateLevel() {
         bool chessColor = false;
-        float z = 1.6f;
-        float y = z / 2;
+        float cellWidth = 1.6f;
+        float halfCell = cellWidth / 2;
         // x centres the grid. With 7 columns, -7 × 1.6 / 2 + 0.8 = -4.8, and the last column sits
         // at +4.8. y is maxRows / 1.4, so 9 rows give about 6.43.
-        Vector3 pos = new Vector3((float)((float)-maxCols * z / 2 + y), maxRows / 1.4f, -10.0f);
+        Vector3 pos = new Vector3(-maxCols * cellWidth / 2 + halfCell, maxRows / 1.4f, -10.0f);
         for(int row = 0; row < maxRows; row++) {
             // With an even column count, a row ends on the parity it began with. The extra flip
             // keeps the checker pattern alternating between rows.
@@ -1049,8 +1049,7 @@ public class LevelManager : UnityEngine.MonoBehaviour {
     }
 
     private void CreateSquare(int col, int row, bool chessColor = false) {
-        GameObject square = null;
-        square = Instantiate(squarePrefab, Vector2.zero, Quaternion.identity) as GameObject;
+        GameObject square = Instantiate(squarePrefab, Vector2.zero, Quaternion.identity) as GameObject;
         square.transform.SetParent(GameField);
         float posX = (col * squareWidth);
         float posY = -(row * squareHeight);
@@ -1414,9 +1413,9 @@ public class LevelManager : UnityEngine.MonoBehaviour {
         extraCageAddItem = 0;
         bool nearEmptySquareDetected = false;
         int combo = 0;
-        List<Item> itemss = GetItems();
-        for(int i = 0; i < itemss.Count; i++) {
-            Item item = itemss[i];
+        List<Item> itemsBeforeMove = GetItems();
+        for(int i = 0; i < itemsBeforeMove.Count; i++) {
+            Item item = itemsBeforeMove[i];
             if(item != null)
                 item.anim.StopPlayback();
         }
@@ -1541,7 +1540,7 @@ public class LevelManager : UnityEngine.MonoBehaviour {
         // After settling, any item that its own square no longer points to is destroyed. The index
         // range comes from the item count taken before the move.
         List<Item> fallenItems = GetItems();
-        for(int i = 0; i < itemss.Count; i++) {
+        for(int i = 0; i < itemsBeforeMove.Count; i++) {
             if(fallenItems.Count > i) {
                 Item item = fallenItems[i];
                 if(item != null) {
@@ -1602,10 +1601,10 @@ public class LevelManager : UnityEngine.MonoBehaviour {
         yield return new WaitForEndOfFrame();
         // The bomb countdown is broadcast only after a frame end, once every item has landed.
         GameField.BroadcastMessage("BombTick");
-        List<Item> items1 = GetItems();
+        List<Item> boardItems = GetItems();
         // Current bomb timers are recorded so InitBombs can give them back after a reshuffle.
         bombTimers.Clear();
-        foreach(Item item in items1) {
+        foreach(Item item in boardItems) {
             if(item.currentType == ItemsTypes.BOMB) {
                 bombTimers.Add(item.bombTimer);
             }
@@ -1804,14 +1803,14 @@ public class LevelManager : UnityEngine.MonoBehaviour {
     }
     public List<Item> GetRandomItems(int count) {
         List<Item> items = new List<Item>();
-        List<Item> removedItems = new List<Item>();
+        List<Item> pickedItems = new List<Item>();
         // A count of 0 or less returns an empty list without searching.
-        if(count <= 0) return removedItems;
-        GameObject[] extraItems = GameObject.FindGameObjectsWithTag("Item");
-        if(extraItems.Length < count) count = extraItems.Length;
+        if(count <= 0) return pickedItems;
+        GameObject[] foundItems = GameObject.FindGameObjectsWithTag("Item");
+        if(foundItems.Length < count) count = foundItems.Length;
         // Only items that are not being destroyed, are normal now and will stay normal, and are
         // not in a wire block can be picked.
-        foreach(var item in extraItems) {
+        foreach(var item in foundItems) {
             // Selected  NORMAL
             if(!item.GetComponent<Item>().destroying && item.GetComponent<Item>().currentType == ItemsTypes.NORMAL && item.GetComponent<Item>().nextType == ItemsTypes.NORMAL) {
                 if(item.GetComponent<Item>().square.type != SquareTypes.WIREBLOCK)
@@ -1821,17 +1820,17 @@ public class LevelManager : UnityEngine.MonoBehaviour {
         if(items.Count < count) count = items.Count;
         // Picks are random without repetition, by rejecting repeats. count was clamped to the
         // eligible list first, so the loop always ends.
-        while(removedItems.Count < count) {
+        while(pickedItems.Count < count) {
             Item item = items[UnityEngine.Random.Range(0, items.Count)];
-            if(removedItems.IndexOf(item) < 0)
-                removedItems.Add(item);
+            if(pickedItems.IndexOf(item) < 0)
+                pickedItems.Add(item);
         }
-        return removedItems;
+        return pickedItems;
     }
     private List<Item> GetAllExtraItems() {
         List<Item> items = new List<Item>();
-        GameObject[] extraItems = GameObject.FindGameObjectsWithTag("Item");
-        foreach(var item in extraItems) {
+        GameObject[] foundItems = GameObject.FindGameObjectsWithTag("Item");
+        foreach(var item in foundItems) {
 
             if(item.GetComponent<Item>().currentType != ItemsTypes.NORMAL) {
                 items.Add(item.GetComponent<Item>());
@@ -1883,8 +1882,7 @@ public class LevelManager : UnityEngine.MonoBehaviour {
         int posX = square.col;
         int posY = square.row;
         List<Item> items = new List<Item> { };
-        Item itemm = null;
-        itemm = GetSquare(posX - 1, posY, true).item;
+        Item itemm = GetSquare(posX - 1, posY, true).item;
         if(exceptList.IndexOf(itemm) <= -1)
             if(itemm.color == COLOR || COLOR == -1)
                 items.Add(itemm);
@@ -1926,10 +1924,10 @@ public class LevelManager : UnityEngine.MonoBehaviour {
         }
         return items;
     }
-    public void SetTypeByColor(int p, ItemsTypes nextType) {
+    public void SetTypeByColor(int color, ItemsTypes nextType) {
         GameObject[] foundItems = GameObject.FindGameObjectsWithTag("Item");
         foreach(var item in foundItems) {
-            if(item.GetComponent<Item>().color == p) {
+            if(item.GetComponent<Item>().color == color) {
                 // Either stripe request gives each item a random stripe direction.
                 if(nextType == ItemsTypes.HORIZONTAL_STRIPPED || nextType == ItemsTypes.VERTICAL_STRIPPED) {
                     item.GetComponent<Item>().nextType = (ItemsTypes)UnityEngine.Random.Range(1, 3);
@@ -1948,13 +1946,13 @@ public class LevelManager : UnityEngine.MonoBehaviour {
         StartCoroutine(SetColorToRandomItemscCor());
     }
     private IEnumerator SetColorToRandomItemscCor() {
-        int p = UnityEngine.Random.Range(0, colorLimit);
+        int color = UnityEngine.Random.Range(0, colorLimit);
         // About a third of the tagged items are recoloured to one random colour. For example, 45
         // items give 15.
         List<Item> items = GetRandomItems(GameObject.FindGameObjectsWithTag("Item").Length / 3);
         foreach(Item item in items) {
             yield return new WaitForSeconds(0.01f);
-            item.SetColor(p);
+            item.SetColor(color);
             item.anim.SetTrigger("appear");
         }
     }
