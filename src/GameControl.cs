@@ -315,10 +315,10 @@ public class GameControl : SingletonMB<GameControl>
 			else if (rows[k].StartsWith("LIMIT") == true)
 			{
 				string limit = rows[k].Replace("LIMIT", string.Empty).Trim();
-				string[] colsAndRows = limit.Split(new[] {"/"}, System.StringSplitOptions.RemoveEmptyEntries);
+				string[] typeAndLimit = limit.Split(new[] {"/"}, System.StringSplitOptions.RemoveEmptyEntries);
 				
-				limitType = (LIMIT)(int.Parse(colsAndRows[0]));
-				Limit = int.Parse(colsAndRows[1]);
+				limitType = (LIMIT)(int.Parse(typeAndLimit[0]));
+				Limit = int.Parse(typeAndLimit[1]);
 			}
 			else if (rows[k].StartsWith("COLOR LIMIT ") == true)
 			{
@@ -379,10 +379,10 @@ public class GameControl : SingletonMB<GameControl>
 							break;
 						}
 						
-						CollectedIngredients tBalloon = collectedIngredients[int.Parse(shapes[l])];
+						CollectedIngredients ingredient = collectedIngredients[int.Parse(shapes[l])];
 						ingrTarget[l].check = true;
-						ingrTarget[l].name = tBalloon.name;
-						ingrTarget[l].sprite = tBalloon.sprite;
+						ingrTarget[l].name = ingredient.name;
+						ingrTarget[l].sprite = ingredient.sprite;
 					}
 					else if(target == Target.ITEMS)
 					{
@@ -394,17 +394,17 @@ public class GameControl : SingletonMB<GameControl>
 			}
 			else if(rows[k].StartsWith("CAGE "))
 			{
-				string insideTwoWire = rows[k].Replace("CAGE ", string.Empty).Trim();
-				cageHP = int.Parse(insideTwoWire);
+				string cage = rows[k].Replace("CAGE ", string.Empty).Trim();
+				cageHP = int.Parse(cage);
 			}
 			else if(rows[k].StartsWith("BOMBS "))
 			{
 				string bombs = rows[k].Replace("BOMBS ", string.Empty).Trim();
-				string[] tempArray = bombs.Split(new[] {"/"}, System.StringSplitOptions.RemoveEmptyEntries);
+				string[] countAndTimer = bombs.Split(new[] {"/"}, System.StringSplitOptions.RemoveEmptyEntries);
 				
 				// Format "BOMBS count/timer".
-				bombsCollect = int.Parse(tempArray[0]);
-				bombTimer = int.Parse(tempArray[1]);
+				bombsCollect = int.Parse(countAndTimer[0]);
+				bombTimer = int.Parse(countAndTimer[1]);
 			}
 			else if(rows[k].StartsWith("GETSTARS "))
 			{
