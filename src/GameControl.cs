@@ -605,39 +605,39 @@ public class GameControl : SingletonMB<GameControl>
 				tempCounter.GetComponent<Counter_> ().ingrTrackNumber = i;
 				tempCounter.GetComponent<Counter_> ().totalCount = ingrTarget_Count [i];
 
-				TargetGUI temp = tempGUIobj.GetComponent<TargetGUI>();
+				TargetGUI targetGUI = tempGUIobj.GetComponent<TargetGUI>();
 
 				switch(tar)
 				{
 					case Target.ITEMS:
-						temp.SetSprite (sa[w]);
+						targetGUI.SetSprite (sa[w]);
 
 						if (ForMapFlg) 
 						{
 							//マップ用にプレファブ変更している為
 							tempCounter.name = "MapTarget";
-							temp.SetDescription("お菓子の数："+ingrTarget_Count[i]);
+							targetGUI.SetDescription("お菓子の数："+ingrTarget_Count[i]);
 						}
 						break;
 						
 					case Target.SCORE:
-						temp.SetSprite (starSprite);
+						targetGUI.SetSprite (starSprite);
 						if (ForMapFlg) 
 						{
 							//マップ用にプレファブ変更している為
 							tempCounter.name = "MapTarget";
-							temp.SetDescription("目標スコア："+SingletonMB<GameControl>.Instance.star3);
+							targetGUI.SetDescription("目標スコア："+SingletonMB<GameControl>.Instance.star3);
 						}
 						break;
 						
 					case Target.BLOCKS:
-						temp.SetSprite(blockSprite);
+						targetGUI.SetSprite(blockSprite);
 						
 						if (ForMapFlg) 
 						{
 							//マップ用にプレファブ変更している為
 							tempCounter.name = "MapTarget";
-							temp.SetDescription("チョコパネルの数："+ingrTarget_Count[0]);
+							targetGUI.SetDescription("チョコパネルの数："+ingrTarget_Count[0]);
 						}
 						else 
 						{
@@ -645,13 +645,13 @@ public class GameControl : SingletonMB<GameControl>
 						}
 						break;
 					case Target.CAGES:
-						temp.SetSprite(wireBlockSprite);
+						targetGUI.SetSprite(wireBlockSprite);
 						
 						if (ForMapFlg) 
 						{
 							//マップ用にプレファブ変更している為
 							tempCounter.name = "MapTarget";
-							temp.SetDescription("アイスパネルの耐久値："+ingrTarget_Count[0]);
+							targetGUI.SetDescription("アイスパネルの耐久値："+ingrTarget_Count[0]);
 						}
 						else 
 						{
@@ -659,13 +659,13 @@ public class GameControl : SingletonMB<GameControl>
 						}
 						break;
 					case Target.BOMBS:
-						temp.SetSprite(bombSprite);
+						targetGUI.SetSprite(bombSprite);
 						
 						if (ForMapFlg) 
 						{
 							//マップ用にプレファブ変更している為
 							tempCounter.name = "MapTarget";
-							temp.SetDescription("ボムの数："+ingrTarget_Count[0]);
+							targetGUI.SetDescription("ボムの数："+ingrTarget_Count[0]);
 						}
 						else 
 						{
@@ -675,12 +675,12 @@ public class GameControl : SingletonMB<GameControl>
 					
 					case Target.COLLECT:
 						//マップ用にプレファブ変更している為
-						temp.SetSprite (ingrTarget [i].sprite);
+						targetGUI.SetSprite (ingrTarget [i].sprite);
 						
 						if (ForMapFlg) 
 						{
 							tempCounter.name = "MapTarget";
-							temp.SetDescription("アイテムの数："+ingrTarget_Count[i]);
+							targetGUI.SetDescription("アイテムの数："+ingrTarget_Count[i]);
 						}
 						else 
 						{
@@ -692,7 +692,7 @@ public class GameControl : SingletonMB<GameControl>
 						{
 							//マップ用にプレファブ変更している為
 							tempCounter.name = "MapTarget";
-							temp.SetDescription("アイテムの数："+ingrTarget_Count[i]);
+							targetGUI.SetDescription("アイテムの数："+ingrTarget_Count[i]);
 						}
 						break;
 				}
