@@ -588,8 +588,8 @@ public class GameControl : SingletonMB<GameControl>
 
 		// Icons are 90 units apart. With n icons of width W, the width works out to 90(n-1) + W.
 		// For example, 3 icons of width 80 give 260.
-		float ElementsScale = 90f;
-		tTransform.SetSizeWithCurrentAnchors (RectTransform.Axis.Horizontal, (posCounter - 1) * ElementsScale + 	tempTargetFab.transform.GetComponent<RectTransform> ().rect.width / 2f * (posCounter) - tempTargetFab.transform.GetComponent<RectTransform> ().rect.width / 2f * (posCounter - 2));
+		float iconSpacing = 90f;
+		tTransform.SetSizeWithCurrentAnchors (RectTransform.Axis.Horizontal, (posCounter - 1) * iconSpacing + 	tempTargetFab.transform.GetComponent<RectTransform> ().rect.width / 2f * (posCounter) - tempTargetFab.transform.GetComponent<RectTransform> ().rect.width / 2f * (posCounter - 2));
 
 		int w = 0;
 		for (int i = 0; i < numElementsTheCollect; i++) 
@@ -708,12 +708,12 @@ public class GameControl : SingletonMB<GameControl>
 					int elementPos_Y = 0;
 					// On the map, icons are centred on the parent by shifting left by half the
 					// parent width and right by half an icon width.
-					tempGUIobj.transform.GetComponent<RectTransform> ().anchoredPosition = new Vector2 (w * ElementsScale - tTransform.rect.width / 2f + tempGUIobj.transform.GetComponent<RectTransform>().rect.width / 2f, elementPos_Y);
+					tempGUIobj.transform.GetComponent<RectTransform> ().anchoredPosition = new Vector2 (w * iconSpacing - tTransform.rect.width / 2f + tempGUIobj.transform.GetComponent<RectTransform>().rect.width / 2f, elementPos_Y);
 				}
 				else 
 				{
 					int elementPos_Y = 0;
-					tempGUIobj.transform.GetComponent<RectTransform> ().anchoredPosition = new Vector2 (w * ElementsScale, elementPos_Y);
+					tempGUIobj.transform.GetComponent<RectTransform> ().anchoredPosition = new Vector2 (w * iconSpacing, elementPos_Y);
 				}
 				w++;
 			}
