@@ -106,7 +106,7 @@ public class ItemManager : SingletonMB<ItemManager>
 	public void Call_OpenLifeShop()
 	{
 		//ライフが最大使用数未満であるか.
-		if(5 > SingletonMB<PrefsManager>.Instance.Load_Life())
+		if(LIFEManager.MAX_LIFE > SingletonMB<PrefsManager>.Instance.Load_Life())
 		{
 			SingletonMB<AudioManager>.Instance._Play("SE_button");	
 			if (NtpTimeManager.Instance.ALLCheckOK) 
