@@ -87,8 +87,7 @@ public class ItemManager : SingletonMB<ItemManager>
 			Text_ItemData = MyLibrary_CSVLoad.MyCSVLoad.CSVLoad( "CSV/ItemDescription", false, false);
 		}
 		int mi = MyLibrary_CSVLoad.MyCSVLoad._SearchGyou_ReturnIndex( Text_ItemData, 0, "Description_" + GameItemData[mDataIndex].ItemTag);
-		string dt = MyLibrary_CSVLoad.MyCSVLoad._TextReplacement(Text_ItemData[mi,1] , '@');
-		return dt;
+		return MyLibrary_CSVLoad.MyCSVLoad._TextReplacement(Text_ItemData[mi,1] , '@');
 	}
 
 
