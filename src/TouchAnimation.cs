@@ -24,7 +24,7 @@ public class TouchAnimation : MonoBehaviour {
 				// Only the first touch is used, and only in the frame it begins.
 				Touch touch = Input.GetTouch(0);
 				if (touch.phase == TouchPhase.Began) {
-					TempRay = Camera.main.ScreenPointToRay((Vector3)touch.position);
+					TempRay = Camera.main.ScreenPointToRay(touch.position);
 					InstansEffect (TempRay);
 				}
 			}
@@ -46,7 +46,7 @@ public class TouchAnimation : MonoBehaviour {
 			// At most MaxInstParticle (5) effects live under ParticleParentObj; touches beyond
 			// that spawn nothing.
 			if (ParticleParentObj.transform.childCount < MaxInstParticle) {
-				TempParticle = (GameObject)Instantiate (InstParticle);
+				TempParticle = Instantiate (InstParticle);
 
 				// The x and y come from the ray origin, with z fixed at 70.
 				TempParticle.transform.position    = new Vector3( mray.origin.x, mray.origin.y , 70.0f );
