@@ -9,17 +9,12 @@ public class SetupGameCamera : MonoBehaviour
 	}
 	public void SetupCamera()
 	{
-		float OrtGraphicsize;
 		float Vertical = 1.775f;
 		// 1.775 × 7.53333 = 13.37166075, rounded to five places gives 13.37166.
-		OrtGraphicsize = (float)System.Math.Round(Vertical * 7.53333f, 5);
-		GetComponent<Camera>().orthographicSize = OrtGraphicsize;
+		GetComponent<Camera>().orthographicSize = (float)System.Math.Round(Vertical * 7.53333f, 5);
 	}
 	public void SetupCamera_GamePlay()
 	{
-		float OrtGraphicsize;
-		   OrtGraphicsize = 10.5f;
-
-		GetComponent<Camera>().orthographicSize = OrtGraphicsize;
+		GetComponent<Camera>().orthographicSize = 10.5f;
 	}
 }
