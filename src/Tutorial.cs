@@ -6,23 +6,23 @@ public class Tutorial : MonoBehaviour {
     public Sprite[] sprites;
 
     public Image image;
-    int i;
+    int page;
 
     public void Next(){
-        i++;
+        page++;
         // Clamped so paging stops at the first and last sprite instead of wrapping.
-        i = Mathf.Clamp(i,0,sprites.Length - 1);
+        page = Mathf.Clamp(page,0,sprites.Length - 1);
         this.SetImage ();
     }
 
     public void Back(){
-        i--;
-        i = Mathf.Clamp(i,0,sprites.Length - 1);
+        page--;
+        page = Mathf.Clamp(page,0,sprites.Length - 1);
         this.SetImage ();
     }
 
     void SetImage(){
-        image.sprite = sprites[i];
+        image.sprite = sprites[page];
         image.SetNativeSize ();
     }
 }
