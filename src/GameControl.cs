@@ -315,10 +315,10 @@ public class GameControl : SingletonMB<GameControl>
 			else if (rows[k].StartsWith("LIMIT") == true)
 			{
 				string limit = rows[k].Replace("LIMIT", string.Empty).Trim();
-				string[] colsAndRows = limit.Split(new[] {"/"}, System.StringSplitOptions.RemoveEmptyEntries);
+				string[] typeAndLimit = limit.Split(new[] {"/"}, System.StringSplitOptions.RemoveEmptyEntries);
 				
-				limitType = (LIMIT)(int.Parse(colsAndRows[0]));
-				Limit = int.Parse(colsAndRows[1]);
+				limitType = (LIMIT)(int.Parse(typeAndLimit[0]));
+				Limit = int.Parse(typeAndLimit[1]);
 			}
 			else if (rows[k].StartsWith("COLOR LIMIT ") == true)
 			{
@@ -379,10 +379,10 @@ public class GameControl : SingletonMB<GameControl>
 							break;
 						}
 						
-						CollectedIngredients tBalloon = collectedIngredients[int.Parse(shapes[l])];
+						CollectedIngredients ingredient = collectedIngredients[int.Parse(shapes[l])];
 						ingrTarget[l].check = true;
-						ingrTarget[l].name = tBalloon.name;
-						ingrTarget[l].sprite = tBalloon.sprite;
+						ingrTarget[l].name = ingredient.name;
+						ingrTarget[l].sprite = ingredient.sprite;
 					}
 					else if(target == Target.ITEMS)
 					{
@@ -394,17 +394,17 @@ public class GameControl : SingletonMB<GameControl>
 			}
 			else if(rows[k].StartsWith("CAGE "))
 			{
-				string insideTwoWire = rows[k].Replace("CAGE ", string.Empty).Trim();
-				cageHP = int.Parse(insideTwoWire);
+				string cage = rows[k].Replace("CAGE ", string.Empty).Trim();
+				cageHP = int.Parse(cage);
 			}
 			else if(rows[k].StartsWith("BOMBS "))
 			{
 				string bombs = rows[k].Replace("BOMBS ", string.Empty).Trim();
-				string[] tempArray = bombs.Split(new[] {"/"}, System.StringSplitOptions.RemoveEmptyEntries);
+				string[] countAndTimer = bombs.Split(new[] {"/"}, System.StringSplitOptions.RemoveEmptyEntries);
 				
 				// Format "BOMBS count/timer".
-				bombsCollect = int.Parse(tempArray[0]);
-				bombTimer = int.Parse(tempArray[1]);
+				bombsCollect = int.Parse(countAndTimer[0]);
+				bombTimer = int.Parse(countAndTimer[1]);
 			}
 			else if(rows[k].StartsWith("GETSTARS "))
 			{
@@ -588,8 +588,8 @@ public class GameControl : SingletonMB<GameControl>
 
 		// Icons are 90 units apart. With n icons of width W, the width works out to 90(n-1) + W.
 		// For example, 3 icons of width 80 give 260.
-		float ElementsScale = 90f;
-		tTransform.SetSizeWithCurrentAnchors (RectTransform.Axis.Horizontal, (posCounter - 1) * ElementsScale + 	tempTargetFab.transform.GetComponent<RectTransform> ().rect.width / 2f * (posCounter) - tempTargetFab.transform.GetComponent<RectTransform> ().rect.width / 2f * (posCounter - 2));
+		float iconSpacing = 90f;
+		tTransform.SetSizeWithCurrentAnchors (RectTransform.Axis.Horizontal, (posCounter - 1) * iconSpacing + 	tempTargetFab.transform.GetComponent<RectTransform> ().rect.width / 2f * (posCounter) - tempTargetFab.transform.GetComponent<RectTransform> ().rect.width / 2f * (posCounter - 2));
 
 		int w = 0;
 		for (int i = 0; i < numElementsTheCollect; i++) 
@@ -605,39 +605,39 @@ public class GameControl : SingletonMB<GameControl>
 				tempCounter.GetComponent<Counter_> ().ingrTrackNumber = i;
 				tempCounter.GetComponent<Counter_> ().totalCount = ingrTarget_Count [i];
 
-				TargetGUI temp = tempGUIobj.GetComponent<TargetGUI>();
+				TargetGUI targetGUI = tempGUIobj.GetComponent<TargetGUI>();
 
 				switch(tar)
 				{
 					case Target.ITEMS:
-						temp.SetSprite (sa[w]);
+						targetGUI.SetSprite (sa[w]);
 
 						if (ForMapFlg) 
 						{
 							//マップ用にプレファブ変更している為
 							tempCounter.name = "MapTarget";
-							temp.SetDescription("お菓子の数："+ingrTarget_Count[i]);
+							targetGUI.SetDescription("お菓子の数："+ingrTarget_Count[i]);
 						}
 						break;
 						
 					case Target.SCORE:
-						temp.SetSprite (starSprite);
+						targetGUI.SetSprite (starSprite);
 						if (ForMapFlg) 
 						{
 							//マップ用にプレファブ変更している為
 							tempCounter.name = "MapTarget";
-							temp.SetDescription("目標スコア："+SingletonMB<GameControl>.Instance.star3);
+							targetGUI.SetDescription("目標スコア："+SingletonMB<GameControl>.Instance.star3);
 						}
 						break;
 						
 					case Target.BLOCKS:
-						temp.SetSprite(blockSprite);
+						targetGUI.SetSprite(blockSprite);
 						
 						if (ForMapFlg) 
 						{
 							//マップ用にプレファブ変更している為
 							tempCounter.name = "MapTarget";
-							temp.SetDescription("チョコパネルの数："+ingrTarget_Count[0]);
+							targetGUI.SetDescription("チョコパネルの数："+ingrTarget_Count[0]);
 						}
 						else 
 						{
@@ -645,13 +645,13 @@ public class GameControl : SingletonMB<GameControl>
 						}
 						break;
 					case Target.CAGES:
-						temp.SetSprite(wireBlockSprite);
+						targetGUI.SetSprite(wireBlockSprite);
 						
 						if (ForMapFlg) 
 						{
 							//マップ用にプレファブ変更している為
 							tempCounter.name = "MapTarget";
-							temp.SetDescription("アイスパネルの耐久値："+ingrTarget_Count[0]);
+							targetGUI.SetDescription("アイスパネルの耐久値："+ingrTarget_Count[0]);
 						}
 						else 
 						{
@@ -659,13 +659,13 @@ public class GameControl : SingletonMB<GameControl>
 						}
 						break;
 					case Target.BOMBS:
-						temp.SetSprite(bombSprite);
+						targetGUI.SetSprite(bombSprite);
 						
 						if (ForMapFlg) 
 						{
 							//マップ用にプレファブ変更している為
 							tempCounter.name = "MapTarget";
-							temp.SetDescription("ボムの数："+ingrTarget_Count[0]);
+							targetGUI.SetDescription("ボムの数："+ingrTarget_Count[0]);
 						}
 						else 
 						{
@@ -675,12 +675,12 @@ public class GameControl : SingletonMB<GameControl>
 					
 					case Target.COLLECT:
 						//マップ用にプレファブ変更している為
-						temp.SetSprite (ingrTarget [i].sprite);
+						targetGUI.SetSprite (ingrTarget [i].sprite);
 						
 						if (ForMapFlg) 
 						{
 							tempCounter.name = "MapTarget";
-							temp.SetDescription("アイテムの数："+ingrTarget_Count[i]);
+							targetGUI.SetDescription("アイテムの数："+ingrTarget_Count[i]);
 						}
 						else 
 						{
@@ -692,7 +692,7 @@ public class GameControl : SingletonMB<GameControl>
 						{
 							//マップ用にプレファブ変更している為
 							tempCounter.name = "MapTarget";
-							temp.SetDescription("アイテムの数："+ingrTarget_Count[i]);
+							targetGUI.SetDescription("アイテムの数："+ingrTarget_Count[i]);
 						}
 						break;
 				}
@@ -708,12 +708,12 @@ public class GameControl : SingletonMB<GameControl>
 					int elementPos_Y = 0;
 					// On the map, icons are centred on the parent by shifting left by half the
 					// parent width and right by half an icon width.
-					tempGUIobj.transform.GetComponent<RectTransform> ().anchoredPosition = new Vector2 (w * ElementsScale - tTransform.rect.width / 2f + tempGUIobj.transform.GetComponent<RectTransform>().rect.width / 2f, elementPos_Y);
+					tempGUIobj.transform.GetComponent<RectTransform> ().anchoredPosition = new Vector2 (w * iconSpacing - tTransform.rect.width / 2f + tempGUIobj.transform.GetComponent<RectTransform>().rect.width / 2f, elementPos_Y);
 				}
 				else 
 				{
 					int elementPos_Y = 0;
-					tempGUIobj.transform.GetComponent<RectTransform> ().anchoredPosition = new Vector2 (w * ElementsScale, elementPos_Y);
+					tempGUIobj.transform.GetComponent<RectTransform> ().anchoredPosition = new Vector2 (w * iconSpacing, elementPos_Y);
 				}
 				w++;
 			}

@@ -87,8 +87,7 @@ public class ItemManager : SingletonMB<ItemManager>
 			Text_ItemData = MyLibrary_CSVLoad.MyCSVLoad.CSVLoad( "CSV/ItemDescription", false, false);
 		}
 		int mi = MyLibrary_CSVLoad.MyCSVLoad._SearchGyou_ReturnIndex( Text_ItemData, 0, "Description_" + GameItemData[mDataIndex].ItemTag);
-		string dt = MyLibrary_CSVLoad.MyCSVLoad._TextReplacement(Text_ItemData[mi,1] , '@');
-		return dt;
+		return MyLibrary_CSVLoad.MyCSVLoad._TextReplacement(Text_ItemData[mi,1] , '@');
 	}
 
 
@@ -106,7 +105,7 @@ public class ItemManager : SingletonMB<ItemManager>
 	public void Call_OpenLifeShop()
 	{
 		//ライフが最大使用数未満であるか.
-		if(5 > SingletonMB<PrefsManager>.Instance.Load_Life())
+		if(LIFEManager.MAX_LIFE > SingletonMB<PrefsManager>.Instance.Load_Life())
 		{
 			SingletonMB<AudioManager>.Instance._Play("SE_button");	
 			if (NtpTimeManager.Instance.ALLCheckOK) 
